@@ -1,0 +1,27 @@
+using System.Reflection;
+
+#if !PocketPC
+using System.Runtime.CompilerServices;
+
+//
+// General Information about an assembly is controlled through the following 
+// set of attributes. Change these attribute values to modify the information
+// associated with an assembly.
+//
+[assembly: AssemblyTitle("AddDataShare")]
+[assembly: AssemblyDescription("addDataShare description")]
+[assembly: AssemblyConfiguration("")]
+#endif
+
+//
+// Version information for an assembly consists of the following four values:
+//
+//      Major Version
+//      Minor Version 
+//      Build Number
+//      Revision
+//
+
+[assembly: AssemblyVersion("4.4.0.0")]
+
+[assembly: AssemblyInformationalVersion("4.4.0")]

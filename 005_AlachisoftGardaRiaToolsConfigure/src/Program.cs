@@ -1,0 +1,10 @@
+namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            Root.Run(args);
+        }
+    }
+}
