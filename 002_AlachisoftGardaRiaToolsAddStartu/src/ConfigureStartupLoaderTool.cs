@@ -103,6 +103,7 @@ namespace Alachisoft.GardaRia.Tools.AddStartupLoader
 
                 if (!ValidateParameters())
                 {
+                    isOper = false;
                     return;
                 }
                 // Port -1 means no /p was given, so the default port for the current transport is

@@ -1,0 +1,52 @@
+using System;
+using System.Collections;
+using System.Net;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading.Tasks;
+using Alachisoft.GardaRia.Runtime.Exceptions;
+
+namespace Alachisoft.GardaRia.Management
+{
+    /// <summary>
+    /// Connects to the objects a cache or bridge server publishes over .NET Remoting.
+    /// </summary>
+    internal static class RemotingClient
+    {
+        private static readonly object _sync = new object();
+        private static bool _registered;
+
+        /// <summary>
+        /// Returns the object published at tcp://server:port/objectUri once <paramref name="probe"/>
+        /// has answered on it within <paramref name="timeout"/>. An empty server name is this machine,
+        /// reached through its loopback address.
+        /// </summary>
+        public static T Connect<T>(string serverName, long port, string objectUri, TimeSpan timeout, Action<T> probe)
+        {
+            lock (_sync)
+            {
+                if (!_registered)
+                {
+                    IDictionary properties = new Hashtable();
+                    properties["name"] = "GardaRiaManagementClient";
+                    ChannelServices.RegisterChannel(new TcpClientChannel(properties, new BinaryClientFormatterSinkProvider()), false);
+                    _registered = true;
+                }
+            }
+
+            string host = string.IsNullOrEmpty(serverName) ? IPAddress.Loopback.ToString() : serverName;
+            T server = (T)Activator.GetObject(typeof(T), "tcp://" + host + ":" + port + "/" + objectUri);
+            Task answer = Task.Run(() => probe(server));
+            try
+            {
+                if (!answer.Wait(timeout))
+                    throw new ManagementException("No answer from " + host + ":" + port + " within " + timeout.TotalSeconds + " seconds.");
+            }
+            catch (AggregateException e)
+            {
+                throw new ManagementException("Unable to connect to " + host + ":" + port + ". " + e.InnerException.Message, e.InnerException);
+            }
+            return server;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the GardaRia cache service (the Windows service every tool and the manager
+// manage). It publishes the management interface Alachisoft.GardaRia.Management.ICacheServer
+// over .NET Remoting at tcp://HOST:PORT/CacheServer and keeps its state in a data folder.
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+using System.Threading;
+using Alachisoft.GardaRia.Management;
+
+namespace CacheServiceStub
+{
+    /// <summary>
+    /// CacheService.exe [--bind 127.0.0.1] [--port 8250] [--data DIR]
+    /// </summary>
+    internal static class Program
+    {
+        private static void Main(string[] args)
+        {
+            string bind = "127.0.0.1";
+            int port = CacheConfigManager.GardaRiaTcpPort;
+            string data = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--bind": bind = args[i + 1]; break;
+                    case "--port": port = int.Parse(args[i + 1]); break;
+                    case "--data": data = args[i + 1]; break;
+                    default: Console.Error.WriteLine("Unknown option " + args[i]); return;
+                }
+            }
+            if (data == null)
+                data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".gardaria", "cacheservice", bind);
+            Directory.CreateDirectory(data);
+
+            CacheServer cacheServer = new CacheServer(bind, data);
+            Listen(bind, port, "CacheServer", cacheServer);
+            Console.WriteLine("CacheService listening on tcp://{0}:{1}/CacheServer, data in {2}", bind, port, data);
+            new ManualResetEvent(false).WaitOne();
+        }
+
+        private static void Listen(string bind, int port, string uri, MarshalByRefObject server)
+        {
+            BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
+            formatter.TypeFilterLevel = TypeFilterLevel.Full;
+            IDictionary properties = new Hashtable();
+            properties["name"] = uri + port;
+            properties["port"] = port;
+            properties["bindTo"] = bind;
+            ChannelServices.RegisterChannel(new TcpServerChannel(properties, formatter), false);
+            RemotingServices.Marshal(server, uri);
+        }
+    }
+}
