@@ -162,9 +162,9 @@ namespace Alachisoft.GardaRia.Tools.AddStartupLoader
                         throw (new Exception("Could not load specified assembly."));
                     }
                     // Passing false returns null for an unknown class instead of throwing.
-                    Type classType = loadedAssembly.GetType(cParam.Class, false);
+                    System.Type classType = loadedAssembly.GetType(cParam.Class, false);
 
-                    Type TypeInterface = null;
+                    System.Type TypeInterface = null;
                     // A null classType makes GetInterface throw, so an unknown class is reported
                     // here as an assembly load failure.
                     try

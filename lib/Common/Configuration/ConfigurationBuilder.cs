@@ -11,7 +11,8 @@ namespace Alachisoft.GardaRia.Common.Configuration
     /// Builds configuration objects from XML and writes them back. Each registered root type names
     /// its element with <see cref="ConfigurationRootAttribute"/>; its properties are bound to
     /// attributes with <see cref="ConfigurationAttributeAttribute"/> and to child elements with
-    /// <see cref="ConfigurationSectionAttribute"/>. Root elements are found at any depth of the
+    /// <see cref="ConfigurationSectionAttribute"/> (one element for an object, one per entry for an
+    /// array or a List). Root elements are found at any depth of the
     /// document, and a file of several roots keeps them under one &lt;configuration&gt; element.
     /// </summary>
     public class ConfigurationBuilder
@@ -98,8 +99,6 @@ namespace Alachisoft.GardaRia.Common.Configuration
             object obj = Activator.CreateInstance(type);
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (!property.CanWrite) continue;
-
                 ConfigurationAttributeAttribute attribute = (ConfigurationAttributeAttribute)Attribute.GetCustomAttribute(property, typeof(ConfigurationAttributeAttribute));
                 if (attribute != null)
                 {
@@ -111,14 +110,23 @@ namespace Alachisoft.GardaRia.Common.Configuration
                 ConfigurationSectionAttribute section = (ConfigurationSectionAttribute)Attribute.GetCustomAttribute(property, typeof(ConfigurationSectionAttribute));
                 if (section == null) continue;
 
-                Type itemType = property.PropertyType.IsArray ? property.PropertyType.GetElementType() : property.PropertyType;
+                bool isList = property.PropertyType.IsGenericType && property.PropertyType.GetGenericTypeDefinition() == typeof(List<>);
+                Type itemType = property.PropertyType.IsArray ? property.PropertyType.GetElementType()
+                    : isList ? property.PropertyType.GetGenericArguments()[0] : property.PropertyType;
                 ArrayList items = new ArrayList();
                 foreach (XmlNode child in element.ChildNodes)
                 {
                     if (child is XmlElement && child.Name == section.SectionName)
                         items.Add(ReadObject((XmlElement)child, itemType));
                 }
-                if (property.PropertyType.IsArray)
+                if (isList)
+                {
+                    // A list is filled in place, so a property without a setter works too.
+                    IList list = (IList)property.GetValue(obj, null);
+                    foreach (object item in items)
+                        list.Add(item);
+                }
+                else if (property.PropertyType.IsArray)
                     property.SetValue(obj, items.Count > 0 ? items.ToArray(itemType) : null, null);
                 else if (items.Count > 0)
                     property.SetValue(obj, items[0], null);
@@ -144,9 +152,9 @@ namespace Alachisoft.GardaRia.Common.Configuration
                 {
                     element.SetAttribute(attribute.AttributeName, Convert.ToString(value, CultureInfo.InvariantCulture) + attribute.AppendedText);
                 }
-                else if (value is Array)
+                else if (value is IList)
                 {
-                    foreach (object item in (Array)value)
+                    foreach (object item in (IList)value)
                     {
                         if (item != null)
                             element.AppendChild(WriteObject(document, section.SectionName, item));

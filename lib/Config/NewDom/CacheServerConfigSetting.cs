@@ -13,6 +13,8 @@ namespace Alachisoft.GardaRia.Config.NewDom
         private bool _autoStart;
         private CacheTopology _cacheTopology;
         private Dom.CacheLoader _cacheLoader;
+        private Dom.DataSharing _dataSharing;
+        private Dom.Security _security;
 
         [ConfigurationAttribute("name")]
         public string Name
@@ -47,6 +49,20 @@ namespace Alachisoft.GardaRia.Config.NewDom
         {
             get { return _cacheLoader; }
             set { _cacheLoader = value; }
+        }
+
+        [ConfigurationSection("data-sharing")]
+        public Dom.DataSharing DataSharing
+        {
+            get { return _dataSharing; }
+            set { _dataSharing = value; }
+        }
+
+        [ConfigurationSection("security")]
+        public Dom.Security Security
+        {
+            get { return _security; }
+            set { _security = value; }
         }
     }
 }

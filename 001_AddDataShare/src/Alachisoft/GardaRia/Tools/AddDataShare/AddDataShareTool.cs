@@ -191,7 +191,7 @@ namespace Alachisoft.GardaRia.Tools.AddDataShare
                                 throw new Exception(ccParam.CacheId + " is Running on " + localCacheServer.GetClusterIP() + "\nStop the cache first and try again.");
                             }
 
-                            CacheServerConfig cConfig = localCacheServer.GetNewConfiguration(ccParam.CacheId);
+                            Config.NewDom.CacheServerConfig cConfig = localCacheServer.GetNewConfiguration(ccParam.CacheId);
                             if (cConfig == null)
                             {
                                 throw new Exception("Specified cache is not registered on the given server.");
