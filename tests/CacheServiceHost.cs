@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -17,19 +18,33 @@ namespace Tests
     {
         public readonly string Bind;
         public readonly int Port;
+        public readonly int BridgePort;
         public readonly string DataFolder;
         private readonly Process _process;
 
         public CacheServiceHost(string bind, int port, string configXml)
+            : this(bind, port, new Dictionary<string, string> { { "config.ncconf", configXml } })
+        {
+        }
+
+        /// <summary>
+        /// Starts the service with the given files (by name; a null content writes none) in its data
+        /// folder, and its bridge server on a free port of its own.
+        /// </summary>
+        public CacheServiceHost(string bind, int port, IDictionary<string, string> dataFiles)
         {
             Bind = bind;
             Port = port;
             DataFolder = Programs.TempDir();
-            if (configXml != null)
-                File.WriteAllText(Path.Combine(DataFolder, "config.ncconf"), configXml);
+            foreach (KeyValuePair<string, string> file in dataFiles)
+            {
+                if (file.Value != null)
+                    File.WriteAllText(Path.Combine(DataFolder, file.Key), file.Value);
+            }
+            do BridgePort = FreePort(bind); while (BridgePort == port);
 
-            ProcessStartInfo info = new ProcessStartInfo("mono", string.Format("\"{0}\" --bind {1} --port {2} --data \"{3}\"",
-                Path.Combine(Programs.BinDir, "CacheService.exe"), bind, port, DataFolder));
+            ProcessStartInfo info = new ProcessStartInfo("mono", string.Format("\"{0}\" --bind {1} --port {2} --bridge-port {3} --data \"{4}\"",
+                Path.Combine(Programs.BinDir, "CacheService.exe"), bind, port, BridgePort, DataFolder));
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             _process = Process.Start(info);
@@ -93,6 +108,20 @@ namespace Tests
         public string Switches
         {
             get { return "/s " + Bind + " /p " + Port; }
+        }
+
+        /// <summary>The bridge server's management interface, through the product's own client.</summary>
+        public IBridgeServer ConnectBridge()
+        {
+            NCBridgeRPCService service = new NCBridgeRPCService(Bind);
+            service.Port = BridgePort;
+            return service.GetBridgeServer(TimeSpan.FromSeconds(30));
+        }
+
+        /// <summary>The bridge tools' server switches for this instance.</summary>
+        public string BridgeSwitches
+        {
+            get { return "/s " + Bind + " /p " + BridgePort; }
         }
 
         public void Dispose()

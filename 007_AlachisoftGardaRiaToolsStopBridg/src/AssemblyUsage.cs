@@ -40,7 +40,7 @@ namespace Alachisoft.GardaRia.Tools.StopBridge
                    "\r\n    is the local machine" +
                    "\r\n\r\n  /p " + "port" +
                    "\r\n    Specifies the port if the server channel is not using the default port. " +
-                   "\r\n     The default management port is " + Management.CacheConfigManager.GardaRiaTcpPort +
+                   "\r\n     The default management port is " + Management.BridgeConfigurationManager.GardaRiaTcpPort +
                    "\r\n  " +
                    "\r\n   /G /nologo" +
                    "\r\n    Suppresses display of the logo banner. " +

@@ -1,6 +1,8 @@
 // Stand-in for the GardaRia cache service (the Windows service every tool and the manager
-// manage). It publishes the management interface Alachisoft.GardaRia.Management.ICacheServer
-// over .NET Remoting at tcp://HOST:PORT/CacheServer and keeps its state in a data folder.
+// manage) and for the bridge service beside it. It publishes the management interfaces
+// Alachisoft.GardaRia.Management.ICacheServer and IBridgeServer over .NET Remoting at
+// tcp://HOST:PORT/CacheServer and tcp://HOST:BRIDGEPORT/BridgeServer and keeps its state in a
+// data folder.
 using System;
 using System.Collections;
 using System.IO;
@@ -14,7 +16,7 @@ using Alachisoft.GardaRia.Management;
 namespace CacheServiceStub
 {
     /// <summary>
-    /// CacheService.exe [--bind 127.0.0.1] [--port 8250] [--data DIR]
+    /// CacheService.exe [--bind 127.0.0.1] [--port 8250] [--bridge-port 8260] [--data DIR]
     /// </summary>
     internal static class Program
     {
@@ -22,6 +24,7 @@ namespace CacheServiceStub
         {
             string bind = "127.0.0.1";
             int port = CacheConfigManager.GardaRiaTcpPort;
+            int bridgePort = BridgeConfigurationManager.GardaRiaTcpPort;
             string data = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -29,6 +32,7 @@ namespace CacheServiceStub
                 {
                     case "--bind": bind = args[i + 1]; break;
                     case "--port": port = int.Parse(args[i + 1]); break;
+                    case "--bridge-port": bridgePort = int.Parse(args[i + 1]); break;
                     case "--data": data = args[i + 1]; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return;
                 }
@@ -39,7 +43,8 @@ namespace CacheServiceStub
 
             CacheServer cacheServer = new CacheServer(bind, data);
             Listen(bind, port, "CacheServer", cacheServer);
-            Console.WriteLine("CacheService listening on tcp://{0}:{1}/CacheServer, data in {2}", bind, port, data);
+            Listen(bind, bridgePort, "BridgeServer", new BridgeServer(bind, bridgePort, data));
+            Console.WriteLine("CacheService listening on tcp://{0}:{1}/CacheServer and tcp://{0}:{2}/BridgeServer, data in {3}", bind, port, bridgePort, data);
             new ManualResetEvent(false).WaitOne();
         }
 

@@ -1,0 +1,13 @@
+namespace Alachisoft.GardaRia.Management
+{
+    /// <summary>
+    /// The GardaRia bridge service of a server node, on its default port unless told otherwise.
+    /// </summary>
+    public class NCBridgeRPCService : NBridgeService
+    {
+        public NCBridgeRPCService(string serverName)
+            : base(serverName, BridgeConfigurationManager.GardaRiaTcpPort)
+        {
+        }
+    }
+}
