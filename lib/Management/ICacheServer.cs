@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Alachisoft.GardaRia.Config.NewDom;
 
 namespace Alachisoft.GardaRia.Management
@@ -25,5 +26,24 @@ namespace Alachisoft.GardaRia.Management
 
         /// <summary>Stores an assembly a cache's providers need, beside the cache's other assemblies.</summary>
         void CopyAssemblies(string cacheName, string assemblyFileName, byte[] buffer);
+
+        /// <summary>Whether the user is an administrator of this node, with this password.</summary>
+        bool VerifyNodeAdministrator(string userId, string password);
+
+        /// <summary>Whether the user's account on the given node has this password and may administer it.</summary>
+        bool VerifyWindowsUser(string nodeName, string userId, string password);
+
+        bool IsSecurityEnabled();
+
+        /// <summary>
+        /// The node's security settings; "administrators" holds the administrators' names
+        /// (an ArrayList of strings).
+        /// </summary>
+        Hashtable GetSecurityMap();
+
+        /// <summary>
+        /// Turns node security on or off and keeps the administrators of <paramref name="securityMap"/>.
+        /// </summary>
+        void UpdateSecurity(bool securityEnabled, Hashtable securityMap, string domainController, string ldapPort);
     }
 }
