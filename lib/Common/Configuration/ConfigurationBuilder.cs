@@ -175,7 +175,7 @@ namespace Alachisoft.GardaRia.Common.Configuration
             if (type == typeof(string))
                 return text;
             if (type.IsEnum)
-                return Enum.Parse(type, text, true);
+                return System.Enum.Parse(type, text, true);
             if (type == typeof(bool))
                 return bool.Parse(text.Trim());
             return Convert.ChangeType(text.Trim(), type, CultureInfo.InvariantCulture);
