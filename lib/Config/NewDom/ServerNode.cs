@@ -11,6 +11,7 @@ namespace Alachisoft.GardaRia.Config.NewDom
     {
         private string _ip;
         private bool _isActiveMirrorNode;
+        private string _partitionId;
 
         public ServerNode()
         {
@@ -35,6 +36,14 @@ namespace Alachisoft.GardaRia.Config.NewDom
         {
             get { return _isActiveMirrorNode; }
             set { _isActiveMirrorNode = value; }
+        }
+
+        /// <summary>For a partitioned-replica topology, the partition the node belongs to.</summary>
+        [ConfigurationAttribute("partition-id")]
+        public string PartitionId
+        {
+            get { return _partitionId; }
+            set { _partitionId = value; }
         }
     }
 }
