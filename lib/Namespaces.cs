@@ -31,3 +31,4 @@ namespace Alachisoft.GardaRia.WinServiceImpl.Common { internal static class Name
 
 namespace Alachisoft.GardaRia.Common.VersionHistory { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Runtime.Caching.Cache { internal static class NamespaceDoc { } }
+namespace Alachisoft.GardaRia.Bridging.Plugins { internal static class NamespaceDoc { } }

@@ -13,6 +13,7 @@ using Alachisoft.GardaRia.Management.Management.Util;
 using Alachisoft.GardaRia.Runtime.Exceptions;
 using Alachisoft.GardaRia.Config.Dom;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 using Alachisoft.GardaRia.Bridging.Configuration;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.UI.Dialogs;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Alachisoft.GardaRia.Management;
+using Security = Alachisoft.GardaRia.Management.Security;
 using Alachisoft.GardaRia.Management.ServiceControl;
 
 using Alachisoft.GardaRia.Common;

@@ -7,6 +7,7 @@ using Alachisoft.GardaRia.ManagerApp.Data;
 using Alachisoft.GardaRia.Config.Dom;
 using Alachisoft.GardaRia.Management.ServiceControl;
 using Alachisoft.GardaRia.Management;
+using Security = Alachisoft.GardaRia.Management.Security;
 using Alachisoft.GardaRia.Management.RPC;
 using Alachisoft.GardaRia.Management.Management;
 using Alachisoft.GardaRia.Management.ClientConfiguration;
@@ -78,6 +79,22 @@ namespace Alachisoft.GardaRia.ManagerApp.ServiceControl
         public string Address
         {
             get { return _address; }
+        }
+
+        /// <summary>
+        /// The address the service serves clients on, as the service reports it.
+        /// </summary>
+        public string BindIP
+        {
+            get { return _server.GetBindIP(); }
+        }
+
+        /// <summary>
+        /// The address the service's cluster channel is bound to, as the service reports it.
+        /// </summary>
+        public string ClusterIP
+        {
+            get { return _server.GetClusterIP(); }
         }
 
         public bool IsConnected

@@ -9,8 +9,6 @@ using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.UI;
 using Alachisoft.GardaRia.ManagerApp.UI.Views;
 using Alachisoft.GardaRia.ManagerApp.UI.Controls;
-using Alachisoft.GardaRia.ManagerApp.Common;
-using Alachisoft.GardaRia.ManagerApp.UI.Commands;
 using Alachisoft.GardaRia.ManagerApp.UI.Dialogs;
 using Alachisoft.GardaRia.ManagerApp.EventArguments;
 using Alachisoft.GardaRia.ManagerApp.Popups;

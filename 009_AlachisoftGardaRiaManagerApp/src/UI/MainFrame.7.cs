@@ -337,7 +337,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             }
             catch (Exception e)
             {
-                Trace.error("ManagerApp.UI.MainFrame.BalanceDataLoad(): ", e.ToString());
+                Trace.TraceError("ManagerApp.UI.MainFrame.BalanceDataLoad(): " + e.ToString());
                 UIShell.ErrorBox(this, e.Message);
                 ErrorLogger.WriteToLog(e);
                 _gardariaExplorerView.GardariaExplorer.SetNodeToolTip(selected, e.Message);

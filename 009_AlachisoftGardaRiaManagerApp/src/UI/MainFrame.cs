@@ -18,6 +18,7 @@ using Alachisoft.GardaRia.Management.ServiceControl;
 using Microsoft.Win32;
 
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 
 using System.Collections.Generic;
 

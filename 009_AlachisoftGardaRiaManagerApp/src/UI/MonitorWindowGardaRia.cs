@@ -15,6 +15,7 @@ using Cacheable = Alachisoft.GardaRia.Runtime.Caching.Cache;
 using Alachisoft.GardaRia.Web.Caching;
 using Alachisoft.GardaRia.Serialization.Formatters;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 using Alachisoft.GardaRia.ManagerApp.Data;
 using Alachisoft.GardaRia.ManagerApp.Core;
 using Alachisoft.GardaRia.Common.Net;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using Alachisoft.GardaRia.Common;
 using Alachisoft.GardaRia.Common.Configuration;
 
 namespace Alachisoft.GardaRia.Bridging.Configuration
@@ -23,6 +24,7 @@ namespace Alachisoft.GardaRia.Bridging.Configuration
         private int _replicatorVirtualQueueSize;
         private string _sourceCacheId;
         private bool _autoStart;
+        private RtContextValue _runtimeContext;
         private PerfCounterConfiguration _perfCounterConfig = new PerfCounterConfiguration();
         private QueueConfiguration _queueConfig = new QueueConfiguration();
         private List<TargetCacheCofiguration> _targetCaches;
@@ -79,6 +81,14 @@ namespace Alachisoft.GardaRia.Bridging.Configuration
         {
             get { return _sourceCacheId; }
             set { _sourceCacheId = value; }
+        }
+
+        /// <summary>The product whose caches the bridge connects.</summary>
+        [ConfigurationAttribute("runtime-context")]
+        public RtContextValue RuntimeContext
+        {
+            get { return _runtimeContext; }
+            set { _runtimeContext = value; }
         }
 
         /// <summary>Whether the bridge server starts the bridge when the server starts.</summary>

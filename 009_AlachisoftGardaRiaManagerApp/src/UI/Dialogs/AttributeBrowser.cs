@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms; 
 using System.Reflection;
 using Alachisoft.GardaRia.ManagerApp.Data; 
+using TypeInfo = Alachisoft.GardaRia.ManagerApp.Data.TypeInfo;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
 {

@@ -9,6 +9,7 @@ using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.Data;
 using Alachisoft.GardaRia.ManagerApp.UI.Controls.EmbeddedControlListView;
 using Alachisoft.GardaRia.Management;
+using Security = Alachisoft.GardaRia.Management.Security;
 using Alachisoft.GardaRia.ManagerApp.Properties;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs

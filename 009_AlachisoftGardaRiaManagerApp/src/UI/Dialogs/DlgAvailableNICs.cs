@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Collections;
 using Alachisoft.GardaRia.Management;
+using Alachisoft.GardaRia.Common;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.UI.Controls;
 
@@ -108,7 +109,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
             this.btnOk = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.tbClusterNICDesc = new System.Windows.Forms.TextBox();
-            this.listView = new Alachisoft.GardaRia.ManagerApp.UI.Controls.ControlScrollableListView();
+            this.listView = new Alachisoft.GardaRia.ManagerApp.ControlScrollableListView();
             this.ip = new System.Windows.Forms.ColumnHeader();
             this.bound = new System.Windows.Forms.ColumnHeader();
             this.details = new System.Windows.Forms.ColumnHeader();

@@ -5,6 +5,7 @@ using System.ComponentModel;
 
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 using Alachisoft.GardaRia.Management;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs

@@ -25,7 +25,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
         private System.Windows.Forms.TabPage _tabPageSecurity;
     	private ConnectionCfgControl _connectionCfgCtrl;
 		private ServerPriorityCfgControl  _ServerPriorityCfgCtrl;
-        private SecurityCfgControl _securityCfgCtrl;
+        private Tabs.SecurityCfgControl _securityCfgCtrl;
         private BackSrcCfgControl _backsrcCfgCtrl;
         private ManagerApp.UI.Controls.ExpressEditionNote expressEditionNote1;
 
@@ -192,7 +192,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
 			this._connectionCfgCtrl    = new ConnectionCfgControl(_clusterId,_nodeId,_clientConfiguration,this);
             this._ServerPriorityCfgCtrl = new ServerPriorityCfgControl(_clusterId, _nodeId, _clientConfiguration, this);
 			this._backsrcCfgCtrl       = new BackSrcCfgControl(_clusterId,_nodeId,_clusterSettings,_clientConfiguration,this);
-            this._securityCfgCtrl    = new SecurityCfgControl(_clusterId, _nodeId, _clientConfiguration, this);
+            this._securityCfgCtrl    = new Tabs.SecurityCfgControl(_clusterId, _nodeId, _clientConfiguration, this);
 
 			this._tabPageMain.Controls.Add(this._connectionCfgCtrl);
 		    this._tabPageSettings.Controls.Add(this._ServerPriorityCfgCtrl);

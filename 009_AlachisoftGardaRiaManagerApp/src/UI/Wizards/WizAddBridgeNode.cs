@@ -14,7 +14,6 @@ using Alachisoft.GardaRia.Management.Statistics;
 using Alachisoft.GardaRia.Management.RemoteConnection;
 using Alachisoft.GardaRia.ManagerApp.Manager;
 using Alachisoft.GardaRia.Web.Communication;
-using Alachisoft.GardaRia.ManagerApp.UI.Utility;
 
 using Alachisoft.GardaRia.Common;
 

@@ -205,8 +205,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
             // jumps to the front-store page instead of index 4.
             if (e.CurrentPage.Equals(advOptions))
             {
-                // This sets the absolute page index (3), not a relative step.
-                e.Step = frontStore.Index;
+                e.Step = advOptions.Index - frontStore.Index;
             }
         }
 

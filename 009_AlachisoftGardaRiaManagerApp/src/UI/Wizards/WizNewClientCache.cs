@@ -188,7 +188,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
             // Going back from the advanced page always lands on the storage page.
             if (e.CurrentPage.Equals(advOptions))
             {
-                e.Step = frontStore.Index;
+                e.Step = advOptions.Index - frontStore.Index;
             }
         }
 

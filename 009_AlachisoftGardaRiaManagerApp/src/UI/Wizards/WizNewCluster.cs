@@ -8,6 +8,7 @@ using Alachisoft.GardaRia.ManagerApp.ServiceControl;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.Config.Dom;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 using Alachisoft.GardaRia.Common.Enum;
 
 using Alachisoft.GardaRia.Common.Util;

@@ -8,6 +8,7 @@ using System.IO;
 using System.Reflection;
 using Alachisoft.GardaRia.ManagerApp.Data;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs

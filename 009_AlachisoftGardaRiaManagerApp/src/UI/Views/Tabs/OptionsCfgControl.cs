@@ -7,7 +7,6 @@ using Alachisoft.GardaRia.Management;
 using Alachisoft.GardaRia.Config;
 using Alachisoft.GardaRia.Config.Dom;
 using Alachisoft.GardaRia.Common;
-using Alachisoft.GardaRia.ManagerApp.UI.Common;
 using Alachisoft.GardaRia.Common.Net;
 using Alachisoft.GardaRia.ManagerApp.Exceptions;
 

@@ -50,9 +50,9 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
             {
                 ((ClusterTabbedView)_parent).OnCacheStatusModified += new ClusterTabbedView.CacheStatusModified(OnCacheStatusModified);
             }
-            else if (_parent is ClientCacheView)
+            else if (_parent is Views.ClientCacheView)
             {
-                ((ClientCacheView)_parent).OnCacheStatusModified += new ClientCacheView.CacheStatusModified(OnCacheStatusModified);
+                ((Views.ClientCacheView)_parent).OnCacheStatusModified += new Views.ClientCacheView.CacheStatusModified(OnCacheStatusModified);
             }
         }
 

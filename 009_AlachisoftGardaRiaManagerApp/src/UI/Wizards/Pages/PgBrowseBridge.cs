@@ -12,6 +12,7 @@ using Alachisoft.GardaRia.ManagerApp.UI.Controls;
 using Alachisoft.GardaRia.ManagerApp.UI.Dialogs;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.ServiceControl;
+using BridgeService = Alachisoft.GardaRia.ManagerApp.ServiceControl.BridgeService;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 {
@@ -206,7 +207,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
                             // example, a stopped "star" bridge gets 1 + 4 = 5, the centralized
                             // Disabled icon. An unrecognised topology keeps the active-active
                             // pair.
-                            imageIndex = (serv.GetBridgeStatus(bridge.ID).Status == ServiceStatus.RUNNING) ? 0 : 1;
+                            imageIndex = (serv.GetBridgeStatus(bridge.ID).Status == BridgeStatus.Running) ? 0 : 1;
                             
                             switch (bridge.Topology)
                             {

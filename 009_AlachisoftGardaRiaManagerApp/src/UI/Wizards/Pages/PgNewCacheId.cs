@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Alachisoft.GardaRia.ManagerApp.UI.Controls;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.Common;
+using AppUtil = Alachisoft.GardaRia.ManagerApp.Utility.AppUtil;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 {

@@ -15,6 +15,7 @@ using Alachisoft.GardaRia.ManagerApp.Utility;
 using Alachisoft.GardaRia.ManagerApp.UI.Controls;
 using Alachisoft.GardaRia.ManagerApp;
 using Alachisoft.GardaRia.Common;
+using BridgeService = Alachisoft.GardaRia.ManagerApp.ServiceControl.BridgeService;
 
 namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 {
@@ -136,7 +137,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
             // 
             // pgSelectRuntimeContext1
             // 
-            this.pgSelectRuntimeContext1.ContextTaskType = Alachisoft.GardaRia.ManagerApp.ContextTaskType.CREATE_NEW_CLUSTERED_CACHE;
+            this.pgSelectRuntimeContext1.ContextTaskType = Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages.ContextTaskType.CREATE_NEW_CLUSTERED_CACHE;
             this.pgSelectRuntimeContext1.Description = null;
             this.pgSelectRuntimeContext1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.pgSelectRuntimeContext1.HelpAvailable = false;

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Alachisoft.GardaRia.Common;
-using Alachisoft.GardaRia.ManagerApp.UI.Controls.WizardForm;
+using Alachisoft.GardaRia.ManagerApp.UI.Controls;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 
 

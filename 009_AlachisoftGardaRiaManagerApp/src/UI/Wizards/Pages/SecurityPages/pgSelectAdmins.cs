@@ -48,7 +48,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages.SecurityPages
             // 
             // securityControl
             // 
-            this.securityControl.CurrentContext = Alachisoft.GardaRia.Common.RtContextValue.GardaRia;
+            this.securityControl.CurrentContext = Alachisoft.GardaRia.Common.RtContextValue.GARDARIA;
             this.securityControl.EnableEncryption = false;
             this.securityControl.EnableSecurity = false;
             this.securityControl.EncryptionKey = "";
@@ -112,7 +112,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages.SecurityPages
 			get 
 			{
 				ArrayList finalAdminsList = new ArrayList();
-                if (RuntimeContext.CurrentContext.Equals(RtContextValue.JVCache))
+                if (RuntimeContext.CurrentContext.Equals(RtContextValue.JVCACHE))
                 {
                     foreach (DictionaryEntry de in securityControl.DistiguishName)
                     {
@@ -202,7 +202,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages.SecurityPages
 
 		private string parsedAvailableAdmins(string availableAdminsToParsed)
 		{
-			if(RuntimeContext.CurrentContext.Equals(RtContextValue.GardaRia))
+			if(RuntimeContext.CurrentContext.Equals(RtContextValue.GARDARIA))
 				return availableAdminsToParsed;
 			else
 			{
@@ -232,7 +232,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages.SecurityPages
 
 		public bool VerifyNodeAdministrator(string userName)
 		{
-            if (RuntimeContext.CurrentContext.Equals(RtContextValue.JVCache))
+            if (RuntimeContext.CurrentContext.Equals(RtContextValue.JVCACHE))
             {
                 bool found = false;
                 System.Net.NetworkCredential ld = new NetworkCredential();

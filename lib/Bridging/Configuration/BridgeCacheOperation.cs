@@ -1,0 +1,15 @@
+namespace Alachisoft.GardaRia.Bridging.Configuration
+{
+    /// <summary>
+    /// The role changes a bridge can make to one of its caches, as the codes
+    /// IBridgeServer.ReplicatorRoleChange takes.
+    /// </summary>
+    public static class BridgeCacheOperation
+    {
+        public const int Make_Active = 1;
+        public const int Make_Passive = 2;
+        public const int Make_Master = 3;
+        public const int Connect = 4;
+        public const int Disconnect = 5;
+    }
+}
