@@ -47,6 +47,7 @@ namespace Tests
                 Path.Combine(Programs.BinDir, "CacheService.exe"), bind, port, BridgePort, DataFolder));
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
             _process = Process.Start(info);
             string line = _process.StandardOutput.ReadLine();
             if (line == null || !line.Contains("listening"))

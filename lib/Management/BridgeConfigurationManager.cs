@@ -10,6 +10,12 @@ namespace Alachisoft.GardaRia.Management
             get { return 8260; }
         }
 
+        /// <summary>The port of the JvCache bridge server.</summary>
+        public static int JvCacheTcpPort
+        {
+            get { return 8280; }
+        }
+
         public static int GardaRiaHttpPort
         {
             get { return 8261; }

@@ -10,6 +10,12 @@ namespace Alachisoft.GardaRia.Management
             get { return 8250; }
         }
 
+        /// <summary>The port of the JvCache cache server.</summary>
+        public static int JvCacheTcpPort
+        {
+            get { return 8270; }
+        }
+
         public static int HttpPort
         {
             get { return 8251; }

@@ -1,9 +1,14 @@
 using System;
+using Alachisoft.GardaRia.Management.RPC;
+using Alachisoft.GardaRia.Management.ServiceControl;
+using Alachisoft.GardaRia.ServiceControl;
 
 namespace Alachisoft.GardaRia.Management
 {
     /// <summary>
-    /// The bridge service of one server node, and the way to its management interface.
+    /// The bridge service of one server node, and the way to its management interface. The
+    /// service itself is the node's Windows service <see cref="ServiceName"/>, started and stopped
+    /// through the Service Control Manager of the node.
     /// </summary>
     public abstract class NBridgeService : IDisposable
     {
@@ -16,6 +21,12 @@ namespace Alachisoft.GardaRia.Management
             _serverName = serverName;
             _port = port;
         }
+
+        /// <summary>
+        /// Asks for the credentials of a node reached over SSH. Every node here is reached through
+        /// its Service Control Manager, which takes the caller's own account, so none is asked.
+        /// </summary>
+        public event EventHandler<CredentialsEventArgs> OnGetSecurityCredentials;
 
         /// <summary>The server node; empty means this machine.</summary>
         public string ServerName
@@ -35,13 +46,38 @@ namespace Alachisoft.GardaRia.Management
             get { return _useTcp; }
         }
 
+        /// <summary>The name of the Windows service that is the bridge service.</summary>
+        protected abstract string ServiceName { get; }
+
         /// <summary>
         /// Connects to the bridge server at <see cref="ServerName"/>:<see cref="Port"/>; throws when
-        /// it does not answer within <paramref name="timeout"/>.
+        /// it does not answer within <paramref name="timeout"/>. The result can be cast to
+        /// <see cref="RemoteBridgeServer"/>, and each request through it may take as long as
+        /// <paramref name="timeout"/> until its <see cref="RemoteBridgeServer.RequestTimedout"/> says otherwise.
         /// </summary>
         public IBridgeServer GetBridgeServer(TimeSpan timeout)
         {
-            return RemotingClient.Connect<IBridgeServer>(_serverName, _port, "BridgeServer", timeout, server => server.GetBridgeServerPort());
+            return RemotingClient.Connect<IBridgeServer>(_serverName, _port, "BridgeServer", typeof(RemoteBridgeServer), timeout, server => server.GetBridgeServerPort());
+        }
+
+        /// <summary>
+        /// Starts the service unless it runs, and waits until it does; throws
+        /// <see cref="System.ServiceProcess.TimeoutException"/> when that takes longer than
+        /// <paramref name="timeout"/>.
+        /// </summary>
+        public void Start(TimeSpan timeout)
+        {
+            WindowsService.Start(ServiceName, _serverName, timeout);
+        }
+
+        /// <summary>
+        /// Stops the service if it runs, and waits until it has; throws
+        /// <see cref="System.ServiceProcess.TimeoutException"/> when that takes longer than
+        /// <paramref name="timeout"/>.
+        /// </summary>
+        public void Stop(TimeSpan timeout)
+        {
+            WindowsService.Stop(ServiceName, _serverName, timeout);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Net;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Threading.Tasks;
+using Alachisoft.GardaRia.Management.RPC;
 using Alachisoft.GardaRia.Runtime.Exceptions;
 
 namespace Alachisoft.GardaRia.Management
@@ -23,6 +24,17 @@ namespace Alachisoft.GardaRia.Management
         /// </summary>
         public static T Connect<T>(string serverName, long port, string objectUri, TimeSpan timeout, Action<T> probe)
         {
+            return Connect<T>(serverName, port, objectUri, null, timeout, probe);
+        }
+
+        /// <summary>
+        /// As <see cref="Connect{T}(string, long, string, TimeSpan, Action{T})"/>, for a server that
+        /// publishes itself as <paramref name="serverType"/>: the result is a
+        /// <see cref="RPC.RequestProxy"/> to it, whose requests fail after <paramref name="timeout"/>
+        /// until told otherwise.
+        /// </summary>
+        public static T Connect<T>(string serverName, long port, string objectUri, Type serverType, TimeSpan timeout, Action<T> probe)
+        {
             lock (_sync)
             {
                 if (!_registered)
@@ -35,7 +47,9 @@ namespace Alachisoft.GardaRia.Management
             }
 
             string host = string.IsNullOrEmpty(serverName) ? IPAddress.Loopback.ToString() : serverName;
-            T server = (T)Activator.GetObject(typeof(T), "tcp://" + host + ":" + port + "/" + objectUri);
+            string url = "tcp://" + host + ":" + port + "/" + objectUri;
+            T server = serverType == null ? (T)Activator.GetObject(typeof(T), url)
+                : (T)new RequestProxy(serverType, typeof(T), Activator.GetObject(serverType, url), host + ":" + port, timeout).GetTransparentProxy();
             Task answer = Task.Run(() => probe(server));
             try
             {

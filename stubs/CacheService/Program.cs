@@ -1,8 +1,8 @@
 // Stand-in for the GardaRia cache service (the Windows service every tool and the manager
 // manage) and for the bridge service beside it. It publishes the management interfaces
 // Alachisoft.GardaRia.Management.ICacheServer and IBridgeServer over .NET Remoting at
-// tcp://HOST:PORT/CacheServer and tcp://HOST:BRIDGEPORT/BridgeServer and keeps its state in a
-// data folder.
+// tcp://HOST:PORT/CacheServer and tcp://HOST:BRIDGEPORT/BridgeServer (each running cache's items
+// at tcp://HOST:PORT/Cache/<id>) and keeps its state in a data folder.
 using System;
 using System.Collections;
 using System.IO;
@@ -17,6 +17,7 @@ namespace CacheServiceStub
 {
     /// <summary>
     /// CacheService.exe [--bind 127.0.0.1] [--port 8250] [--bridge-port 8260] [--data DIR]
+    /// [--shutdown-timeout 180]
     /// </summary>
     internal static class Program
     {
@@ -26,6 +27,7 @@ namespace CacheServiceStub
             int port = CacheConfigManager.GardaRiaTcpPort;
             int bridgePort = BridgeConfigurationManager.GardaRiaTcpPort;
             string data = null;
+            int shutdownTimeout = 180;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -34,6 +36,7 @@ namespace CacheServiceStub
                     case "--port": port = int.Parse(args[i + 1]); break;
                     case "--bridge-port": bridgePort = int.Parse(args[i + 1]); break;
                     case "--data": data = args[i + 1]; break;
+                    case "--shutdown-timeout": shutdownTimeout = int.Parse(args[i + 1]); break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return;
                 }
             }
@@ -41,9 +44,9 @@ namespace CacheServiceStub
                 data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".gardaria", "cacheservice", bind);
             Directory.CreateDirectory(data);
 
-            CacheServer cacheServer = new CacheServer(bind, data);
+            CacheServer cacheServer = new CacheServer(bind, port, shutdownTimeout, data);
             Listen(bind, port, "CacheServer", cacheServer);
-            Listen(bind, bridgePort, "BridgeServer", new BridgeServer(bind, bridgePort, data));
+            Listen(bind, bridgePort, "BridgeServer", new BridgeServer(bind, bridgePort, shutdownTimeout, data, cacheServer));
             Console.WriteLine("CacheService listening on tcp://{0}:{1}/CacheServer and tcp://{0}:{2}/BridgeServer, data in {3}", bind, port, bridgePort, data);
             new ManualResetEvent(false).WaitOne();
         }

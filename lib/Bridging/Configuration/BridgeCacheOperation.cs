@@ -6,10 +6,10 @@ namespace Alachisoft.GardaRia.Bridging.Configuration
     /// </summary>
     public static class BridgeCacheOperation
     {
-        public const int Make_Active = 1;
-        public const int Make_Passive = 2;
+        public const int Connect = 0;
+        public const int Disconnect = 1;
+        public const int Make_Active = 2;
         public const int Make_Master = 3;
-        public const int Connect = 4;
-        public const int Disconnect = 5;
+        public const int Make_Passive = 4;
     }
 }

@@ -11,5 +11,10 @@ namespace Alachisoft.GardaRia.Management.ServiceControl
             : base(serverName, CacheConfigManager.GardaRiaTcpPort)
         {
         }
+
+        protected override string ServiceName
+        {
+            get { return "TayzGridSvc"; }
+        }
     }
 }

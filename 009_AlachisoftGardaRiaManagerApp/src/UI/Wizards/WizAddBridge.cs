@@ -185,7 +185,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                     {
                         _selNode = nodePage.NodeName;
                         _socketServerPort = AppManager.GetBridgeServerPort(_selNode);
-                        bool runningAsService = AppManager.GetBridgeServerStatus(_selNode);
+                        bool runningAsService = AppManager.GetBridgeServerStatus(_selNode) != null;
                         browseBridge.DisplayBridges(NodeName);
                     }
                     else
