@@ -23,6 +23,13 @@ namespace Alachisoft.GardaRia.Management
         /// <summary>The configuration of a registered bridge; null when it is not registered.</summary>
         BridgeConfiguration GetBridgeConfiguration(string bridgeId);
 
+        /// <summary>
+        /// The UDP port of the SNMP agent of each bridge running on this server and of each of its
+        /// caches (an int), by bridge or cache id; <see cref="Common.Snmp.SnmpMessenger"/> reads the
+        /// bridge counters there.
+        /// </summary>
+        Hashtable GetSnmpPorts();
+
         /// <summary>Whether the bridge runs on this server and this server is its active node.</summary>
         bool IsActiveNode(string bridgeId);
 

@@ -104,6 +104,12 @@ namespace Alachisoft.GardaRia.Management
         /// </summary>
         CacheStatistics GetStatistics(string cacheId);
 
+        /// <summary>
+        /// The UDP port of the SNMP agent of each cache running on this server (an int), by cache
+        /// id; <see cref="Common.Snmp.SnmpMessenger"/> reads the cache's counters there.
+        /// </summary>
+        Hashtable GetSnmpPorts();
+
         /// <summary>Removes every item of a running cache.</summary>
         void ClearCache(string cacheId);
 

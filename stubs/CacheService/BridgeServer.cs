@@ -126,6 +126,11 @@ namespace CacheServiceStub
             }
         }
 
+        public Hashtable GetSnmpPorts()
+        {
+            return _cacheServer.Snmp.BridgePorts();
+        }
+
         /// <summary>The active node is the one the bridge's configuration names.</summary>
         public bool IsActiveNode(string bridgeId)
         {

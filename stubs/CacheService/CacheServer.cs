@@ -48,6 +48,9 @@ namespace CacheServiceStub
         private string _localCacheIP;
         private string _source;
 
+        /// <summary>The SNMP agents of the running caches and bridges; set as the service starts.</summary>
+        internal SnmpAgent Snmp { get; set; }
+
         public CacheServer(string bindAddress, int port, int shutdownTimeout, string dataFolder)
         {
             _bindAddress = bindAddress;
@@ -186,6 +189,16 @@ namespace CacheServiceStub
                         ids.Add(_caches[cache.Key].CacheSettings.Name);
                 }
                 return ids;
+            }
+        }
+
+        /// <summary>The items of a running cache, for whoever reports on them; null when it does not run.</summary>
+        internal Cache RunningItems(string cacheId)
+        {
+            lock (_sync)
+            {
+                RunningCache cache;
+                return cacheId != null && _running.TryGetValue(cacheId, out cache) && cache.Started ? cache.Items : null;
             }
         }
 
@@ -450,6 +463,11 @@ namespace CacheServiceStub
                 if (isThisNode) localNode = member;
             }
             return new ClusterCacheStatistics(name, topology, localNode, members);
+        }
+
+        public Hashtable GetSnmpPorts()
+        {
+            return Snmp.CachePorts();
         }
 
         /// <summary>The cache's items start afresh: a new, empty store is published in place of the old.</summary>

@@ -2,7 +2,8 @@
 // manage) and for the bridge service beside it. It publishes the management interfaces
 // Alachisoft.GardaRia.Management.ICacheServer and IBridgeServer over .NET Remoting at
 // tcp://HOST:PORT/CacheServer and tcp://HOST:BRIDGEPORT/BridgeServer (each running cache's items
-// at tcp://HOST:PORT/Cache/<id>) and keeps its state in a data folder.
+// at tcp://HOST:PORT/Cache/<id>), answers SNMP GETs of the counters of its caches and bridges
+// (SnmpAgent) and keeps its state in a data folder.
 using System;
 using System.Collections;
 using System.IO;
@@ -17,7 +18,7 @@ namespace CacheServiceStub
 {
     /// <summary>
     /// CacheService.exe [--bind 127.0.0.1] [--port 8250] [--bridge-port 8260] [--data DIR]
-    /// [--shutdown-timeout 180]
+    /// [--shutdown-timeout 180] [--snmp-port 8300]
     /// </summary>
     internal static class Program
     {
@@ -28,6 +29,7 @@ namespace CacheServiceStub
             int bridgePort = BridgeConfigurationManager.GardaRiaTcpPort;
             string data = null;
             int shutdownTimeout = 180;
+            int snmpPort = 8300;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -37,6 +39,7 @@ namespace CacheServiceStub
                     case "--bridge-port": bridgePort = int.Parse(args[i + 1]); break;
                     case "--data": data = args[i + 1]; break;
                     case "--shutdown-timeout": shutdownTimeout = int.Parse(args[i + 1]); break;
+                    case "--snmp-port": snmpPort = int.Parse(args[i + 1]); break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return;
                 }
             }
@@ -45,8 +48,10 @@ namespace CacheServiceStub
             Directory.CreateDirectory(data);
 
             CacheServer cacheServer = new CacheServer(bind, port, shutdownTimeout, data);
+            BridgeServer bridgeServer = new BridgeServer(bind, bridgePort, shutdownTimeout, data, cacheServer);
+            cacheServer.Snmp = new SnmpAgent(bind, snmpPort, cacheServer, bridgeServer);
             Listen(bind, port, "CacheServer", cacheServer);
-            Listen(bind, bridgePort, "BridgeServer", new BridgeServer(bind, bridgePort, shutdownTimeout, data, cacheServer));
+            Listen(bind, bridgePort, "BridgeServer", bridgeServer);
             Console.WriteLine("CacheService listening on tcp://{0}:{1}/CacheServer and tcp://{0}:{2}/BridgeServer, data in {3}", bind, port, bridgePort, data);
             new ManualResetEvent(false).WaitOne();
         }

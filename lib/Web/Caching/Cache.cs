@@ -11,6 +11,8 @@ namespace Alachisoft.GardaRia.Web.Caching
     public class Cache : MarshalByRefObject
     {
         private readonly Hashtable _items = new Hashtable();
+        private long _additions;
+        private long _removals;
 
         /// <summary>
         /// Where the cache service publishes the items of the cache <paramref name="cacheId"/>.
@@ -36,13 +38,30 @@ namespace Alachisoft.GardaRia.Web.Caching
                 if (_items.ContainsKey(key))
                     throw new ArgumentException("An item with the key '" + key + "' is already in the cache.");
                 _items.Add(key, value);
+                _additions++;
             }
         }
 
         /// <summary>Removes the item with the key, if there is one.</summary>
         public void Remove(string key)
         {
-            lock (_items) _items.Remove(key);
+            lock (_items)
+            {
+                _items.Remove(key);
+                _removals++;
+            }
+        }
+
+        /// <summary>How many items have been added, for the cache service's counters.</summary>
+        public long Additions
+        {
+            get { lock (_items) return _additions; }
+        }
+
+        /// <summary>How many removals have been asked, for the cache service's counters.</summary>
+        public long Removals
+        {
+            get { lock (_items) return _removals; }
         }
 
         /// <summary>The items live as long as the cache service publishes them.</summary>
