@@ -802,7 +802,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     AppManager.Document.UpdateClientNodeStatus(clusterId, client, ClientNodeStatus.Busy);
 
                     _gardariaExplorerView.GardariaExplorer.RefreshClientNode(client, AppManager.FindCluster(clusterId));
-                    this.SetStatusBarText("Ready");
+                    SetStatusBarText("Ready");
                     this._isDirty = true;
                 }
 
@@ -821,7 +821,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                         AppManager.Document.UpdateClientNodeStatus(clusterId, cNode, ClientNodeStatus.Busy);
 
                         _gardariaExplorerView.GardariaExplorer.RefreshClientNode(cNode, AppManager.FindCluster(clusterId));
-                        this.SetStatusBarText("Ready");
+                        SetStatusBarText("Ready");
                         this._isDirty = true;
                     }
                 }

@@ -311,8 +311,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
-        /// This overload mirrors the MonitorWindow version below for MonitorWindowGardaRia. Keep the
-        /// two in step so Tag values match those that ViewExists looks for.
+        /// Initializes the statistics window for bridge nodes.
         /// </summary>
         private void InitializeBridgeStatisticsWindow(MonitorWindowGardaRia mw, TreeNode selected)
         {
@@ -352,53 +351,6 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 {
                     bridge = AppManager.GetBridgeConfiguration(bridgeId);
                     // Only running bridge nodes are monitored, as reported by AppManager.
-                    mw.MonitorNodes = AppManager.GetBridgeRunningNodes(bridgeId);
-                    mw.Tag = bridgeId + "-Statistics";
-                    mw.Text = bridgeId;
-                    mw.SetTitle("Bridge Performance Test Bed");
-                }
-                catch (Exception ex)
-                { }
-                finally
-                { }
-            }
-        }
-        /// <summary>
-        /// Initializes the statistics window for bridge nodes.
-        /// </summary>
-        private void InitializeBridgeStatisticsWindow(MonitorWindow mw, TreeNode selected)
-        {
-            ArrayList nodes = null;
-            TreeNode parent = selected.Parent;
-            if (TreeViewHelper.VerifyTag(selected, GardaRiaExplorerControl.NodeType.BRIDGE_NODE))
-            {
-                BridgeConfiguration bridge = null;
-                string nodeName = TreeViewHelper.GetNodeName(selected);
-                string bridgeId = TreeViewHelper.GetBridgeid(selected);
-                try
-                {
-                    bridge = AppManager.GetBridgeConfiguration(bridgeId);
-                    nodes = new ArrayList(1);
-                    nodes.Add(nodeName);
-                    mw.MonitorNodes = nodes;
-                    mw.Tag = bridgeId + "-" + nodeName + "-Statistics";
-                    mw.Text = bridgeId + "@" + nodeName;
-                    mw.SetTitle("Bridge Performance Test Bed");
-                }
-                catch (Exception ex)
-                { }
-                finally
-                { }
-            }
-
-            if (TreeViewHelper.VerifyTag(selected, GardaRiaExplorerControl.NodeType.BRIDGE))
-            {
-                BridgeConfiguration bridge = null;
-                string nodeId = TreeViewHelper.GetNodeName(selected);
-                string bridgeId = TreeViewHelper.GetBridgeid(selected);
-                try
-                {
-                    bridge = AppManager.GetBridgeConfiguration(bridgeId);
                     mw.MonitorNodes = AppManager.GetBridgeRunningNodes(bridgeId);
                     mw.Tag = bridgeId + "-Statistics";
                     mw.Text = bridgeId;

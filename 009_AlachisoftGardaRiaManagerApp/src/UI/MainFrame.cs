@@ -34,7 +34,6 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         const string statisticsTitle = "Cache Statistics";
         const string serviceName = "TayzGridSvc";
         const string bridgeServiceName = "TGBridgeSvc";
-        internal delegate void CacheStatusModified(object sender, GardaRia.ManagerApp.UI.Controls.CacheConfigurationEventArg e);
 
         /// <summary>
         /// Handlers are held in the private _cacheStatusModified field, so only this class can
