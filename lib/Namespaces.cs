@@ -4,7 +4,6 @@
 namespace Alachisoft.GardaRia.Common.DataStructures { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Common.FeatureUsageReport { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Common.Management { internal static class NamespaceDoc { } }
-namespace Alachisoft.GardaRia.Common.Monitoring { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Common.Parser { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Common.Resources { internal static class NamespaceDoc { } }
 namespace Alachisoft.GardaRia.Common.Security { internal static class NamespaceDoc { } }

@@ -97,6 +97,7 @@ namespace DockDotNET
 				form.HostContainer.RemovePanel(form.Panel);
 			}
 			form.Docked(host, dockStyle);
+			form.Show();
 			if (host.Holds(form.Panel))
 			{
 				host.SetActivePanel = form.Panel;
@@ -109,7 +110,6 @@ namespace DockDotNET
 			{
 				_listDocument.Add(form.Panel);
 			}
-			form.Show();
 		}
 
 		/// <summary>

@@ -1,0 +1,30 @@
+using System;
+using Alachisoft.GardaRia.Common.Configuration;
+
+namespace Alachisoft.NCMonitor.Components.DOM.Preferences
+{
+    /// <summary>
+    /// Which event log entries of the cluster's nodes the monitor shows: those of the sources
+    /// listed, the newest LogLimit of them.
+    /// </summary>
+    [Serializable]
+    public class SystemAlertOptionsConfig
+    {
+        private int _logLimit = 100;
+        private SystemAlertSourceConfig[] _sources;
+
+        [ConfigurationAttribute("log-limit")]
+        public int LogLimit
+        {
+            get { return _logLimit; }
+            set { _logLimit = value; }
+        }
+
+        [ConfigurationSection("source")]
+        public SystemAlertSourceConfig[] Sources
+        {
+            get { return _sources; }
+            set { _sources = value; }
+        }
+    }
+}
