@@ -31,7 +31,7 @@ namespace Tests
                 server.StartCache("mycache", "", NoUser, NoUser, false);
                 StatusInfo status = server.GetCacheStatus("mycache", "");
                 Assert.Equal(CacheStatus.Running, status.Status);
-                Assert.Equal(1, status.ConfigID);
+                Assert.Equal(0, status.ConfigID);
                 Cache cache = (Cache)Activator.GetObject(typeof(Cache), "tcp://127.0.0.1:" + port + "/" + Cache.ObjectUri("mycache"));
                 cache.Add("key", new byte[] { 1 });
                 Assert.Equal(1, cache.Count);
@@ -41,7 +41,7 @@ namespace Tests
                 remote.RequestTimedout = 5000;
                 remote.StopCache("mycache", "", NoUser, NoUser, true);
                 Assert.Equal(5000, remote.RequestTimedout);
-                Assert.Equal(CacheStatus.Stopped, server.GetCacheStatus("mycache", "").Status);
+                Assert.Equal(CacheStatus.Registered, server.GetCacheStatus("mycache", "").Status);
                 Assert.Throws<RemotingException>(() => cache.Count);
             }
         }
@@ -62,7 +62,7 @@ namespace Tests
                 Alachisoft.GardaRia.Config.NewDom.CacheServerConfig stored = server.GetNewConfiguration("mycache");
                 Assert.Equal("lfu", stored.CacheSettings.EvictionPolicy.Policy);
                 Assert.Equal(2, stored.CacheDeployment.Servers.NodesList.Length);
-                Assert.Equal(1, stored.CacheSettings.ConfigID);
+                Assert.Equal(0, stored.CacheSettings.ConfigID);
                 Assert.Equal(7900, server.GetMaxPort());
             }
         }

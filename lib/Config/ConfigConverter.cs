@@ -11,7 +11,8 @@ namespace Alachisoft.GardaRia.Config
     /// the one side and the cluster's nodes on the other. What is not configuration (whether the
     /// cache runs, is registered or expired, the status of each node) is left to the caller: a
     /// converted cache is not running and each of its nodes has a new <see cref="StatusInfo"/>.
-    /// The result shares nothing with what it was made from.
+    /// The result shares nothing with what it was made from. A cache whose server keeps no eviction
+    /// policy or cleanup gets empty ones in the manager's form, where every cache has them.
     /// </summary>
     public static class ConfigConverter
     {
@@ -56,8 +57,8 @@ namespace Alachisoft.GardaRia.Config
                 dom.ClientNodes = deployment.ClientNodes;
             dom.ReplicationStrategy = settings.ReplicationStrategy;
             dom.Storage = settings.Storage;
-            dom.EvictionPolicy = settings.EvictionPolicy;
-            dom.Cleanup = settings.Cleanup;
+            dom.EvictionPolicy = settings.EvictionPolicy ?? new Dom.EvictionPolicy();
+            dom.Cleanup = settings.Cleanup ?? new Dom.Cleanup();
             if (settings.PerfCounters != null) dom.PerfCounters = settings.PerfCounters;
             if (settings.Compression != null) dom.Compression = settings.Compression;
             if (settings.Log != null) dom.Log = settings.Log;

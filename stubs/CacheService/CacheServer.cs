@@ -44,6 +44,7 @@ namespace CacheServiceStub
         private readonly string _dataFolder;
         private readonly Dictionary<string, CacheServerConfig> _caches = new Dictionary<string, CacheServerConfig>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, RunningCache> _running = new Dictionary<string, RunningCache>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _clearing = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private NodeSecurity _security = new NodeSecurity();
         private string _localCacheIP;
         private string _source;
@@ -278,10 +279,11 @@ namespace CacheServiceStub
         }
 
         /// <summary>
-        /// Each registration raises the configuration's id above the one registered, unless the
-        /// registrant already did.
+        /// A tool's registration raises the configuration's id above the one registered, unless the
+        /// tool already did, so the manager sees the server's copy as newer than its own. The
+        /// manager's registration keeps the id of the manager's copy (<paramref name="keepId"/>).
         /// </summary>
-        private bool Register(string cacheId, CacheServerConfig config, bool overwrite, byte[] userId, byte[] password)
+        private bool Register(string cacheId, CacheServerConfig config, bool overwrite, bool keepId, byte[] userId, byte[] password)
         {
             CheckRights(userId, password);
             lock (_sync)
@@ -291,7 +293,8 @@ namespace CacheServiceStub
                     return false;
                 double configId = registered != null ? registered.CacheSettings.ConfigID : 0;
                 config.CacheSettings.Name = cacheId;
-                config.CacheSettings.ConfigID = Math.Max(config.CacheSettings.ConfigID, configId + 1);
+                if (!keepId)
+                    config.CacheSettings.ConfigID = Math.Max(config.CacheSettings.ConfigID, configId + 1);
                 _caches[cacheId] = config;
                 SaveCaches();
                 return true;
@@ -303,7 +306,7 @@ namespace CacheServiceStub
             CheckRights(userId, password);
             if (IsCacheRegistered(cacheId) && !overwrite)
                 throw new ManagementException("Cache '" + cacheId + "' is already registered on " + _bindAddress + ".");
-            return Register(cacheId, config, overwrite, userId, password);
+            return Register(cacheId, config, overwrite, false, userId, password);
         }
 
         /// <summary>
@@ -318,7 +321,7 @@ namespace CacheServiceStub
                 lock (_sync)
                     newDom.CacheDeployment.Servers.NodesList = new[] { new ServerNode((_localCacheIP != null ? Nodes.AddressOf(_localCacheIP) : null) ?? _bindAddress, false) };
             }
-            return Register(cacheId, newDom, overwrite, userId, password);
+            return Register(cacheId, newDom, overwrite, true, userId, password);
         }
 
         public bool RegisterCache(string cacheId, Alachisoft.GardaRia.Config.Dom.CacheServerConfig config, string partId, bool overwrite, byte[] userId, byte[] password, bool isHotApply, bool isLocalNode)
@@ -381,13 +384,17 @@ namespace CacheServiceStub
             }
         }
 
+        /// <summary>
+        /// Completes a two-phase start; a cache the manager started in one phase is already
+        /// complete and stays so.
+        /// </summary>
         public void StartCachePhase2(string cacheId)
         {
             lock (_sync)
             {
                 string name = Registered(cacheId).CacheSettings.Name;
                 RunningCache cache;
-                if (!_running.TryGetValue(name, out cache) || cache.Started)
+                if (!_running.TryGetValue(name, out cache))
                     throw new ManagementException("Cache '" + name + "' is not starting on " + _bindAddress + ".");
                 cache.Started = true;
             }
@@ -401,6 +408,7 @@ namespace CacheServiceStub
         }
 
         /// <summary>
+        /// A cache not registered here is Stopped, a registered one that does not run Registered.
         /// A running clustered cache is coordinated by the first of its nodes that runs it; this
         /// asks the nodes before this one, outside the lock, as they may be asking this one.
         /// </summary>
@@ -412,8 +420,8 @@ namespace CacheServiceStub
             {
                 RunningCache cache = null;
                 if (cacheId == null || !_caches.TryGetValue(cacheId, out config))
-                    return new StatusInfo(CacheStatus.Unavailable);
-                status = new StatusInfo(!_running.TryGetValue(cacheId, out cache) ? CacheStatus.Stopped
+                    return new StatusInfo(CacheStatus.Stopped);
+                status = new StatusInfo(!_running.TryGetValue(cacheId, out cache) ? CacheStatus.Registered
                     : cache.Started ? CacheStatus.Running : CacheStatus.Starting);
                 status.ConfigID = config.CacheSettings.ConfigID;
             }
@@ -470,17 +478,38 @@ namespace CacheServiceStub
             return Snmp.CachePorts();
         }
 
-        /// <summary>The cache's items start afresh: a new, empty store is published in place of the old.</summary>
+        /// <summary>
+        /// The cache's items start afresh: a new, empty store is published in place of the old. A
+        /// clustered cache is cleared on every node: the other nodes that run it are asked in turn
+        /// (outside the lock); one asked back while its own clear is under way has nothing left to do.
+        /// </summary>
         public void ClearCache(string cacheId)
         {
+            CacheServerConfig config;
+            string name;
             lock (_sync)
             {
-                string name = Registered(cacheId).CacheSettings.Name;
+                config = Registered(cacheId);
+                name = config.CacheSettings.Name;
+                if (_clearing.Contains(name)) return;
                 RunningCache cache;
                 if (!_running.TryGetValue(name, out cache) || !cache.Started)
                     throw new ManagementException("Cache '" + name + "' is not running on " + _bindAddress + ".");
                 Unpublish(name);
                 Publish(name, true);
+                _clearing.Add(name);
+            }
+            try
+            {
+                foreach (ServerNode node in IsClustered(config) ? ServerNodes(config) : new ServerNode[0])
+                {
+                    if (!Nodes.IsThisNode(node.IP, _bindAddress) && Nodes.RunsCache(node.IP, _port, name))
+                        Nodes.ClearCache(node.IP, _port, name);
+                }
+            }
+            finally
+            {
+                lock (_sync) _clearing.Remove(name);
             }
         }
 

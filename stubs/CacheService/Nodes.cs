@@ -1,6 +1,6 @@
 // Part of the stand-in for the GardaRia cache service: how the service knows its own node among
 // the nodes a configuration names, and asks the other nodes (instances of the service on other
-// loopback addresses, on the same port) about a cache.
+// loopback addresses, on the same port) about a cache, and clears it there.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -50,9 +50,7 @@ namespace CacheServiceStub
         {
             try
             {
-                GardaRiaRPCService service = new GardaRiaRPCService(node);
-                service.Port = port;
-                using (ICacheServer peer = service.GetCacheServer(PeerTimeout))
+                using (ICacheServer peer = Peer(node, port))
                 {
                     return peer.IsRunning(cacheId);
                 }
@@ -61,6 +59,22 @@ namespace CacheServiceStub
             {
                 return false;
             }
+        }
+
+        /// <summary>Clears the cache on the service of another node at the given port.</summary>
+        public static void ClearCache(string node, int port, string cacheId)
+        {
+            using (ICacheServer peer = Peer(node, port))
+            {
+                peer.ClearCache(cacheId);
+            }
+        }
+
+        private static ICacheServer Peer(string node, int port)
+        {
+            GardaRiaRPCService service = new GardaRiaRPCService(node);
+            service.Port = port;
+            return service.GetCacheServer(PeerTimeout);
         }
     }
 }

@@ -119,8 +119,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
 
         /// <summary>
         /// Opens a project file: the caches, client nodes and bridges it names are read with their
-        /// status from the servers, and the explorer shows the clustered caches. On failure the user
-        /// is told why and false comes back.
+        /// status from the servers, and the explorer shows them. On failure the user is told why and
+        /// false comes back.
         /// </summary>
         private bool LoadDocument(string fileName)
         {
@@ -132,10 +132,6 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
 
                     Hashtable errors = AppManager.RefreshAll();
                     AppManager.RefreshClientNodes();
-                    // RefreshBridge may store a bridge's configuration again, so the ids are
-                    // copied before any is refreshed.
-                    foreach (string bridgeId in new ArrayList(AppManager.Document.BridgesMap.Keys))
-                        AppManager.RefreshBridge(bridgeId);
 
                     _gardariaExplorerView.GardariaExplorer.Nodes.Clear();
                     Hashtable clusterErrors = errors["clusters"] as Hashtable;
@@ -147,6 +143,11 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                         RefreshGardaRiaExplorer(clusterId, failedNodes, true);
                         RefreshGardaRiaExplorer(clusterId, null, false);
                     }
+                    _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(errors["caches"] as Hashtable);
+                    // RefreshBridge may store a bridge's configuration again, so the ids are
+                    // copied before any is refreshed.
+                    foreach (string bridgeId in new ArrayList(AppManager.Document.BridgesMap.Keys))
+                        RefreshBridge(bridgeId);
                 }
 
                 _isNewProject = false;
@@ -418,53 +419,15 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
-        /// Lists again the processes that run the selected clustered cache in-process: below the
-        /// selected group one node per server node of the cluster, and below that one node per
-        /// process ("address:port") the node's performance counters name. A server node without
-        /// such a process shows why as its tip.
+        /// Lists again the processes that run the selected cache in-process, below the selected
+        /// "InProc Instances" group of a clustered cache, its client cache or a cache.
         /// </summary>
         private void RefreshInprocCaches()
         {
             TreeNode selected = _gardariaExplorerView.GardariaExplorer.SelectedNode;
-            string clusterId = TreeViewHelper.GetNodeName(selected.Parent);
-            CacheServerConfig settings = AppManager.FindCluster(clusterId);
-
             using (new BusyCursor())
             {
-                selected.Nodes.Clear();
-                foreach (NodeIdentity identity in settings.Cluster.NodeIdentities)
-                {
-                    TreeNode machine = new TreeNode(identity.NodeName);
-                    machine.Tag = new GardaRiaExplorerControl.NodeTag(GardaRiaExplorerControl.NodeType.CLUSTER_RUNNING_INPROCS, identity.NodeName, settings.RuntimeContext);
-                    TreeViewHelper.SetNodeIcon(machine, "inProcInstances");
-                    selected.Nodes.Add(machine);
-                    try
-                    {
-                        Hashtable caches = AppManager.BuildInProcCacheList(identity.NodeName);
-                        Hashtable instances = null;
-                        foreach (DictionaryEntry entry in caches)
-                        {
-                            if (string.Compare(Convert.ToString(entry.Key), clusterId, true) == 0)
-                                instances = entry.Value as Hashtable;
-                        }
-                        if (instances == null)
-                        {
-                            _gardariaExplorerView.GardariaExplorer.SetNodeToolTip(machine, caches.Contains("error_tip") ? caches["error_tip"].ToString() : "No inproc instance running");
-                            continue;
-                        }
-                        foreach (object instance in instances.Values)
-                        {
-                            TreeNode process = new TreeNode(instance.ToString());
-                            process.Tag = new GardaRiaExplorerControl.NodeTag(GardaRiaExplorerControl.NodeType.CLUSTER_INPROC_USER_ID, instance.ToString(), settings.RuntimeContext);
-                            machine.Nodes.Add(process);
-                        }
-                    }
-                    catch (Exception e)
-                    {
-                        _gardariaExplorerView.GardariaExplorer.SetNodeToolTip(machine, e.Message);
-                        ErrorLogger.WriteToLog(e);
-                    }
-                }
+                _gardariaExplorerView.GardariaExplorer.RefreshInprocCaches(selected);
                 selected.Expand();
             }
         }
@@ -539,11 +502,14 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     AppManager.CreateLocalCache(node, cache, this);
                     AppManager.AddLocalCache(node, cache, false, cache.RuntimeContext);
                     _isDirty = true;
+                    _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
+                    SelectNode(cache.Name, node);
 
                     if (wizard._bStartCache)
                     {
                         SetStatusBarText("Starting cache " + cache.Name + " on " + node);
                         AppManager.StartCache(cache.Name, node, cache.RuntimeContext, this);
+                        _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
                     }
                 }
             }
@@ -1102,24 +1068,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 Hashtable status = AppManager.RefreshBridge(bridgeId);
                 bool running = AppManager.Document.GetBridgeStatus(bridgeId) == CacheStatus.Running;
 
-                TreeNode root = _gardariaExplorerView.GardariaExplorer.RootNode;
-                TreeNode[] bridges = root != null ? TreeViewHelper.FindNodes(root.Nodes, GardaRiaExplorerControl.NodeType.BRIDGES) : null;
-                TreeNode bridgeNode = bridges != null ? TreeViewHelper.FindNode(bridges[0].Nodes, bridgeId) : null;
-                if (bridgeNode != null && status != null)
-                {
-                    TreeViewHelper.SetNodeIcon(bridgeNode, "bridge", running ? BridgeServiceBase.CacheStatus.Running : BridgeServiceBase.CacheStatus.Stopped, false);
-                    TreeNode[] groups = TreeViewHelper.FindNodes(bridgeNode.Nodes, GardaRiaExplorerControl.NodeType.BRIDGE_SERVER_NODES);
-                    if (groups != null)
-                    {
-                        foreach (TreeNode node in groups[0].Nodes)
-                        {
-                            BridgeServiceBase.StatusInfo info = status[TreeViewHelper.GetNodeName(node)] as BridgeServiceBase.StatusInfo;
-                            if (info == null) continue;
-                            TreeViewHelper.SetNodeIcon(node, "bridge-node", info);
-                            _gardariaExplorerView.GardariaExplorer.SetNodeToolTip(node, TreeViewHelper.GetStatusTip(info, ""));
-                        }
-                    }
-                }
+                _gardariaExplorerView.GardariaExplorer.RefreshBridge(bridgeId, status);
                 RefreshView(bridgeId, running);
             }
             SetStatusBarText("Ready");

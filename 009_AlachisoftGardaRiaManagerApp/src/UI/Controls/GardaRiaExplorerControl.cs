@@ -6,6 +6,9 @@ using System.Windows.Forms;
 using Alachisoft.GardaRia.Common;
 using Alachisoft.GardaRia.Common.Enum;
 using Alachisoft.GardaRia.Config.Dom;
+using Alachisoft.GardaRia.Bridging.Configuration;
+using Alachisoft.GardaRia.Management;
+using Alachisoft.GardaRia.ManagerApp.Data;
 using Alachisoft.GardaRia.ManagerApp.Utility;
 using UnixServiceController;
 
@@ -21,13 +24,21 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
     ///     CLUSTER (cache name)
     ///       SERVER_NODES "Server Nodes"
     ///         CLUSTER_NODE (server node)
+    ///       CLUSTER_INPROC_CACHES "InProc Instances" (an in-process cache)
+    ///         CLUSTER_RUNNING_INPROCS (server node)
+    ///           CLUSTER_INPROC_USER_ID (process, "address:port")
     ///       CLIENT_NODES "Client Nodes"
     ///         CLIENT_NODE (client node)
     ///       CLIENT_CACHE_ROOT "Client Caches"
     ///         CLIENT_CACHE (client cache name)
+    ///       INPROC_CLIENT_CACHES "InProc Instances" (an in-process client cache)
+    ///         CLUSTER_RUNNING_INPROCS (client node)
+    ///           CLIENTCACHE_INPROC_USER_ID (process)
     ///   CACHES "Caches"
     ///     CACHE_NODE (node)
-    ///       LOCAL_CACHE (cache name)
+    ///       LOCAL_CACHE (cache name; client caches too)
+    ///         INPROC_CACHES "InProc Instances" (an in-process cache)
+    ///           INPROC_USER_ID (process)
     ///   BRIDGES "Bridges"
     ///     BRIDGE (bridge id)
     ///       BRIDGE_CACHES "Bridge Caches"
@@ -35,7 +46,9 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
     ///       BRIDGE_SERVER_NODES "Bridge Nodes"
     ///         BRIDGE_NODE (bridge node)
     /// </code>
-    /// A group node's tag is named as its text.
+    /// A node's text is the name its tag holds. A group node's tag is named as its text, except
+    /// the "InProc Instances" groups, whose tag names the cache they list the processes of (the
+    /// statistics of a process read the cache from there).
     /// </summary>
     internal class GardaRiaExplorerControl : TreeView
     {
@@ -136,6 +149,9 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
         private const string SERVER_NODES_TEXT = "Server Nodes";
         private const string CLIENT_NODES_TEXT = "Client Nodes";
         private const string CLIENT_CACHES_TEXT = "Client Caches";
+        private const string INPROC_TEXT = "InProc Instances";
+        private const string BRIDGE_CACHES_TEXT = "Bridge Caches";
+        private const string BRIDGE_NODES_TEXT = "Bridge Nodes";
 
         private System.ComponentModel.IContainer components;
         private ImageList _imageList;
@@ -225,6 +241,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
                         SetNodeToolTip(node, TreeViewHelper.GetStatusTip(entry.Value, FailureOf(failedNodes, entry.Key, name)));
                     }
                     RemoveOthers(group.Nodes, names);
+
+                    ShowInprocGroup(cluster, NodeType.CLUSTER_INPROC_CACHES, settings.Name, settings.RuntimeContext, settings.InProc);
                 }
                 else
                 {
@@ -257,6 +275,13 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
                         TreeViewHelper.SetNodeIcon(cache, "client-cache");
                     }
                     RemoveOthers(cacheGroup.Nodes, caches);
+
+                    // The client cache is kept on each client node; its settings there tell
+                    // whether it runs in-process.
+                    CacheServerConfig clientCache = null;
+                    if (caches.Count > 0 && settings.ClientNodes.Nodes != null)
+                        clientCache = AppManager.FindAnyLocalCache(caches[0], settings.ClientNodes.Nodes, settings.RuntimeContext);
+                    ShowInprocGroup(cluster, NodeType.INPROC_CLIENT_CACHES, caches.Count > 0 ? caches[0] : "", settings.RuntimeContext, clientCache != null && clientCache.InProc);
                 }
             }
             finally
@@ -283,6 +308,190 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
             TreeNode group = FindOrAdd(cluster.Nodes, NodeType.CLIENT_NODES, CLIENT_NODES_TEXT, settings.RuntimeContext);
             TreeViewHelper.SetNodeIcon(group, "clientnodes");
             ShowClientNode(group, current);
+        }
+
+        /// <summary>
+        /// Brings the "Caches" branch in line with the project's caches: one node per server node
+        /// (and runtime context) the project keeps caches of, and below it one node per cache,
+        /// client caches too, with the icon of its state. A cache listed in
+        /// <paramref name="failedCaches"/> (keyed by the node's LocalNodeConfig, valued by a table
+        /// of cache name to error message, as AppManager.RefreshAllCaches gives it) shows the error
+        /// as its tip; other tips are left as they are. The root is made if it is missing; nodes
+        /// and caches the project no longer holds are removed, other nodes are kept with what hangs
+        /// below them.
+        /// </summary>
+        public void RefreshLocalCaches(Hashtable failedCaches)
+        {
+            BeginUpdate();
+            try
+            {
+                TreeNode group = FindOrAdd(FindOrAddRoot().Nodes, NodeType.CACHES, CACHES_TEXT, RtContextValue.GARDARIA);
+                List<TreeNode> shown = new List<TreeNode>();
+
+                foreach (KeyValuePair<LocalNodeConfig, Dictionary<string, CacheServerConfig>> entry in AppManager.LocalCacheNodes)
+                {
+                    // The same node may keep caches under each runtime context, each its own node.
+                    TreeNode node = TreeViewHelper.FindNode(group.Nodes, entry.Key.IpAddress, entry.Key.RuntimeContext);
+                    if (node == null)
+                    {
+                        node = NewNode(NodeType.CACHE_NODE, entry.Key.IpAddress, entry.Key.RuntimeContext);
+                        group.Nodes.Add(node);
+                    }
+                    TreeViewHelper.SetNodeIcon(node, "node");
+                    shown.Add(node);
+
+                    Hashtable failures = failedCaches != null ? failedCaches[entry.Key] as Hashtable : null;
+                    List<string> names = new List<string>();
+                    foreach (CacheServerConfig cache in entry.Value.Values)
+                    {
+                        names.Add(cache.Name);
+                        // The cache is found again by its node's runtime context, which the
+                        // project keys it by.
+                        TreeNode cacheNode = FindOrAdd(node.Nodes, NodeType.LOCAL_CACHE, cache.Name, entry.Key.RuntimeContext);
+                        TreeViewHelper.SetNodeIcon(cacheNode, "local-cache", cache.IsRunning ? CacheStatus.Running : CacheStatus.Stopped);
+                        string failure = FailureOf(failures, null, cache.Name);
+                        if (failure != "")
+                            SetNodeToolTip(cacheNode, failure);
+                        ShowInprocGroup(cacheNode, NodeType.INPROC_CACHES, cache.Name, entry.Key.RuntimeContext, cache.InProc);
+                    }
+                    RemoveOthers(node.Nodes, names);
+                }
+
+                for (int i = group.Nodes.Count - 1; i >= 0; i--)
+                {
+                    if (!shown.Contains(group.Nodes[i]))
+                        group.Nodes.RemoveAt(i);
+                }
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Brings a bridge's branch in line with the project: the bridge with the icon of its
+        /// topology and state, its caches with the icon of their cluster's topology and their role
+        /// (master, connected or not), and its nodes with their status. A node listed in
+        /// <paramref name="status"/> (keyed by node name, valued by the status AppManager.RefreshBridge
+        /// read) shows that status as its icon and tip; any other node the status the project last
+        /// read. The root is made if it is missing; a bridge the project no longer holds is removed.
+        /// </summary>
+        public void RefreshBridge(string bridgeId, Hashtable status)
+        {
+            BeginUpdate();
+            try
+            {
+                TreeNode bridges = FindOrAdd(FindOrAddRoot().Nodes, NodeType.BRIDGES, BRIDGES_TEXT, RtContextValue.GARDARIA);
+                BridgeConfiguration config = AppManager.GetBridgeConfiguration(bridgeId);
+                if (config == null)
+                {
+                    TreeNode removed = TreeViewHelper.FindNode(bridges.Nodes, bridgeId);
+                    if (removed != null) removed.Remove();
+                    return;
+                }
+
+                RtContextValue context = config.RuntimeContext;
+                // A bridge runs while any of its nodes runs, as last read.
+                CacheStatus state = AppManager.Document.GetBridgeStatus(bridgeId) == CacheStatus.Running ? CacheStatus.Running : CacheStatus.Stopped;
+                TreeNode bridge = FindOrAdd(bridges.Nodes, NodeType.BRIDGE, bridgeId, context);
+                TreeViewHelper.SetNodeIcon(bridge, config.Topology, state);
+
+                // The caches come first: TreeViewHelper.GetBridgeNodeId takes the nodes from the
+                // bridge's second group.
+                TreeNode cacheGroup = FindOrAdd(bridge.Nodes, NodeType.BRIDGE_CACHES, BRIDGE_CACHES_TEXT, context);
+                TreeViewHelper.SetNodeIcon(cacheGroup, "clusters");
+                List<string> names = new List<string>();
+                if (config.TargetCacheConfigList != null)
+                {
+                    foreach (TargetCacheCofiguration target in config.TargetCacheConfigList)
+                    {
+                        names.Add(target.CacheID);
+                        TreeNode cache = FindOrAdd(cacheGroup.Nodes, NodeType.BRIDGE_CACHE_NODE, target.CacheID, context);
+                        if (AppManager.ClusterMap.ContainsKey(target.CacheID.ToLower()))
+                        {
+                            string role = !target.IsConnected ? "-disconnected" : target.IsMaster ? "-master" : "-active";
+                            TreeViewHelper.SetNodeIcon(cache, AppManager.FindCluster(target.CacheID).Cluster.Topology.ToLower() + role + "-bridge-cache");
+                        }
+                    }
+                }
+                RemoveOthers(cacheGroup.Nodes, names);
+
+                TreeNode nodeGroup = FindOrAdd(bridge.Nodes, NodeType.BRIDGE_SERVER_NODES, BRIDGE_NODES_TEXT, context);
+                TreeViewHelper.SetNodeIcon(nodeGroup, "nodes", state);
+                names = new List<string>();
+                foreach (string name in config.GetBridgeNodeList())
+                {
+                    if (string.IsNullOrEmpty(name)) continue;
+                    names.Add(name);
+                    TreeNode node = TreeViewHelper.FindNode(nodeGroup.Nodes, name);
+                    if (node == null)
+                    {
+                        node = NewNode(NodeType.BRIDGE_NODE, name, context);
+                        ((NodeTag)node.Tag).OSInfo = new NodeOSInfo(OSDetector.DetectOS(name));
+                        nodeGroup.Nodes.Add(node);
+                    }
+                    BridgeServiceBase.StatusInfo info = status != null ? status[name] as BridgeServiceBase.StatusInfo : null;
+                    if (info != null)
+                    {
+                        TreeViewHelper.SetNodeIcon(node, "bridge-node", info);
+                        SetNodeToolTip(node, TreeViewHelper.GetStatusTip(info, ""));
+                    }
+                    else
+                        TreeViewHelper.SetNodeIcon(node, "bridge-node", AppManager.Document.GetBridgeNodeStatus(bridgeId, name));
+                }
+                RemoveOthers(nodeGroup.Nodes, names);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Lists again the processes that run a cache in-process, below one of its "InProc
+        /// Instances" groups: for a clustered cache one node per server node, for its client cache
+        /// one node per client node, each with one node per process ("address:port") that node's
+        /// performance counters name for the cache; for a cache the processes on its node, right
+        /// below the group. A node with no such process shows why as its tip.
+        /// </summary>
+        public void RefreshInprocCaches(TreeNode group)
+        {
+            string cacheId = TreeViewHelper.GetNodeName(group);
+            RtContextValue context = TreeViewHelper.GetNodeContext(group);
+            group.Nodes.Clear();
+
+            if (TreeViewHelper.VerifyTag(group, NodeType.INPROC_CACHES))
+            {
+                ShowInprocInstances(group, TreeViewHelper.GetNodeName(group.Parent.Parent), cacheId, NodeType.INPROC_USER_ID);
+                return;
+            }
+
+            CacheServerConfig settings = AppManager.FindCluster(TreeViewHelper.GetNodeName(group.Parent));
+            List<string> machines = new List<string>();
+            NodeType instanceType = NodeType.CLUSTER_INPROC_USER_ID;
+            if (TreeViewHelper.VerifyTag(group, NodeType.CLUSTER_INPROC_CACHES))
+            {
+                foreach (NodeIdentity identity in settings.Cluster.NodeIdentities)
+                    machines.Add(identity.NodeName);
+            }
+            else
+            {
+                instanceType = NodeType.CLIENTCACHE_INPROC_USER_ID;
+                if (settings.ClientNodes != null)
+                {
+                    foreach (ClientNode client in settings.ClientNodes.NodesList)
+                        machines.Add(client.Name);
+                }
+            }
+
+            foreach (string name in machines)
+            {
+                TreeNode machine = NewNode(NodeType.CLUSTER_RUNNING_INPROCS, name, context);
+                TreeViewHelper.SetNodeIcon(machine, "inProcInstances");
+                group.Nodes.Add(machine);
+                ShowInprocInstances(machine, name, cacheId, instanceType);
+            }
         }
 
         /// <summary>
@@ -373,6 +582,59 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
             TreeViewHelper.SetNodeIcon(node, client.Status);
             SetNodeToolTip(node, client.Status.ToString());
             return node;
+        }
+
+        /// <summary>
+        /// Shows below the node the "InProc Instances" group of the given type, named as the
+        /// cache, while the cache runs in-process; removes it otherwise or when it names another
+        /// cache. A group kept keeps the processes listed below it.
+        /// </summary>
+        private static void ShowInprocGroup(TreeNode parent, NodeType type, string cacheId, RtContextValue context, bool inProc)
+        {
+            TreeNode[] groups = TreeViewHelper.FindNodes(parent.Nodes, type);
+            TreeNode group = groups != null ? groups[0] : null;
+            if (group != null && (!inProc || string.Compare(TreeViewHelper.GetNodeName(group), cacheId, true) != 0))
+            {
+                group.Remove();
+                group = null;
+            }
+            if (inProc && group == null)
+            {
+                group = NewNode(type, cacheId, context);
+                group.Text = INPROC_TEXT;
+                TreeViewHelper.SetNodeIcon(group, "inProcInstances");
+                parent.Nodes.Add(group);
+            }
+        }
+
+        /// <summary>
+        /// Adds below the node one node of the given type per process of the machine that runs
+        /// the cache in-process, or shows as the node's tip why there is none.
+        /// </summary>
+        private void ShowInprocInstances(TreeNode parent, string machine, string cacheId, NodeType type)
+        {
+            try
+            {
+                Hashtable caches = AppManager.BuildInProcCacheList(machine);
+                Hashtable instances = null;
+                foreach (DictionaryEntry entry in caches)
+                {
+                    if (string.Compare(Convert.ToString(entry.Key), cacheId, true) == 0)
+                        instances = entry.Value as Hashtable;
+                }
+                if (instances == null)
+                {
+                    SetNodeToolTip(parent, caches.Contains("error_tip") ? caches["error_tip"].ToString() : "No inproc instance running");
+                    return;
+                }
+                foreach (object instance in instances.Values)
+                    parent.Nodes.Add(NewNode(type, instance.ToString(), TreeViewHelper.GetNodeContext(parent)));
+            }
+            catch (Exception e)
+            {
+                SetNodeToolTip(parent, e.Message);
+                ErrorLogger.WriteToLog(e);
+            }
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -84,6 +83,32 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
 		{
 		}
 
+		/// <summary>
+		/// The pages of a wizard; a page added to it learns the wizard that shows it
+		/// (WizardPageParent), so the page may switch the buttons before it is first shown.
+		/// </summary>
+		public class PageCollection : System.Collections.ObjectModel.Collection<WizardPageBase>
+		{
+			private readonly WizardForm _owner;
+
+			internal PageCollection(WizardForm owner)
+			{
+				_owner = owner;
+			}
+
+			public void AddRange(WizardPageBase[] pages)
+			{
+				foreach (WizardPageBase page in pages)
+					Add(page);
+			}
+
+			protected override void InsertItem(int index, WizardPageBase page)
+			{
+				page.WizardPageParent = _owner;
+				base.InsertItem(index, page);
+			}
+		}
+
 		public delegate void WizardNextEventHandler(object sender, EventNextArgs e);
 		public delegate void WizardCancelEventHandler(object sender, EventWizardCancelArgs e);
 
@@ -114,7 +139,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
 		private System.Windows.Forms.Button _btnFinish;
 		private System.Windows.Forms.Button _btnCancel;
 
-		private List<WizardPageBase> _pages = new List<WizardPageBase>();
+		private PageCollection _pages;
 		/// <summary>
 		/// Position of the current page in _pages; -1 until the first page is shown.
 		/// </summary>
@@ -133,6 +158,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
 
 		public WizardForm()
 		{
+			_pages = new PageCollection(this);
 			// Required for Windows Form Designer support
 			InitializeComponent();
 		}
@@ -307,7 +333,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
 		/// The pages in the order the wizard moves through them.
 		/// </summary>
 		[Browsable(false)]
-		public List<WizardPageBase> Pages
+		public PageCollection Pages
 		{
 			get { return _pages; }
 		}

@@ -61,13 +61,15 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
 		}
 
 		/// <summary>
-		/// Paints the splash screen at once: it is shown before the application's message loop
-		/// runs, so it would otherwise stay blank while the main window is built.
+		/// Paints the splash screen as it is shown: it is shown before the application's message
+		/// loop runs, so it would otherwise stay blank while the main window is built. Painting
+		/// waits for the window to be mapped, so the pending messages are handled here.
 		/// </summary>
-		protected override void OnShown(EventArgs e)
+		protected override void SetVisibleCore(bool value)
 		{
-			base.OnShown(e);
-			Refresh();
+			base.SetVisibleCore(value);
+			if (value)
+				System.Windows.Forms.Application.DoEvents();
 		}
 
 		#region Windows Form Designer generated code

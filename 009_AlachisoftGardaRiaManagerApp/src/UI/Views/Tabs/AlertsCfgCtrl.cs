@@ -644,9 +644,9 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                 }
                 else
                 {
-                    // Setting Lines to null clears the box, so recipients from an earlier
+                    // Setting no lines clears the box, so recipients from an earlier
                     // configuration don't linger.
-                    _txtToRecipients.Lines = null;
+                    _txtToRecipients.Lines = new string[0];
                 }
 
                 if (_settings.AlertsNotifications.AlertsTypes == null)
