@@ -192,10 +192,12 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                         StopClusterNode(true);
                         break;
 
-                    // 1062 refreshes the in-process caches, which RefreshCluster handles.
                     case CommandIDs.ID_CLUSTER_REFRESH:
+                        RefreshClusters();
+                        break;
+
                     case 1062:
-                        RefreshCluster();
+                        RefreshInprocCaches();
                         break;
 
                     // Remove a server node (1023) or a client node (1144).
@@ -824,6 +826,26 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
+        /// Refreshes the selected clustered cache, or each one when the Clustered Caches group is
+        /// selected.
+        /// </summary>
+        private void RefreshClusters()
+        {
+            TreeNode selected = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+            if (!TreeViewHelper.VerifyTag(selected, GardaRiaExplorerControl.NodeType.CLUSTERS))
+            {
+                RefreshCluster();
+                return;
+            }
+            foreach (TreeNode cluster in selected.Nodes)
+            {
+                _gardariaExplorerView.GardariaExplorer.SelectedNode = cluster;
+                RefreshCluster();
+            }
+            _gardariaExplorerView.GardariaExplorer.SelectedNode = selected;
+        }
+
+        /// <summary>
         /// Adds a cache registered on a node to the project, with the status the node reports.
         /// </summary>
         private void AddExistingCache(string node, CacheServerConfig cache)
@@ -836,6 +858,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     AppManager.AddLocalCache(node, cache, false, cache.RuntimeContext);
                     _isDirty = true;
                     AppManager.RefreshCache(cache.Name, node, cache.RuntimeContext);
+                    _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
                 }
             }
             catch (Exception e)
@@ -1124,6 +1147,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 ErrorLogger.WriteToLog(e);
             }
             RefreshGardaRiaExplorer(clusterId, null, false);
+            _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
             _isDirty = true;
         }
 

@@ -49,6 +49,10 @@ namespace Alachisoft.GardaRia.Management.RPC
         public override IMessage Invoke(IMessage message)
         {
             IMethodCallMessage call = (IMethodCallMessage)message;
+            // Disposing releases this client's handle; the server keeps nothing per client, so it
+            // is not asked (a server that is gone would hold a finalizer for the whole timeout).
+            if (call.MethodName == "Dispose" && call.ArgCount == 0)
+                return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
             if (call.MethodName == "get_RequestTimedout")
                 return new ReturnMessage(_requestTimedout, null, 0, call.LogicalCallContext, call);
             if (call.MethodName == "set_RequestTimedout")
