@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AddClientNodeMakesTheNodeAClientOfTheClusterThatKnowsItsServers()
+        public void AddClientNodeMakesTheNodeAClientOfTheClusterThatKnowsItsServersAndRemoveClientNodeUndoesIt()
         {
             using (new CacheServiceHost(Node1, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("clu", "replicated-server", false, Node1))))
             using (CacheServiceHost client = new CacheServiceHost(ClientNode, 8250, CacheServiceHost.Config()))
@@ -170,6 +170,13 @@ namespace Tests
                 string clientConfig = Path.Combine(client.DataFolder, "client.ncconf");
                 manager.WaitFor(() => File.Exists(clientConfig) && File.ReadAllText(clientConfig).Contains(Node1));
                 Assert.Contains("<cache id=\"clu\"", File.ReadAllText(clientConfig));
+
+                manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu", "Client Nodes", ClientNode);
+                manager.Answer = "Yes";
+                manager.Execute(1144);
+
+                Assert.Empty(manager.Tree("Clustered Caches", "clu", "Client Nodes"));
+                Assert.DoesNotContain("<cache id=\"clu\"", File.ReadAllText(clientConfig));
             }
         }
 

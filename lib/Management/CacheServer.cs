@@ -17,8 +17,8 @@ namespace Alachisoft.GardaRia.Management
             Cluster,
             /// <summary>How clients reach the server.</summary>
             ClientServer,
-            /// <summary>How clients on the same machine reach the server.</summary>
-            IPC,
+            /// <summary>How clients on the same machine reach the server: the client/server binding.</summary>
+            IPC = ClientServer,
             /// <summary>The server's management channel.</summary>
             TCP
         }

@@ -19,8 +19,9 @@ namespace Alachisoft.GardaRia.Management
 
         /// <summary>
         /// Returns the object published at tcp://server:port/objectUri once <paramref name="probe"/>
-        /// has answered on it within <paramref name="timeout"/>. An empty server name is this machine,
-        /// reached through its loopback address.
+        /// has answered on it within <paramref name="timeout"/>. An empty server name, or this
+        /// machine's own name (which Mono resolves to its network cards' addresses, not the loopback
+        /// one), is this machine, reached through its loopback address.
         /// </summary>
         public static T Connect<T>(string serverName, long port, string objectUri, TimeSpan timeout, Action<T> probe)
         {
@@ -46,7 +47,8 @@ namespace Alachisoft.GardaRia.Management
                 }
             }
 
-            string host = string.IsNullOrEmpty(serverName) ? IPAddress.Loopback.ToString() : serverName;
+            string host = string.IsNullOrEmpty(serverName) || string.Equals(serverName, Dns.GetHostName(), StringComparison.OrdinalIgnoreCase)
+                ? IPAddress.Loopback.ToString() : serverName;
             string url = "tcp://" + host + ":" + port + "/" + objectUri;
             T server = serverType == null ? (T)Activator.GetObject(typeof(T), url)
                 : (T)new RequestProxy(serverType, typeof(T), Activator.GetObject(serverType, url), host + ":" + port, timeout).GetTransparentProxy();

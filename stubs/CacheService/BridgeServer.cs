@@ -44,6 +44,9 @@ namespace CacheServiceStub
                 {
                     foreach (BridgeConfiguration config in builder.Configuration)
                     {
+                        // A bridge with no cache yet reports an empty list of them.
+                        if (config.TargetCacheConfigList == null)
+                            config.TargetCacheConfigList = new List<TargetCacheCofiguration>();
                         _bridges[config.ID] = config;
                         if (config.AutoStart)
                             _running.Add(config.ID);

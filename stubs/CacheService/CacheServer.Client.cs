@@ -149,7 +149,9 @@ namespace CacheServiceStub
 
         /// <summary>
         /// A node is a registered client of a cache when it has an entry for it; one that names no
-        /// server, or a client cache not registered here, was registered with wrong input.
+        /// server, or a client cache not registered here, was registered with wrong input. A node
+        /// with a client cache has it enabled while the client cache its entry names runs, and
+        /// disabled while it is stopped or, once disabled, no longer named but still registered.
         /// </summary>
         public ClientNodeStatusWrapper GetClientNodeStatus(string cacheId)
         {
@@ -160,6 +162,13 @@ namespace CacheServiceStub
                     return new ClientNodeStatusWrapper(ClientNodeStatus.NotRegistered);
                 if (cache.ServersPriorityList.Count == 0 || !string.IsNullOrEmpty(cache.ClientCacheId) && !_caches.ContainsKey(cache.ClientCacheId))
                     return new ClientNodeStatusWrapper(ClientNodeStatus.RegisteredWithWrongInput);
+                if (!string.IsNullOrEmpty(cache.ClientCacheId))
+                    return new ClientNodeStatusWrapper(IsRunning(cache.ClientCacheId) ? ClientNodeStatus.Enabled : ClientNodeStatus.Disabled);
+                foreach (Alachisoft.GardaRia.Config.NewDom.CacheServerConfig config in _caches.Values)
+                {
+                    if (config.CacheSettings.CacheTopology.Topology == "client-cache")
+                        return new ClientNodeStatusWrapper(ClientNodeStatus.Disabled);
+                }
                 return new ClientNodeStatusWrapper(ClientNodeStatus.Running);
             }
         }

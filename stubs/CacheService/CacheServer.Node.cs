@@ -206,35 +206,54 @@ namespace CacheServiceStub
                 if (_security.Administrators != null)
                     foreach (Administrator administrator in _security.Administrators)
                         administrators.Add(administrator.Name);
+                Hashtable users = new Hashtable();
+                if (_security.Caches != null)
+                    foreach (CacheUsers cache in _security.Caches)
+                        users[cache.Id] = new ArrayList(Array.ConvertAll(cache.Users ?? new CacheUser[0], user => user.Id));
                 Hashtable map = new Hashtable();
                 map["administrators"] = administrators;
+                map["users"] = users;
                 return map;
             }
         }
 
         /// <summary>
         /// Administrators that stay keep their passwords; new ones have none until their account
-        /// is set up, so they cannot be verified yet.
+        /// is set up, so they cannot be verified yet. A map that names no administrator (the
+        /// security wizard's API level, or security being disabled) leaves them as they are, so
+        /// their accounts stay. Each cache the map's "users" names gets those users, the others
+        /// keep theirs.
         /// </summary>
         public void UpdateSecurity(bool securityEnabled, Hashtable securityMap, string domainController, string ldapPort)
         {
             lock (_sync)
             {
-                List<Administrator> administrators = new List<Administrator>();
                 ArrayList names = securityMap != null ? securityMap["administrators"] as ArrayList : null;
-                if (names != null)
+                if (names != null && names.Count > 0)
                 {
+                    List<Administrator> administrators = new List<Administrator>();
                     foreach (string name in names)
                     {
                         Administrator existing = _security.Administrators == null ? null
                             : Array.Find(_security.Administrators, a => string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase));
                         administrators.Add(existing ?? new Administrator { Name = name });
                     }
+                    _security.Administrators = administrators.ToArray();
+                }
+                Hashtable users = securityMap != null ? securityMap["users"] as Hashtable : null;
+                if (users != null)
+                {
+                    List<CacheUsers> caches = new List<CacheUsers>(_security.Caches ?? new CacheUsers[0]);
+                    foreach (DictionaryEntry cache in users)
+                    {
+                        caches.RemoveAll(c => string.Equals(c.Id, (string)cache.Key, StringComparison.OrdinalIgnoreCase));
+                        caches.Add(new CacheUsers { Id = (string)cache.Key, Users = Array.ConvertAll(((ArrayList)cache.Value).ToArray(), name => new CacheUser { Id = (string)name }) });
+                    }
+                    _security.Caches = caches.ToArray();
                 }
                 _security.Enabled = securityEnabled;
                 _security.DomainController = domainController;
                 _security.LdapPort = ldapPort;
-                _security.Administrators = administrators.ToArray();
                 new ConfigurationBuilder(SecurityPath).WriteConfiguration(new object[] { _security });
             }
         }

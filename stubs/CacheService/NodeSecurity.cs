@@ -1,7 +1,7 @@
-// Stand-in for the node security a cache service keeps: whether it is enabled, and the node's
-// administrators. The administrators stand in for the Windows accounts of the node's
-// administrators group, so each has a password to check. Kept in security.ncconf in the data
-// folder; a user seeds administrators by writing that file.
+// Stand-in for the node security a cache service keeps: whether it is enabled, the node's
+// administrators, and the users allowed to use each cache through the API. The administrators stand
+// in for the Windows accounts of the node's administrators group, so each has a password to check.
+// Kept in security.ncconf in the data folder; a user seeds administrators by writing that file.
 using System;
 using Alachisoft.GardaRia.Common.Configuration;
 
@@ -22,6 +22,9 @@ namespace CacheServiceStub
         [ConfigurationSection("administrator")]
         public Administrator[] Administrators { get; set; }
 
+        [ConfigurationSection("cache")]
+        public CacheUsers[] Caches { get; set; }
+
         /// <summary>Whether a user of this name has this password. Null credentials match no one.</summary>
         public bool IsAdministrator(string userId, string password)
         {
@@ -37,5 +40,15 @@ namespace CacheServiceStub
 
         [ConfigurationAttribute("password")]
         public string Password { get; set; }
+    }
+
+    /// <summary>The users allowed to use a cache through the API.</summary>
+    public class CacheUsers
+    {
+        [ConfigurationAttribute("id")]
+        public string Id { get; set; }
+
+        [ConfigurationSection("user")]
+        public CacheUser[] Users { get; set; }
     }
 }

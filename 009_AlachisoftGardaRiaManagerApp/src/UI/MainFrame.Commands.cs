@@ -202,8 +202,11 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
 
                     // Remove a server node (1023) or a client node (1144).
                     case 1023:
-                    case 1144:
                         RemoveNode();
+                        break;
+
+                    case 1144:
+                        RemoveClientNode();
                         break;
 
                     // Clear the contents of a cluster (1024), a local cache (1031) or a client
@@ -501,6 +504,13 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             {
                 if (e.Button == MouseButtons.Right)
                 {
+                    // A bridge's cache offers Make Passive or Make Active, Disconnect or Connect,
+                    // by the role it has now.
+                    if (TreeViewHelper.VerifyTag(node, GardaRiaExplorerControl.NodeType.BRIDGE_CACHE_NODE))
+                    {
+                        BridgeCacheMenuUtil.IsActiveBridgeCache = isActiveBridgeCache();
+                        BridgeCacheMenuUtil.IsBridgeCacheConnected = isConnectedBridgeCache();
+                    }
                     // Nodes that have no popup (running in-process caches) get null.
                     CommandBar popup = TreeViewHelper.CreateContextMenu(_commandBar, node);
                     if (popup != null)
@@ -548,9 +558,39 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 case GardaRiaExplorerControl.NodeType.CLIENT_NODE:
                     ShowClientNodeView(TreeViewHelper.GetClusterId(node), TreeViewHelper.GetNodeName(node), viewName, TreeViewHelper.GetNodeContext(node));
                     break;
+                case GardaRiaExplorerControl.NodeType.CLIENT_CACHE:
+                    ShowClientCacheView(TreeViewHelper.GetNodeName(node), TreeViewHelper.GetClusterId(node), viewName);
+                    break;
                 case GardaRiaExplorerControl.NodeType.BRIDGE:
                     ShowBridgeView(viewName, TreeViewHelper.GetBridgeNodeId(node));
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Shows the view of a clustered cache's client cache, opened on the first client node that
+        /// holds it; its edits reach the copies of every client node. A cluster whose client nodes
+        /// hold none has no view to show.
+        /// </summary>
+        private void ShowClientCacheView(string cacheId, string clusterId, string viewName)
+        {
+            CacheServerConfig cluster = AppManager.FindCluster(clusterId);
+            foreach (ClientNode node in cluster.ClientNodes.NodesList)
+            {
+                try
+                {
+                    AppManager.FindLocalCache(cacheId, node.Name, node.ClientRuntimeContext);
+                }
+                catch (Exceptions.SettingsNotFoundException)
+                {
+                    continue;
+                }
+                ClientCacheView view = new ClientCacheView(cacheId, node.Name, this, clusterId, node.ClientRuntimeContext);
+                view.ID = viewName;
+                view.MdiParent = this;
+                view.Show();
+                if (ba != null) ba(cluster);
+                return;
             }
         }
 
@@ -1034,6 +1074,55 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
+        /// Removes the selected client node from its clustered cache when the user confirms: the
+        /// cluster's client cache is unregistered from the node, the node's client configuration
+        /// no longer names the cluster, and the cluster's servers and the project forget the node.
+        /// </summary>
+        private void RemoveClientNode()
+        {
+            TreeNode selected = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+            string clusterId = GetClusterIDFromNode(selected);
+            string nodeName = TreeViewHelper.GetNodeName(selected);
+            RtContextValue context = TreeViewHelper.GetNodeContext(selected);
+            if (UIShell.AskYesNo(this, "Are you sure you want to remove the client node '" + nodeName + "' from '" + clusterId + "'?") != DialogResult.Yes)
+                return;
+
+            try
+            {
+                using (new BusyCursor())
+                {
+                    SetStatusBarText("Removing client node " + nodeName + " from " + clusterId);
+                    CacheServerConfig settings = AppManager.FindCluster(clusterId);
+                    foreach (ClientNode node in settings.ClientNodes.Nodes)
+                    {
+                        if (string.Compare(node.Name, nodeName, true) == 0 && node.ClientRuntimeContext == context
+                            && !string.IsNullOrEmpty(settings.ClientNodes.ClientCacheId)
+                            && AppManager.FindAnyLocalCache(settings.ClientNodes.ClientCacheId, new ClientNode[] { node }, context) != null)
+                        {
+                            AppManager.RemoveCache(settings.ClientNodes.ClientCacheId, nodeName, true, context, false, this);
+                            AppManager.RemoveCache(settings.ClientNodes.ClientCacheId, nodeName, false, context, false, this);
+                        }
+                    }
+                    RuntimeContext.CurrentContext = context;
+                    new GardaRiaService(nodeName, new Action<CredentialsEventArgs>(AppManager.OnGetCredentials)).RemoveCacheFromClientConfig(clusterId);
+                    AppManager.RemoveClientNode(clusterId, nodeName, context, this);
+                    _isDirty = true;
+
+                    CloseAssociatedView(TreeViewHelper.GetViewName(selected));
+                    selected.Remove();
+                    _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
+                }
+            }
+            catch (Exception e)
+            {
+                UIShell.ErrorBox(this, e.Message);
+                _gardariaExplorerView.GardariaExplorer.SetNodeToolTip(selected, e.Message);
+                ErrorLogger.WriteToLog(e);
+            }
+            SetStatusBarText("Ready");
+        }
+
+        /// <summary>
         /// Reports that a new client node has the cluster's server list (data is the clustered
         /// cache's id): its client configuration is read into the project and its status shown.
         /// </summary>
@@ -1117,7 +1206,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     AppManager.AddLocalCache(clientNode.Name, _clientCacheSettings, true, clientNode.ClientRuntimeContext);
                     AppManager.UpdateClientCacheInformation(clusterId, clientNode.Name, _clientCacheConfiguration, clientNode.ClientRuntimeContext);
                     AppManager.UpdateClientConfigurationOnServer(clusterId, clientNode.Name, clientNode.ClientRuntimeContext);
-                    AppManager.Document.UpdateClientNodeStatus(clusterId, clientNode, ClientNodeStatus.RegisteredWithCorrectInput);
+                    // Registered, not yet started: Enable Client Cache starts it.
+                    AppManager.Document.UpdateClientNodeStatus(clusterId, clientNode, ClientNodeStatus.Disabled);
                 }
             }
             catch (Exception e)
@@ -1218,7 +1308,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
 
         /// <summary>
         /// Reports that a client cache (data is its id) was unregistered from a client node, or
-        /// why not; on success the node no longer holds it in the project.
+        /// why not; on success the node no longer holds it in the project or the explorer.
         /// </summary>
         private void OnClientCacheRemoved(ClientNode clientNode, object data, Exception exception)
         {
@@ -1233,6 +1323,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 return;
             }
             AppManager.RemoveCache(Convert.ToString(data), clientNode.Name, false, clientNode.ClientRuntimeContext, false, this);
+            _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
         }
 
         /// <summary>
@@ -1291,7 +1382,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     AppManager.UpdateClientCacheInformation(clusterId, clientNode.Name, cacheConfiguration, clientNode.ClientRuntimeContext);
                     AppManager.UpdateClientConfigurationOnServer(clusterId, clientNode.Name, clientNode.ClientRuntimeContext);
                     AppManager.FindLocalCache(cacheId, clientNode.Name, clientNode.ClientRuntimeContext).IsRunning = true;
-                    status = ClientNodeStatus.RegisteredWithCorrectInput;
+                    status = ClientNodeStatus.Enabled;
                 }
                 catch (Exception e)
                 {
@@ -1658,6 +1749,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             ShowEmpty();
             AppManager.InitializeDocument();
             AppManager.LastOpenedFile = "";
+            // Under Mono, Nodes.Clear leaves a node below the top level selected.
+            _gardariaExplorerView.GardariaExplorer.SelectedNode = null;
             _gardariaExplorerView.GardariaExplorer.Nodes.Clear();
             _isNewProject = true;
             _isDirty = false;
@@ -1669,7 +1762,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         /// <summary>
         /// Opens a project file; with no file name, the user picks one. The views of the project
         /// open until now close, and the explorer is emptied, so a project that fails to load
-        /// leaves the window empty.
+        /// leaves the window empty; one that loads shows its menus and the explorer.
         /// </summary>
         private void OpenProject(string fileName)
         {
@@ -1682,12 +1775,18 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             }
 
             ShowEmpty();
+            _gardariaExplorerView.GardariaExplorer.SelectedNode = null;
             _gardariaExplorerView.GardariaExplorer.Nodes.Clear();
             SetStatusBarText("Loading " + fileName);
             if (!LoadDocument(fileName))
                 SetStatusBarText("Error loading " + fileName);
             else
+            {
                 MruFileList.SetMRUFile(fileName);
+                _isNewProject = false;
+                ShowOpenProject();
+                _paneClusterExplorer.Hidden = false;
+            }
             SetStatusBarText("Ready");
         }
 
@@ -1701,6 +1800,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             ShowEmpty();
             AppManager.InitializeDocument();
             AppManager.LastOpenedFile = "";
+            _gardariaExplorerView.GardariaExplorer.SelectedNode = null;
             _gardariaExplorerView.GardariaExplorer.Nodes.Clear();
             _isNewProject = false;
             _isDirty = false;
@@ -1831,10 +1931,12 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
-        /// Closing the window asks to save unsaved changes first; Cancel keeps it open.
+        /// Closing the window asks to save unsaved changes first; Cancel keeps it open. A close an
+        /// open view has cancelled already asks nothing more.
         /// </summary>
         private void MainFrame_Closing(object sender, CancelEventArgs e)
         {
+            if (e.Cancel) return;
             if (!AskSaveProject())
                 e.Cancel = true;
         }

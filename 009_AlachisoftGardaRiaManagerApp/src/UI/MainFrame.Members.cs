@@ -137,6 +137,14 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     Hashtable clusterErrors = errors["clusters"] as Hashtable;
                     foreach (string clusterId in AppManager.ClusterMap.Keys)
                     {
+                        // The client nodes' status was read into the applied copy only; the
+                        // editable copy, which the next apply makes the applied one, takes it too.
+                        CacheServerConfig settings = AppManager.FindCluster(clusterId);
+                        if (settings.ClientNodes != null)
+                        {
+                            foreach (ClientNode node in settings.ClientNodes.Nodes)
+                                AppManager.Document.UpdateClientNodeStatus(clusterId, node, node.Status);
+                        }
                         Hashtable failedNodes = null;
                         if (clusterErrors != null && clusterErrors.Contains(clusterId))
                             failedNodes = ((Hashtable)clusterErrors[clusterId])["data"] as Hashtable;
@@ -630,14 +638,17 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         {
             try
             {
+                CacheServerConfig cache;
                 using (new BusyCursor())
                 {
-                    AppManager.ResetCacheConfiguration(cacheId, node, rtContext);
+                    cache = AppManager.ResetCacheConfiguration(cacheId, node, rtContext);
                 }
                 _isDirty = true;
 
+                // A client cache's view is named by the client cache alone.
+                string viewName = cache.CacheType == "client-cache" ? cacheId.ToLower() : cacheId + "-" + node;
                 int index;
-                if ((index = ViewExists(cacheId + "-" + node)) >= 0 && MdiChildren[index] is IView)
+                if ((index = ViewExists(viewName)) >= 0 && MdiChildren[index] is IView)
                 {
                     IView view = (IView)MdiChildren[index];
                     view.Refresh(false);

@@ -46,14 +46,14 @@ namespace Alachisoft.GardaRia.ManagerApp.Utility
             TreeNode retNode = null;
             System.Collections.Stack nodeStack = new System.Collections.Stack();
 
-            for (int i = 0; i < tree.Count; i++)
+            for (int i = tree.Count - 1; i >= 0; i--)
             {
                 nodeStack.Push(tree[i]);
             }
             
-            // The loop stops once a recursive call returns a match, so the first hit in stack
-            // order wins; children are pushed in order and popped in reverse, so later siblings
-            // are searched first.
+            // The loop stops once a recursive call returns a match, so the first hit in tree
+            // order wins; children are pushed in reverse and popped in order, so a clustered cache
+            // is found before a bridge's cache of the same name.
             while (nodeStack.Count != 0 && retNode == null)
             {
                 TreeNode trNode = nodeStack.Pop() as TreeNode;

@@ -105,6 +105,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
             this.lblJvCacheManagementPort.Text = "&GardaRia Management Port:";
             SwitchLocation(lblJvCacheManagementPort, lblGardaRiaManagementPort);
             SwitchLocation(_txtJvCacheTcpPort, _txtGardaRiaTcpPort);
+            this.panel_nc.BringToFront();
 		}
 
 		protected override void Dispose( bool disposing )
