@@ -24,7 +24,7 @@ namespace Tests
     /// stand-in service. ManagerApp reaches every node on port 8250, so each node is an instance on
     /// an address of its own.
     /// </summary>
-    public class ManagerAppCommandsTests
+    public partial class ManagerAppCommandsTests
     {
         private const string Node1 = "127.0.13.1";
         private const string Node2 = "127.0.13.2";
