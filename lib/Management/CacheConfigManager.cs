@@ -1,13 +1,17 @@
+using System;
+using Alachisoft.GardaRia.Common;
+
 namespace Alachisoft.GardaRia.Management
 {
     /// <summary>
-    /// The ports a cache server listens on by default.
+    /// The ports a cache server listens on: those the manager's options wrote to the product's key,
+    /// else the defaults.
     /// </summary>
     public class CacheConfigManager
     {
         public static int GardaRiaTcpPort
         {
-            get { return 8250; }
+            get { return Port("GardaRiaTcp.Port", 8250); }
         }
 
         /// <summary>The port of the JvCache cache server.</summary>
@@ -18,7 +22,13 @@ namespace Alachisoft.GardaRia.Management
 
         public static int HttpPort
         {
-            get { return 8251; }
+            get { return Port("Http.Port", 8251); }
+        }
+
+        private static int Port(string name, int defaultPort)
+        {
+            object value = RegHelper.GetRegValue(RegHelper.ROOT_KEY, name, 0);
+            return value == null ? defaultPort : Convert.ToInt32(value);
         }
     }
 }

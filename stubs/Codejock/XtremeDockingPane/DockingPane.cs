@@ -158,11 +158,11 @@ namespace XtremeDockingPane
 
 		/// <summary>
 		/// Whether the pane is closed. The stand-in's panes have no close button, only a hide button,
-		/// so a pane is never closed.
+		/// so a pane folded to its tab counts as closed.
 		/// </summary>
 		public bool Closed
 		{
-			get { return false; }
+			get { return this._hidden; }
 		}
 
 		/// <summary>
