@@ -27,7 +27,7 @@ namespace Tests
     /// service on the default port, so each test runs the service on a loopback address of its own
     /// at that port; the monitor's configuration goes to a folder of the test's own.
     /// </summary>
-    public class NCMonitorTests : IDisposable
+    public partial class NCMonitorTests : IDisposable
     {
         private readonly string _previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly List<string> _messages = new List<string>();

@@ -558,6 +558,7 @@ namespace Alachisoft.GardaRia.NCMonitor
             // Already Selected, Do nothing
             if (_selectedCache == wizard.SelectedCache)
             {
+                SetStatusBarText("Ready");
                 return true;
             }
 

@@ -85,7 +85,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 bool isRunning = true;
                 bool isAsking = true;
 
-                activeNodes = AppManager.GetNodeNames(clusterId, Alachisoft.GardaRia.Common.Enum.CacheStatus.Running, isServer, true);
+                activeNodes = AppManager.GetNodeNames(clusterId, Alachisoft.GardaRia.Common.Enum.CacheStatus.Registered, isServer, true);
 
                 StringBuilder sMessage = new StringBuilder("");
 
@@ -99,8 +99,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 // neither returns early nor removes the node a second time.
                 if (!nodeStatus.IsRunning)
                 {
-                    // A node absent from the running-node list is treated as unreachable, and
-                    // RemoveNode is told so through isAlive.
+                    // A node absent from the list of registered and running nodes is treated as
+                    // unreachable, and RemoveNode is told so through isAlive.
                     if (!activeNodes.Contains(nodeIdentity))
                         isAlive = false;
 

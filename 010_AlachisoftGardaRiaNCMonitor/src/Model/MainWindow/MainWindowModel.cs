@@ -8,6 +8,7 @@ using Alachisoft.GardaRia.NCMonitor.DOM;
 using Alachisoft.GardaRia.NCMonitor.Delegates;
 using Alachisoft.GardaRia.NCMonitor.MonitoringEventArgs;
 using Alachisoft.GardaRia.NCMonitor.Properties;
+using Alachisoft.NCMonitor.Components.Model.PerfmonStats;
 
 namespace Alachisoft.GardaRia.NCMonitor.Model.MainWindow
 {
@@ -60,6 +61,9 @@ namespace Alachisoft.GardaRia.NCMonitor.Model.MainWindow
                 monitorConfig = new MonitorConfig();
                 monitorConfig.CacheId = name;
             }
+
+            // New graphs name the nodes as the saved preferences fetch the statistics.
+            CommonStatsCorrelator.Instance.IfSourceIP = monitorConfig.Preferences != null && monitorConfig.Preferences.GeneralOptions.StatSource == "ip";
 
             if (loadConfiguration != null)
             {

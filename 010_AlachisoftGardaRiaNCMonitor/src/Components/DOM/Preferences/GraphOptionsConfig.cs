@@ -12,7 +12,8 @@ namespace Alachisoft.NCMonitor.Components.DOM.Preferences
         private int _timeInterval = 3;
 
         /// <summary>
-        /// Whether graphs mark each reading and draw their lines bold.
+        /// Whether graphs mark each reading and draw their lines bold. The Highlight button sets
+        /// it for the session and starts unchecked, so it is not saved.
         /// </summary>
         private bool _highlight;
 
@@ -23,7 +24,6 @@ namespace Alachisoft.NCMonitor.Components.DOM.Preferences
             set { _timeInterval = value; }
         }
 
-        [ConfigurationAttribute("highlight")]
         public bool Hightlight
         {
             get { return _highlight; }

@@ -20,10 +20,14 @@ namespace Alachisoft.NCMonitor.Components.DOM.Preferences
             set { _logLimit = value; }
         }
 
+        /// <summary>
+        /// The sources listed; empty, never null, when none is, so that the Event Log page still
+        /// shows the log limit.
+        /// </summary>
         [ConfigurationSection("source")]
         public SystemAlertSourceConfig[] Sources
         {
-            get { return _sources; }
+            get { return _sources != null ? _sources : new SystemAlertSourceConfig[0]; }
             set { _sources = value; }
         }
     }
