@@ -68,7 +68,8 @@ namespace Tests
         [Fact]
         public void ClientNodeViewEditIsAppliedToTheNodeResetFromItAndItsStatusRefreshed()
         {
-            using (new CacheServiceHost(ClusterNode, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("clu", "replicated-server", false, ClusterNode))))
+            string providers = "<backing-source><read-thru><provider provider-name=\"rt\"/></read-thru><write-thru><provider provider-name=\"wt\"/></write-thru></backing-source></cache-settings>";
+            using (new CacheServiceHost(ClusterNode, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("clu", "replicated-server", false, ClusterNode).Replace("</cache-settings>", providers))))
             using (CacheServiceHost client = new CacheServiceHost(Client, 8250, CacheServiceHost.Config()))
             using (Manager manager = new Manager())
             {
@@ -81,9 +82,15 @@ namespace Tests
                 CheckBox loadBalance = Find<CheckBox>(manager.Form).Single(control => control.Name == "_chkClientLoadBalance");
                 bool balanced = !loadBalance.Checked;
                 loadBalance.Checked = balanced;
+                // The client entry names no default provider: the blank entry stands for none.
+                ComboBox readThru = Find<ComboBox>(manager.Form).Single(control => control.Name == "_cmbReadThru");
+                Assert.Equal(new object[] { "", "rt" }, readThru.Items.Cast<object>());
+                Assert.Equal("", readThru.Text);
+                readThru.SelectedItem = "rt";
 
                 manager.Execute(CommandIDs.ID_CLUSTER_APPLY_CONFIGURATION);
                 Assert.Contains("retries=\"7\"", File.ReadAllText(clientConfig));
+                Assert.Contains("default-readthru-provider=\"rt\"", File.ReadAllText(clientConfig));
                 Assert.Contains("load-balance=\"" + balanced + "\"", File.ReadAllText(clientConfig));
 
                 retries.Value = 9;

@@ -19,8 +19,8 @@ namespace Alachisoft.GardaRia.Management.ClientConfiguration.Dom
         private string _clientCacheId;
         private bool _clientCacheIsOptimistic;
         private bool _loadBalance;
-        private string _defaultReadThruProvider;
-        private string _defaultWriteThruProvider;
+        private string _defaultReadThruProvider = string.Empty;
+        private string _defaultWriteThruProvider = string.Empty;
         private RtContextValue _serverRuntimeContext;
         private Dictionary<int, CacheServer> _serversPriorityList = new Dictionary<int, CacheServer>();
 
@@ -63,6 +63,7 @@ namespace Alachisoft.GardaRia.Management.ClientConfiguration.Dom
             set { _loadBalance = value; }
         }
 
+        /// <summary>The read-thru provider the client uses by default; empty for none.</summary>
         [ConfigurationAttribute("default-readthru-provider")]
         public string DefaultReadThruProvider
         {
@@ -70,6 +71,7 @@ namespace Alachisoft.GardaRia.Management.ClientConfiguration.Dom
             set { _defaultReadThruProvider = value; }
         }
 
+        /// <summary>The write-thru provider the client uses by default; empty for none.</summary>
         [ConfigurationAttribute("default-writethru-provider")]
         public string DefaultWriteThruProvider
         {
