@@ -82,6 +82,36 @@ namespace Tests
         }
 
         [Fact]
+        public void SelectClusterCannotFinishOnANodeRunningNoClusteredCacheButCanOnAnotherOne()
+        {
+            string empty = "127.0.32.1";
+            string node = "127.0.32.2";
+            using (new CacheServiceHost(empty, CacheConfigManager.GardaRiaTcpPort, CacheServiceHost.Config(CacheServiceHost.Cache("localcache", "local-cache", true, empty))))
+            using (new CacheServiceHost(node, CacheConfigManager.GardaRiaTcpPort, CacheServiceHost.Config(CacheServiceHost.Cache("mycache", "replicated-server", true, node))))
+            using (MonitorWindow window = new MonitorWindow(new string[0]))
+            {
+                bool finishOnEmpty = true;
+                WhenOpen<SelectClusterWizard>(wizard =>
+                {
+                    Find<TextBox>(wizard).Single().Text = empty;
+                    Click(wizard, "&Next >");
+                    Assert.Empty(Find<ListView>(wizard).Single().Items);
+                    finishOnEmpty = Find<Button>(wizard).Single(button => button.Text == "&Finish").Enabled;
+                    Click(wizard, "< &Back");
+                    Find<TextBox>(wizard).Single().Text = node;
+                    Click(wizard, "&Next >");
+                    Click(wizard, "&Finish");
+                });
+                window.Show();
+                ThrowIfFailed();
+
+                Assert.False(finishOnEmpty);
+                Assert.Equal("GardaRia Monitor@mycache", window.Text);
+                Assert.Empty(_messages);
+            }
+        }
+
+        [Fact]
         public void ANewDashboardPlotsTheCountersOfTheGraphDroppedOnACell()
         {
             string node = FreeNode();

@@ -22,7 +22,7 @@ namespace Tests
                 IBridgeServer server = host.ConnectBridge();
                 Assert.Equal(BridgeStatus.Running, server.GetBridgeStatus("mybridge").Status);
 
-                Programs.Result result = Programs.Run("stopbridge.exe", "mybridge " + host.BridgeSwitches);
+                Programs.Result result = Programs.Run("stopbridge.exe", "mybridge /p " + host.BridgePort);
                 Assert.Contains("Stopping Bridge 'mybridge' on 127.0.0.1:" + host.BridgePort + ".", result.Out);
                 Assert.Equal("", result.Err);
                 Assert.Equal(BridgeStatus.Stopped, server.GetBridgeStatus("mybridge").Status);

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Alachisoft.GardaRia.Management.RPC;
 using Alachisoft.GardaRia.Management.ServiceControl;
 using Alachisoft.GardaRia.ServiceControl;
@@ -28,10 +29,13 @@ namespace Alachisoft.GardaRia.Management
         /// </summary>
         public event EventHandler<CredentialsEventArgs> OnGetSecurityCredentials;
 
-        /// <summary>The server node; empty means this machine.</summary>
+        /// <summary>
+        /// The server node; empty means this machine, which reads as the loopback address it is
+        /// reached on.
+        /// </summary>
         public string ServerName
         {
-            get { return _serverName; }
+            get { return string.IsNullOrEmpty(_serverName) ? IPAddress.Loopback.ToString() : _serverName; }
             set { _serverName = value; }
         }
 

@@ -9,8 +9,8 @@ namespace Alachisoft.NCControls.WizardCtrl
     /// Steps through its pages with Back, Next, Finish and Cancel buttons. Leaving a page by Next
     /// or Finish asks the page (OnSetInActive) first; each page shown is told so (OnSetActive).
     /// Finish applies every page that was shown (OnApply) and closes the parent form with
-    /// DialogResult.OK; Cancel closes it with DialogResult.Cancel. Finish is enabled on the last
-    /// page, and a page may enable or disable it.
+    /// DialogResult.OK; Cancel closes it with DialogResult.Cancel. Finish is disabled before the
+    /// last page; on the last page it is as the page (or the wizard's form) sets it.
     /// </summary>
     public class wizardControl : UserControl
     {
@@ -114,7 +114,8 @@ namespace Alachisoft.NCControls.WizardCtrl
 
         /// <summary>
         /// Shows the page at the index in place of the current one. The buttons are set for its
-        /// position before the page is told it is active, so the page has the last word on Finish.
+        /// position before the page is told it is active; Finish is left as it is on the last page,
+        /// so that it follows the page.
         /// </summary>
         private void ShowPage(int index)
         {
@@ -138,7 +139,7 @@ namespace Alachisoft.NCControls.WizardCtrl
 
             _back.Enabled = index > 0;
             _next.Enabled = index < _pages.Count - 1;
-            _finish.Enabled = index == _pages.Count - 1;
+            _finish.Enabled &= index == _pages.Count - 1;
             page.OnSetActive();
         }
 

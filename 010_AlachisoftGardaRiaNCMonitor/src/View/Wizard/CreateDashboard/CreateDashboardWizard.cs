@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 using Alachisoft.NCControls.WizardCtrl;
@@ -30,6 +31,7 @@ namespace Alachisoft.GardaRia.NCMonitor.View.Wizard.CreateDashboard
             _specifyDashboard.OnFinishStatusChanged += new WizardFinishStatusChanged(_specifyDashboard_OnFinishStatusChanged);
             _wizardControl.Pages.Add(_specifyDashboard);
             _wizardControl.Pages.Add(_specifyLayout);
+            _wizardControl.PageChanging += new CancelEventHandler(_wizardControl_PageChanging);
         }
 
         #region Windows Form Designer generated code
@@ -98,6 +100,14 @@ namespace Alachisoft.GardaRia.NCMonitor.View.Wizard.CreateDashboard
         private void _specifyDashboard_OnFinishStatusChanged(object sender, WizardCtrlArgs args)
         {
             _wizardControl.Finish.Enabled = args.FinishWizard;
+        }
+
+        /// <summary>
+        /// Going on to the layout page lets the wizard finish: any layout can be made.
+        /// </summary>
+        private void _wizardControl_PageChanging(object sender, CancelEventArgs e)
+        {
+            _wizardControl.Finish.Enabled = true;
         }
     }
 }
