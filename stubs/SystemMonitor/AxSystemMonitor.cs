@@ -1,7 +1,12 @@
 // Stand-in for the Windows performance monitor ActiveX control wrapper (AxSystemMonitor.AxSystemMonitor):
-// a plain control that lists the paths of the counters it was given, one row each, in a report list.
-// It reads no counter. ActiveX cannot be hosted under Mono, so it derives from Control, not AxHost.
+// a plain control that lists the paths of the counters it was given, one row each, in a report list,
+// with each counter's latest value beside its path: while it is shown it reads them every second
+// (SystemMonitor.CounterReader, on a pool thread) until it is disposed. ActiveX cannot be hosted
+// under Mono, so it derives from Control, not AxHost.
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace AxSystemMonitor
@@ -13,6 +18,8 @@ namespace AxSystemMonitor
 	{
 		private ListView _report;
 		private SystemMonitor.Counters _counters;
+		private System.Windows.Forms.Timer _timer;
+		private bool _sampling;
 
 		public AxSystemMonitor()
 		{
@@ -21,8 +28,41 @@ namespace AxSystemMonitor
 			this._report.View = View.Details;
 			this._report.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this._report.Columns.Add("Counter", -2);
+			this._report.Columns.Add("Value", 80, HorizontalAlignment.Right);
 			this.Controls.Add(this._report);
 			this._counters = new SystemMonitor.Counters(this._report);
+			this._timer = new System.Windows.Forms.Timer();
+			this._timer.Interval = 1000;
+			this._timer.Tick += new EventHandler(this.Sample);
+			this._timer.Start();
+		}
+
+		/// <summary>
+		/// Reads the counters' values while the control is shown, one reading at a time, and shows
+		/// them when read unless the control is disposed by then.
+		/// </summary>
+		private void Sample(object sender, EventArgs e)
+		{
+			if (!this.Visible || this._sampling) return;
+			this._sampling = true;
+			List<string> paths = this._counters.Paths();
+			ThreadPool.QueueUserWorkItem(state =>
+			{
+				string[] values = SystemMonitor.CounterReader.Read(paths);
+				try
+				{
+					this.BeginInvoke((MethodInvoker)delegate
+					{
+						if (this.IsDisposed) return;
+						this._counters.Show(values);
+						this._sampling = false;
+					});
+				}
+				catch (InvalidOperationException)
+				{
+					this._sampling = false;
+				}
+			});
 		}
 
 		/// <summary>
@@ -75,6 +115,13 @@ namespace AxSystemMonitor
 		public void EndInit()
 		{
 			this.ResumeLayout();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				this._timer.Dispose();
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Windows performance monitor control's type library (SystemMonitor): the counter
 // list, its items and the display types that AxSystemMonitor.AxSystemMonitor uses. Counters are
-// listed by path; no counter is read.
+// listed by path, each with its latest value beside it (CounterReader reads them).
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace SystemMonitor
@@ -46,9 +47,29 @@ namespace SystemMonitor
 		/// </summary>
 		public CounterItem Add(string pathName)
 		{
-			this._report.Items.Add(pathName);
-			this._report.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+			this._report.Items.Add(pathName).SubItems.Add(string.Empty);
+			this._report.AutoResizeColumn(0, ColumnHeaderAutoResizeStyle.ColumnContent);
 			return new CounterItem();
+		}
+
+		/// <summary>
+		/// The paths of the counters, in the order of their rows.
+		/// </summary>
+		internal List<string> Paths()
+		{
+			List<string> paths = new List<string>();
+			foreach (ListViewItem item in this._report.Items)
+				paths.Add(item.Text);
+			return paths;
+		}
+
+		/// <summary>
+		/// Shows each value beside the path of the same row.
+		/// </summary>
+		internal void Show(string[] values)
+		{
+			for (int i = 0; i < values.Length && i < this._report.Items.Count; i++)
+				this._report.Items[i].SubItems[1].Text = values[i];
 		}
 	}
 }

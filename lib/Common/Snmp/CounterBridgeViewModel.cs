@@ -33,6 +33,17 @@ namespace Alachisoft.GardaRia.Common.Snmp
             _value = value;
         }
 
+        /// <summary>The OID of the counter with this name; null when there is none.</summary>
+        public static string Oid(string counter)
+        {
+            foreach (KeyValuePair<string, string> name in _names)
+            {
+                if (name.Value == counter)
+                    return name.Key;
+            }
+            return null;
+        }
+
         /// <summary>The counter's name; its OID when it has none.</summary>
         public string Counter
         {
