@@ -23,6 +23,7 @@ namespace Tests
         private const string ClusterNode = "127.0.21.1";
         private const string OtherNode = "127.0.21.2";
         private const string Client = "127.0.21.3";
+        private const string OtherClient = "127.0.21.4";
 
         [Fact]
         public void ClientCacheEditIsAppliedResetEnabledAndDisabledOnOneClientNodeClearedAndRemoved()
@@ -62,6 +63,29 @@ namespace Tests
                 manager.WaitFor(() => !client.Connect().IsCacheRegistered("cc"));
                 Assert.Empty(manager.Tree("Clustered Caches", "clu", "Client Caches"));
                 Assert.Equal(new[] { "Do you really want to empty the cache?", "Are you sure you want to remove the client cache 'cc' from the client nodes of 'clu'?" }, Shown(manager));
+            }
+        }
+
+        [Fact]
+        public void ClientCacheEditAfterAResetIsAppliedOnEveryClientNode()
+        {
+            using (new CacheServiceHost(ClusterNode, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("clu", "replicated-server", false, ClusterNode))))
+            using (CacheServiceHost client = new CacheServiceHost(Client, 8250, CacheServiceHost.Config()))
+            using (new CacheServiceHost(OtherClient, 8250, CacheServiceHost.Config()))
+            using (Manager manager = new Manager())
+            {
+                WithClientCache(manager, client, OtherClient);
+                TreeNode cache = manager.Node("Clustered Caches", "clu", "Client Caches", "cc");
+                manager.Explorer.SelectedNode = cache;
+                manager.Call("ShowView", cache);
+                NumericUpDown interval = Find<NumericUpDown>(manager.Form).Single(control => control.Name == "_nudCleanInterval");
+                interval.Value = 45;
+                manager.Execute(CommandIDs.ID_CACHE_APPLY_CONFIGURATION);
+                manager.Execute(CommandIDs.ID_CACHE_RESET_CONFIGURATION);
+                interval.Value = 55;
+                manager.Execute(CommandIDs.ID_CACHE_APPLY_CONFIGURATION);
+                Assert.Equal(55, Fetch(Client, "cc").Cleanup.Interval);
+                Assert.Equal(55, Fetch(OtherClient, "cc").Cleanup.Interval);
             }
         }
 
@@ -356,14 +380,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Adds the cluster clu of ClusterNode to the project with the client node, and creates the
-        /// client cache cc there with the New Client Cache wizard; returns the path of the client
+        /// Adds the cluster clu of ClusterNode to the project with the client node (and the other
+        /// client nodes given), and creates the client cache cc there with the New Client Cache wizard; returns the path of the client
         /// node's client configuration.
         /// </summary>
-        private static string WithClientCache(Manager manager, CacheServiceHost client)
+        private static string WithClientCache(Manager manager, CacheServiceHost client, params string[] otherClients)
         {
             manager.Call("AddExistingCluster", Fetch(ClusterNode, "clu"));
-            manager.Call("AddClientNode", "clu", Client, RtContextValue.GARDARIA);
+            foreach (string node in new[] { Client }.Concat(otherClients))
+                manager.Call("AddClientNode", "clu", node, RtContextValue.GARDARIA);
             string clientConfig = Path.Combine(client.DataFolder, "client.ncconf");
             manager.WaitFor(() => File.Exists(clientConfig) && File.ReadAllText(clientConfig).Contains(ClusterNode));
 

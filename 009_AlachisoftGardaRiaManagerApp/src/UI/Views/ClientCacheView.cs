@@ -84,25 +84,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
                 // If the local cache cannot be found, the exception escapes and the view is not
                 // built.
                 this._localCache = AppManager.FindEditableLocalCache(localCache, atNode, rtContext);
-
-                CacheServerConfig cluster = AppManager.FindCluster(clusterId);
-                // A cluster with no client node list leaves _clientNodes empty, and the copy loops
-                // then do nothing.
-                if (cluster.ClientNodes != null && cluster.ClientNodes.Nodes != null)
-                {
-                    foreach (ClientNode node in cluster.ClientNodes.Nodes)
-                    {
-                        // A node whose cache lookup throws is left out of _clientNodes and never
-                        // receives the settings copied from this view.
-                        try
-                        {
-                            this._clientNodes.Add(AppManager.FindEditableLocalCache(localCache, node.Name,
-                                node.ClientRuntimeContext));
-                        }catch (Exception ex)
-                        {
-                        }
-                    }
-                }
+                FindClientNodes();
             }
             catch (Exception e)
             {
@@ -115,6 +97,33 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
 			// only those for this cluster.
 			this._parent.OnCacheStatusModified += new MainFrame.CacheStatusModified(OnCacheModified);
             _viewRtContext = rtContext;
+        }
+
+        /// <summary>
+        /// Fills _clientNodes with the editable settings of this client cache on every client node
+        /// of the cluster, as the document now holds them.
+        /// </summary>
+        private void FindClientNodes()
+        {
+            this._clientNodes.Clear();
+            CacheServerConfig cluster = AppManager.FindCluster(_clusterId);
+            // A cluster with no client node list leaves _clientNodes empty, and the copy loops
+            // then do nothing.
+            if (cluster.ClientNodes != null && cluster.ClientNodes.Nodes != null)
+            {
+                foreach (ClientNode node in cluster.ClientNodes.Nodes)
+                {
+                    // A node whose cache lookup throws is left out of _clientNodes and never
+                    // receives the settings copied from this view.
+                    try
+                    {
+                        this._clientNodes.Add(AppManager.FindEditableLocalCache(_cacheName, node.Name,
+                            node.ClientRuntimeContext));
+                    }catch (Exception ex)
+                    {
+                    }
+                }
+            }
         }
 
 
@@ -506,6 +515,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
                 // The config is fetched again, so edits not yet saved are dropped. Each control is
                 // then handed the fresh object.
                 _localCache = AppManager.FindEditableLocalCache(_cacheName, _atNode, this._viewRtContext);
+                // The reset put new copies in the document on the client nodes too.
+                FindClientNodes();
             }
             catch (Exception e)
             {
