@@ -74,12 +74,18 @@ namespace Tests
                 manager.Execute(CommandIDs.ID_FILE_OPEN_CLUSTER);
                 Assert.Equal(new[] { Server1, Server2 }, manager.Tree("Clustered Caches", "clu", "Server Nodes"));
 
+                // The cluster's view stays open across the node changes, and its edits are applied.
                 manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu");
+                manager.Call("ShowView", manager.Node("Clustered Caches", "clu"));
+                NumericUpDown timeout = Find<NumericUpDown>(manager.Form).Single(control => control.Name == "_nudOpTimeout");
                 manager.OnDialog = wizard => Step(wizard, new Dictionary<string, Action<Control>> { { "_txtSelNode", box => box.Text = Server3 } });
                 manager.Menu("&Cluster", "&Add Server Node...");
                 Assert.Equal(new[] { Server1, Server2, Server3 }, manager.Tree("Clustered Caches", "clu", "Server Nodes"));
                 Assert.True(host3.Connect().IsCacheRegistered("clu"));
                 Assert.Contains(Server3, File.ReadAllText(Path.Combine(host1.DataFolder, "config.ncconf")));
+                timeout.Value = 90;
+                manager.Execute(CommandIDs.ID_CLUSTER_APPLY_CONFIGURATION);
+                Assert.Equal(90, Fetch(Server3, "clu").Cluster.OpTimeout);
 
                 // A registered node that does not run the cache is taken out without a question.
                 manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu", "Server Nodes", Server3);
@@ -87,6 +93,10 @@ namespace Tests
                 Assert.Equal(new[] { Server1, Server2 }, manager.Tree("Clustered Caches", "clu", "Server Nodes"));
                 Assert.False(host3.Connect().IsCacheRegistered("clu"));
                 Assert.DoesNotContain(Server3, File.ReadAllText(Path.Combine(host2.DataFolder, "config.ncconf")));
+                manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu");
+                timeout.Value = 80;
+                manager.Execute(CommandIDs.ID_CLUSTER_APPLY_CONFIGURATION);
+                Assert.Equal(80, Fetch(Server1, "clu").Cluster.OpTimeout);
 
                 // One that runs it is stopped first, forcefully on Yes.
                 manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu");

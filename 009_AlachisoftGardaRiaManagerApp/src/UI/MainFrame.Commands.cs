@@ -202,7 +202,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
 
                     // Remove a server node (1023) or a client node (1144).
                     case 1023:
+                        string clusterOfNode = TreeViewHelper.GetClusterId(_gardariaExplorerView.GardariaExplorer.SelectedNode);
                         RemoveNode();
+                        // The cluster's editable copy was replaced; its open view takes the new one.
+                        ResetView(clusterOfNode);
                         break;
 
                     case 1144:
@@ -706,7 +709,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 ErrorLogger.WriteToLog(e);
             }
             RefreshGardaRiaExplorer(clusterId, null, true);
-            RefreshView(clusterId, false);
+            ResetView(clusterId);
             SetStatusBarText("Ready");
         }
 

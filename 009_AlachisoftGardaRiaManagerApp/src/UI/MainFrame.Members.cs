@@ -646,14 +646,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 _isDirty = true;
 
                 // A client cache's view is named by the client cache alone.
-                string viewName = cache.CacheType == "client-cache" ? cacheId.ToLower() : cacheId + "-" + node;
-                int index;
-                if ((index = ViewExists(viewName)) >= 0 && MdiChildren[index] is IView)
-                {
-                    IView view = (IView)MdiChildren[index];
-                    view.Refresh(false);
-                    view.ResetSettings();
-                }
+                ResetView(cache.CacheType == "client-cache" ? cacheId.ToLower() : cacheId + "-" + node);
             }
             catch (Exception e)
             {
@@ -780,15 +773,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 viewNames.Add(cacheId.ToLower());
 
             foreach (string viewName in viewNames)
-            {
-                int index;
-                if ((index = ViewExists(viewName)) >= 0 && MdiChildren[index] is IView)
-                {
-                    IView view = (IView)MdiChildren[index];
-                    view.Refresh(false);
-                    view.ResetSettings();
-                }
-            }
+                ResetView(viewName);
         }
 
         /// <summary>
@@ -1235,6 +1220,21 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             int index;
             if ((index = ViewExists(viewName)) >= 0 && MdiChildren[index] is IView)
                 ((IView)MdiChildren[index]).Refresh(statusOnly);
+        }
+
+        /// <summary>
+        /// Has the open view of that name, if any, reload and edit the configuration the document
+        /// now holds, after that was read again or replaced.
+        /// </summary>
+        private void ResetView(string viewName)
+        {
+            int index;
+            if ((index = ViewExists(viewName)) >= 0 && MdiChildren[index] is IView)
+            {
+                IView view = (IView)MdiChildren[index];
+                view.Refresh(false);
+                view.ResetSettings();
+            }
         }
 
         #endregion
