@@ -146,6 +146,24 @@ namespace Tests
         }
 
         [Fact]
+        public void LocalCacheMadeInProcInItsViewShowsItsInProcGroupOnceApplied()
+        {
+            using (new CacheServiceHost(Server1, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("loc", "local-cache", false, Server1))))
+            using (Manager manager = new Manager())
+            {
+                manager.Call("AddExistingCache", Server1, Fetch(Server1, "loc"));
+                TreeNode cache = manager.Node("Caches", Server1, "loc");
+                Assert.Empty(manager.Tree("Caches", Server1, "loc"));
+                manager.Explorer.SelectedNode = cache;
+                manager.Call("ShowView", cache);
+                Find<ComboBox>(manager.Form).Single(control => control.Name == "_cmbIsolationLevel").SelectedItem = "InProc";
+                manager.Execute(CommandIDs.ID_CACHE_APPLY_CONFIGURATION);
+                Assert.True(Fetch(Server1, "loc").InProc);
+                Assert.Equal(new[] { "InProc Instances" }, manager.Tree("Caches", Server1, "loc"));
+            }
+        }
+
+        [Fact]
         public void ClusterTabEditsAreAppliedToEveryNodeResetAndHotAppliedWhileItRuns()
         {
             string clu = CacheServiceHost.Cache("clu", "partitioned-server", false, Server1, Server2);

@@ -889,6 +889,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                         SetStatusBarText("Applying configuration of " + cacheId + " on " + atNode);
                         AppManager.ApplyCacheConfiguration(cacheId, atNode, hotApply, TreeViewHelper.GetNodeContext(selected), this);
                     }
+                    // The isolation may have changed: the explorer shows or drops its InProc group.
+                    _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
                     RefreshView(cacheId + "-" + atNode, false);
                 }
                 catch (Exception e)
