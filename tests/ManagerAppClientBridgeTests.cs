@@ -196,6 +196,17 @@ namespace Tests
                 manager.Execute(CommandIDs.ID_BRIDGE_STOP);
                 Assert.Equal(BridgeStatus.Stopped, Status(ClusterNode));
 
+                // Started and stopped outside the manager: Refresh on the Bridges group shows it.
+                IBridgeServer server = new NCBridgeRPCService(ClusterNode).GetBridgeServer(TimeSpan.FromSeconds(30));
+                server.StartBridge("br", null, null);
+                manager.Explorer.SelectedNode = manager.Node("Bridges");
+                manager.Execute(CommandIDs.ID_BRIDGE_REFRESH);
+                Assert.Equal(CacheStatus.Running, AppManager.Document.GetBridgeStatus("br"));
+                server.StopBridge("br", false);
+                manager.Execute(CommandIDs.ID_BRIDGE_REFRESH);
+                Assert.Equal(CacheStatus.Stopped, AppManager.Document.GetBridgeStatus("br"));
+                manager.Explorer.SelectedNode = manager.Node("Bridges", "br");
+
                 manager.OnDialog = wizard =>
                 {
                     Find<TextBox>(wizard).Single(box => box.Name == "_txtSelNode").Text = OtherNode;

@@ -1050,7 +1050,15 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         /// </summary>
         private void RefreshBridge()
         {
-            RefreshBridge(GetBridgeIDFromNode(_gardariaExplorerView.GardariaExplorer.SelectedNode));
+            TreeNode selected = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+            if (TreeViewHelper.VerifyTag(selected, GardaRiaExplorerControl.NodeType.BRIDGES))
+            {
+                // The Bridges group refreshes every bridge of the project.
+                foreach (string bridgeId in new ArrayList(AppManager.RefreshAllBridges().Keys))
+                    RefreshBridge(bridgeId);
+                return;
+            }
+            RefreshBridge(GetBridgeIDFromNode(selected));
         }
 
         /// <summary>
