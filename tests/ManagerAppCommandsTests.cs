@@ -346,16 +346,15 @@ namespace Tests
             }
 
             /// <summary>
-            /// Shows a cache of a server below the explorer's Caches group (which the explorer does
-            /// not fill itself yet) and selects it.
+            /// Selects a cache of a server below the explorer's Caches group; the explorer shows the
+            /// caches of the project, so the server and the cache are added only when the project
+            /// holds no such cache.
             /// </summary>
             public TreeNode ShowCache(string server, string cacheId)
             {
-                if (Explorer.RootNode == null)
-                    Explorer.Nodes.Add(NewNode(NodeType.ROOT, "Cache Explorer"));
-                TreeNode caches = FindNode(Explorer.RootNode.Nodes, "Caches") ?? Add(Explorer.RootNode.Nodes, NewNode(NodeType.CACHES, "Caches"));
+                TreeNode caches = FindNode(Explorer.RootNode.Nodes, "Caches");
                 TreeNode node = FindNode(caches.Nodes, server) ?? Add(caches.Nodes, NewNode(NodeType.CACHE_NODE, server));
-                TreeNode cache = Add(node.Nodes, NewNode(NodeType.LOCAL_CACHE, cacheId));
+                TreeNode cache = FindNode(node.Nodes, cacheId) ?? Add(node.Nodes, NewNode(NodeType.LOCAL_CACHE, cacheId));
                 Explorer.SelectedNode = cache;
                 return cache;
             }

@@ -51,7 +51,10 @@ namespace Tests
                 ToolStripMenuItem fileNew = file.DropDownItems.OfType<ToolStripMenuItem>().First(item => item.Text == "&New");
                 fileNew.DropDownItems.OfType<ToolStripMenuItem>().First(item => item.Text == "&Project").PerformClick();
 
-                Assert.Empty(explorer.Nodes);
+                // As an opened empty project: the root and its groups, with nothing in them.
+                Assert.Equal("Cache Explorer", explorer.Nodes.Cast<TreeNode>().Single().Text);
+                Assert.Equal(new[] { "Clustered Caches", "Caches", "Bridges" }, explorer.RootNode.Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.All(explorer.RootNode.Nodes.Cast<TreeNode>(), group => Assert.Empty(group.Nodes));
                 Assert.Empty(AppManager.ClusterMap);
                 Assert.True(explorer.Visible);
                 Assert.True(menuBar.Items.OfType<ToolStripMenuItem>().First(item => item.Text == "&View").Available);

@@ -1742,8 +1742,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         #region Project
 
         /// <summary>
-        /// Starts an empty project: the document and the explorer are emptied and the project
-        /// menus shown.
+        /// Starts an empty project: the document is emptied, the explorer keeps only its root and
+        /// empty groups, as for an opened empty project, and the project menus are shown.
         /// </summary>
         private void NewProject()
         {
@@ -1755,6 +1755,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             // Under Mono, Nodes.Clear leaves a node below the top level selected.
             _gardariaExplorerView.GardariaExplorer.SelectedNode = null;
             _gardariaExplorerView.GardariaExplorer.Nodes.Clear();
+            _gardariaExplorerView.GardariaExplorer.RefreshLocalCaches(null);
             _isNewProject = true;
             _isDirty = false;
             _isHotApplyDirty = false;
