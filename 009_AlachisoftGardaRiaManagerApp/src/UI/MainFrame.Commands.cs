@@ -1935,14 +1935,36 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
         }
 
         /// <summary>
+        /// A window closed before opens where it was closed. InitializeComponent reads the size
+        /// and place before the window is shown, but the default start position ignores the place
+        /// and loading scales the size to the font; so both are set again once loaded.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (Properties.Settings.Default.StartupNo > 0)
+                Bounds = new Rectangle(Properties.Settings.Default.MainWindowLocation, new Size(Properties.Settings.Default.MainWindowSize));
+        }
+
+        /// <summary>
         /// Closing the window asks to save unsaved changes first; Cancel keeps it open. A close an
-        /// open view has cancelled already asks nothing more.
+        /// open view has cancelled already asks nothing more. The window's size and place are kept
+        /// for the next start (OnLoad), and the start is counted.
         /// </summary>
         private void MainFrame_Closing(object sender, CancelEventArgs e)
         {
             if (e.Cancel) return;
             if (!AskSaveProject())
+            {
                 e.Cancel = true;
+                return;
+            }
+            // A minimized window's place is off the screen: it keeps the one it restores to.
+            Rectangle bounds = WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds;
+            Properties.Settings.Default.MainWindowSize = new Point(bounds.Width, bounds.Height);
+            Properties.Settings.Default.MainWindowLocation = bounds.Location;
+            Properties.Settings.Default.StartupNo++;
+            Properties.Settings.Default.Save();
         }
 
         #endregion
