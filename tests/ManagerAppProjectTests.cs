@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Settings = Alachisoft.GardaRia.ManagerApp.Properties.Settings;
@@ -42,6 +44,28 @@ namespace Tests
                 settings.MainWindowSize = size;
                 settings.MainWindowLocation = location;
                 settings.Save();
+            }
+        }
+
+        [Fact]
+        public void SavedProjectKeepsALocalCachesServerNodeAndNoValuesItNeverHad()
+        {
+            using (new CacheServiceHost(ProjectNode, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("loc", "local-cache", false, ProjectNode))))
+            using (Manager manager = new Manager())
+            {
+                manager.Call("AddExistingCache", ProjectNode, Fetch(ProjectNode, "loc"));
+                string file = Path.Combine(Programs.TempDir(), "project.ncproj");
+                manager.OnDialog = dialog =>
+                {
+                    Find<ComboBox>(dialog).Single(box => box.Text == "").Text = file;
+                    Find<Button>(dialog).Single(button => button.Text == "Save").PerformClick();
+                };
+                manager.Menu("&File", "&Save");
+
+                string saved = File.ReadAllText(file);
+                Assert.Contains("<server-node ip=\"" + ProjectNode + "\"", saved);
+                Assert.DoesNotContain("<eviction-policy", saved);
+                Assert.DoesNotContain("<cleanup", saved);
             }
         }
     }

@@ -12,7 +12,8 @@ namespace Alachisoft.GardaRia.Config
     /// cache runs, is registered or expired, the status of each node) is left to the caller: a
     /// converted cache is not running and each of its nodes has a new <see cref="StatusInfo"/>.
     /// The result shares nothing with what it was made from. A cache whose server keeps no eviction
-    /// policy or cleanup gets empty ones in the manager's form, where every cache has them.
+    /// policy or cleanup gets empty ones in the manager's form, where every cache has them, and
+    /// keeps none when converted back.
     /// </summary>
     public static class ConfigConverter
     {
@@ -118,8 +119,11 @@ namespace Alachisoft.GardaRia.Config
             settings.CacheTopology = topology;
             settings.ReplicationStrategy = config.ReplicationStrategy;
             settings.Storage = config.Storage;
-            settings.EvictionPolicy = config.EvictionPolicy;
-            settings.Cleanup = config.Cleanup;
+            // The empty ones ToDom gives a cache that keeps none stay none.
+            Dom.EvictionPolicy eviction = config.EvictionPolicy;
+            settings.EvictionPolicy = eviction != null && (eviction.Enabled || eviction.Policy != null
+                || eviction.DefaultPriority != null || eviction.EvictionRatio != 0) ? eviction : null;
+            settings.Cleanup = config.Cleanup != null && config.Cleanup.Interval != 0 ? config.Cleanup : null;
             settings.PerfCounters = config.PerfCounters;
             settings.Compression = config.Compression;
             settings.Log = config.Log;

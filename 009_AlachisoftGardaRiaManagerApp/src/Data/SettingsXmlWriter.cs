@@ -44,6 +44,8 @@ namespace Alachisoft.GardaRia.ManagerApp.Data
                     cache.Node = node.Key.IpAddress;
                     cache.RuntimeContext = node.Key.RuntimeContext;
                     cache.Configuration = ConfigConverter.ToNewDom(config);
+                    // The converter names no server node for a local cache: it is the node's own.
+                    cache.Configuration.CacheDeployment.Servers.NodesList = new[] { new Config.NewDom.ServerNode(node.Key.IpAddress, false) };
                     localCaches.Add(cache);
                 }
             }
