@@ -127,6 +127,10 @@ namespace Alachisoft.GardaRia.Tools.AddStartupLoader
 
                 // Waits at most 30 seconds for the server connection.
                 ICacheServer server = GardaRia.GetCacheServer(new TimeSpan(0, 0, 0, 30));
+                if (server == null)
+                {
+                    throw new Exception("Could not connect to the specified server.");
+                }
                 if (server != null)
                 {
                     // The configuration may only be changed while the cache is stopped.
@@ -264,7 +268,8 @@ namespace Alachisoft.GardaRia.Tools.AddStartupLoader
                             }
                             finally
                             {
-                                server.Dispose();
+                                if (server != null)
+                                    server.Dispose();
                             }
                         }
                     }
