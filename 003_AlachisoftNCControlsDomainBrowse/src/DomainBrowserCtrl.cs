@@ -267,9 +267,9 @@ namespace Alachisoft.NCControls.DomainBrowserCtrl
                 // SERVER_INFO_100 structure.
                 if (retVal == 0)
                 {
-                    _SERVER_INFO_100[] serversInfo = new _SERVER_INFO_100[dwTotalEntries];
+                    _SERVER_INFO_100[] serversInfo = new _SERVER_INFO_100[dwEntriesRead];
 
-                    for (int i = 0; i < dwTotalEntries; i++)
+                    for (int i = 0; i < dwEntriesRead; i++)
                     {
                         // Entries sit back to back, so entry i starts i struct sizes past pBuf;
                         // with an 8-byte pointer the struct is 16 bytes (4-byte id, 4 padding,
