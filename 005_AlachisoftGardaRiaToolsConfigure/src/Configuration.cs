@@ -182,6 +182,23 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
             return cacheServer.VerifyWindowsUser(node, userId, passwrd);
         }
 
+        public static bool IsNodeAdministrator(ConfigureNodeSecurityParam param)
+        {
+            try
+            {
+                GardaRia.ServerName = param.NodeName;
+                GardaRia.Port = param.Port;
+                cacheServer = GardaRia.GetCacheServer(new TimeSpan(0, 0, 0, 30));
+                Hashtable securityMap = cacheServer.GetSecurityMap();
+                ArrayList userList = securityMap == null ? null : (ArrayList)securityMap["administrators"];
+                return userList != null && userList.Contains(param.UserId1);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         public static bool VerifyUser(String node, String userId, String passwrd, string domaincontroller)
         {
             try
@@ -311,7 +328,7 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
                 return;
             }
            
-            if(UserVerfication.VerifyUser(cParam.NodeName,cParam.UserId1,cParam.Password1,cParam.DomainController)
+            if((UserVerfication.VerifyUser(cParam.NodeName,cParam.UserId1,cParam.Password1,cParam.DomainController) && UserVerfication.IsNodeAdministrator(cParam))
                 || UserVerfication.IsAdmin(cParam.NodeName,cParam.UserId1,cParam.Password1)
             )
             {
@@ -392,7 +409,7 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
                 return;
             }
 
-             if (UserVerfication.VerifyUser(cParam.NodeName, cParam.UserId1, cParam.Password1, cParam.DomainController))
+             if (UserVerfication.VerifyUser(cParam.NodeName, cParam.UserId1, cParam.Password1, cParam.DomainController) && UserVerfication.IsNodeAdministrator(cParam))
             {
                 if (this._opType == OperationType.AddUser)
                 {
@@ -465,6 +482,11 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
                 lock (_syncSecurityMap)
                 {
                     userList = (ArrayList)securityMap["administrators"];
+                    if (userList == null)
+                    {
+                        userList = new ArrayList();
+                        securityMap["administrators"] = userList;
+                    }
                     if (userList != null)
                     {
                         foreach (string name in this._newUserName)
