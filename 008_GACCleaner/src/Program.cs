@@ -87,6 +87,17 @@ namespace GAC_Cleaner
             catch { }
         }
 
+        private static string RemovePathEntry(string path, string entry)
+        {
+            System.Collections.Generic.List<string> kept = new System.Collections.Generic.List<string>();
+            foreach (string part in path.Split(';'))
+            {
+                if (!part.Equals(entry))
+                    kept.Add(part);
+            }
+            return String.Join(";", kept.ToArray());
+        }
+
         static void SetPath(String path)
         {
             try
@@ -113,11 +124,9 @@ namespace GAC_Cleaner
                 }
                 Console.WriteLine(InstallDir);
 
-                // The entry is removed with its trailing separator first, then once more without
-                // it, for an entry that ends the list. Plain replacement also cuts the text out of
-                // any longer entry that contains it.
-                path = path.Replace(InstallDir + ";", "");
-                path = path.Replace(InstallDir, "");
+                // Only entries exactly equal to the matched entry are removed; every other entry
+                // is kept as it is.
+                path = RemovePathEntry(path, InstallDir);
                 // Whichever of the "NActivate" or "tools" folders matched above, its sibling is
                 // derived so both entries are dropped. Example: "C:\X\NActivate" also removes
                 // "C:\X\tools". The checks are case-sensitive, unlike the search above.
@@ -129,8 +138,7 @@ namespace GAC_Cleaner
                 {
                     InstallDir = InstallDir.Replace("tools", "NActivate");
                 }
-                path = path.Replace(InstallDir + ";", "");
-                path = path.Replace(InstallDir, "");
+                path = RemovePathEntry(path, InstallDir);
 
                 Environment.SetEnvironmentVariable("Path", path, EnvironmentVariableTarget.Machine);
                 Console.WriteLine("System Variable Path Successfully set");
@@ -154,7 +162,10 @@ namespace GAC_Cleaner
             if (allproc != null)
             {
                 foreach (Process proc in allproc)
-                    proc.Kill();
+                {
+                    try { proc.Kill(); }
+                    catch { }
+                }
             }
 
             processName = "ncachesvc";
@@ -162,7 +173,10 @@ namespace GAC_Cleaner
             if (allproc != null)
             {
                 foreach (Process proc in allproc)
-                    proc.Kill();
+                {
+                    try { proc.Kill(); }
+                    catch { }
+                }
             }
 
         }
