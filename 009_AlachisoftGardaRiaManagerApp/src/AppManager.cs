@@ -643,12 +643,12 @@ namespace Alachisoft.GardaRia.ManagerApp
                     bcfg.BridgeNodes = bcfg.BridgeNodes.Replace(nodeName + ",", "");
                 else
                     bcfg.BridgeNodes = bcfg.BridgeNodes.Replace("," + nodeName, "");
-                // With nodes left, BridgeActive is set to the remaining node list. With none left,
-                // it is cleared.
+                // With nodes left, BridgeActive stays, or becomes the first remaining node when the
+                // active one was removed. With none left, it is cleared.
                 if (bcfg.GetBridgeNodeList().Count == 0)
                     bcfg.BridgeActive = string.Empty;
-                else
-                    bcfg.BridgeActive = bcfg.BridgeNodes;
+                else if (!bcfg.GetBridgeNodeList().Contains(bcfg.BridgeActive))
+                    bcfg.BridgeActive = (string)bcfg.GetBridgeNodeList()[0];
                 // The bridge is re-registered only while it still has nodes.
                 if (bcfg.GetBridgeNodeList().Count > 0 && !string.IsNullOrEmpty(bcfg.BridgeNodes))
                     RegisterBridge(bcfg, true);
@@ -1094,7 +1094,7 @@ namespace Alachisoft.GardaRia.ManagerApp
             catch (Exception)
             {
             }
-            if (errorTips != null)
+            if (errorTips == null)
                 errorTips = new Hashtable();
             
             regNodes = new ArrayList();
@@ -1383,7 +1383,7 @@ namespace Alachisoft.GardaRia.ManagerApp
             catch (Exception)
             {
             }
-            if (errorTips != null)
+            if (errorTips == null)
                 errorTips = new Hashtable();
             //Check for hot config using one of the running cache
             if (hotApply)
@@ -1533,7 +1533,7 @@ namespace Alachisoft.GardaRia.ManagerApp
             Hashtable errorTips = null;
             List<NodeIdentity> nodeNames = runtimeSettings.Cluster.NodeIdentities;
             Exception ex = null;
-            if (errorTips != null)
+            if (errorTips == null)
                 errorTips = new Hashtable();
             foreach (NodeIdentity nodeIdentity in nodeNames)
             {
@@ -1548,7 +1548,7 @@ namespace Alachisoft.GardaRia.ManagerApp
                         throw new Exception("Already registered.");
                     }
                 }
-                catch (Exception) { }
+                catch (Exception e) { errorTips.Add(nodeIdentity, e); }
             }
             return errorTips;
         }
@@ -3395,7 +3395,7 @@ namespace Alachisoft.GardaRia.ManagerApp
                             PC_CATEGORY);
 
             permissions.Demand();
-            if (PerformanceCounterCategory.Exists(PC_CATEGORY, "."))
+            if (PerformanceCounterCategory.Exists(PC_CATEGORY, machine))
             {
                 PerformanceCounterCategory category = new PerformanceCounterCategory(PC_CATEGORY, machine);
                 try
