@@ -38,7 +38,7 @@ namespace Alachisoft.GardaRia.ManagerApp
 
         private void ControlScrollableListView_KeyUp(object sender, KeyEventArgs e)
         {
-            if (_child != null && (e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down))
+            if (_child != null && Items.Count > 0 && (e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down))
             {
                 // Keyboard scrolling sends no scroll message, so the child is synced on key
                 // release from the first item's current top edge.
@@ -48,7 +48,7 @@ namespace Alachisoft.GardaRia.ManagerApp
 
         private void DelayedScrolling()
         {
-            if (_child != null)
+            if (_child != null && Items.Count > 0)
             {
                 // The short sleep gives the list a moment to finish scrolling before item bounds
                 // are read. It blocks the UI thread for that time.
@@ -487,14 +487,14 @@ namespace Alachisoft.GardaRia.ManagerApp
                     }
                     else
                     {
-                        // These lookups assume the default address exists as a row key. A missing
-                        // key leaves a null item here.
-                        if (!string.IsNullOrEmpty(cluster))
+                        // A default address that is not a row key finds no item here and is
+                        // skipped.
+                        if (!string.IsNullOrEmpty(cluster) && group.Items[cluster] != null)
                         {
                             ((ComboBox)group.Items[cluster].Tag).SelectedItem = ids[1];
                         }
 
-                        if (!string.IsNullOrEmpty(clientServer))
+                        if (!string.IsNullOrEmpty(clientServer) && group.Items[clientServer] != null)
                         {
                             ((ComboBox)group.Items[clientServer].Tag).SelectedItem = ids[2];
                         }
