@@ -58,7 +58,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (_Id == null ? 0 : _Id.ToLower().GetHashCode()) ^ (_type == null ? 0 : _type.ToLower().GetHashCode());
         }
     }
 }
