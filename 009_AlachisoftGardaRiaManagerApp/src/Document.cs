@@ -383,10 +383,9 @@ namespace Alachisoft.GardaRia.ManagerApp
             clusterId = clusterId.ToLower();
             clientNode = clientNode.ToLower();
             ClientNodeConfig key = new ClientNodeConfig(clientNode,clientRuntimeContext);
-            // Both conditions are always evaluated because of the non-short-circuit '&'. The
-            // in-place update runs only when the same configuration object is already stored as a
-            // value. ContainsValue is a linear scan.
-            if (_clientNodesMap.ContainsKey(key) & _clientNodesMap.ContainsValue(configuration))
+            // An existing entry for this client is updated in place, so the entries it holds for
+            // other clusters are kept.
+            if (_clientNodesMap.ContainsKey(key))
             {
                 ClientConfiguration applied_config = _clientNodesMap[key];
 
@@ -394,9 +393,10 @@ namespace Alachisoft.GardaRia.ManagerApp
                 if (applied_config.CacheConfigurationsMap == null)
                          applied_config.CacheConfigurationsMap = new Dictionary<string,CacheConfiguration>();
 
-                 // This throws KeyNotFoundException if the incoming configuration has no entry for
-                 // the cluster, unlike the else branch, which checks first.
-                 applied_config.CacheConfigurationsMap[clusterId] = configuration.CacheConfigurationsMap[clusterId].Clone() as CacheConfiguration;
+                 // As in the else branch, the cluster entry is copied only if the incoming
+                 // configuration has one.
+                 if (configuration.CacheConfigurationsMap.ContainsKey(clusterId))
+                     applied_config.CacheConfigurationsMap[clusterId] = configuration.CacheConfigurationsMap[clusterId].Clone() as CacheConfiguration;
             }
             else
             {
@@ -409,8 +409,7 @@ namespace Alachisoft.GardaRia.ManagerApp
                 if (configuration.CacheConfigurationsMap.ContainsKey(clusterId))
                     conf.CacheConfigurationsMap.Add(clusterId, configuration.CacheConfigurationsMap[clusterId].Clone() as CacheConfiguration);
 
-                // A fresh object replaces any existing entry for this key, including the other
-                // clusters' entries on that client.
+                // A fresh object is stored only when no entry exists for this key.
                 _clientNodesMap[key] = conf;
             }
 
