@@ -415,7 +415,7 @@ namespace Alachisoft.GardaRia.ManagerApp.ServiceControl
             Exception ex = null;
             for (int i = 0; i < nodes.Count; i++)
             {
-                ex = StartCache(ci, ((NodeIdentity)nodes[i]).NodeName, true, owner);
+                ex = StartCache(ci, ((NodeIdentity)nodes[i]).NodeName, true, false, owner);
                 if (ex != null)
                 {
                     exceptions.Add(nodes[i], ex);
