@@ -589,6 +589,10 @@ namespace Alachisoft.GardaRia.ManagerApp.ServiceControl
                     else
                     {
                         ArrayList nodes = ccStats.Nodes;
+                        if (cacheConfig.Cluster.Nodes == null)
+                        {
+                            cacheConfig.Cluster.Nodes = new System.Collections.Generic.Dictionary<NodeIdentity, StatusInfo>();
+                        }
                         CaptureCollection colleciton = Regex.Match(cacheConfig.Cluster.Channel.InitialHosts, @"(?:([.\w]+)[[]\d+[]],?)+").Groups[1].Captures;
                         Capture[] matches = new Capture[colleciton.Count];
                         colleciton.CopyTo(matches, 0);
