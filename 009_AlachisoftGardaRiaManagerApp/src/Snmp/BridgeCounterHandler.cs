@@ -82,9 +82,9 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
 
         private void UpdateCounters(string cacheName, IList<CounterBridgeViewModel> activeNode, Hashtable cachesNode)
         {
-            // check is true only while the first entry of the Hashtable is handled, so its values
-            // fill ValueOfBridgeCaches and every later entry fills ValueOfBridgeCache; which cache
-            // comes first follows Hashtable enumeration order, not cachesName order.
+            // check is true only while the first entry of cachesName is handled, so its values
+            // fill ValueOfBridgeCaches and every later entry fills ValueOfBridgeCache; caches are
+            // taken in cachesName order, matching the headers.
             bool check = true;
 
             if (cachesEnabled && cachesNode != null)
@@ -96,8 +96,9 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
 
                 if (activeList != null)
                 {
-                    foreach (List<CounterBridgeViewModel> caches in cachesNode.Values)
+                    foreach (object name in cachesName)
                     {
+                        List<CounterBridgeViewModel> caches = cachesNode[name] as List<CounterBridgeViewModel>;
                         if (caches != null)
                         {
                             foreach(CounterBridgeViewModel item in caches)
@@ -169,6 +170,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
 
                 if (cachesEnabled && cacheNodes != null)
                 {
+                    int block = 0;
                     foreach (List<CounterBridgeViewModel> caches in cacheNodes.Values)
                     {
                         
@@ -176,10 +178,9 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         // exactly as many counters as the bridge; with 6 bridge counters it reads
                         // 12 curves.
                         int avtiveCount = activeList.Count + activeList.Count;
-                        // With 6 bridge counters and 6 per cache the check expects 12, but the
-                        // rebuild below adds two cache blocks for 18, so the curve count and this
-                        // test do not agree.
-                        if (graphPane.CurveList.Count != activeList.Count + caches.Count)
+                        // With 6 bridge counters and 6 per cache the check expects 18, matching
+                        // the two cache blocks the rebuild below adds.
+                        if (graphPane.CurveList.Count != activeList.Count + caches.Count + caches.Count)
                         {
                             graphPane.CurveList.Clear();
                             for (int i = 0; i < activeList.Count; i++)
@@ -227,9 +228,10 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                             // caches[count] must exist for each index up to the bridge counter
                             // count; a shorter cache list throws and the whole refresh is
                             // swallowed by the catches below.
-                            lst[i].Add(xddd, double.Parse(caches[count].Data()));
+                            (graphPane.CurveList[i + block * caches.Count].Points as IPointListEdit).Add(xddd, double.Parse(caches[count].Data()));
                             count += 1;
                         }
+                        block += 1;
                         Scale xScale = zedGraphControl.GraphPane.XAxis.Scale;
                         // Once the newest point passes one major step short of the right edge, the
                         // axis slides so that it always shows a 30 second window ending one step
