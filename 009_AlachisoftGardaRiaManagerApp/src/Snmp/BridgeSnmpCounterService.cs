@@ -44,6 +44,8 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
 
         private readonly SynchronizationContext syncContext;
 
+        private readonly object messengerLock = new object();
+
         private int DecrementStabilizer()
         {
             if (stabilizer >= 0)
@@ -70,6 +72,8 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                 // Fills bridgeCacheSnmpPorts; the loop below assumes it was created, which needs
                 // GetSnmpPorts to return a table.
                 UpdatePorts();
+                if (bridgeCacheSnmpPorts == null)
+                    bridgeCacheSnmpPorts = new int[bridgeCaches.Count];
 
                 for (int i = 0; i < bridgeCacheSnmpPorts.Length; i++)
                 {
@@ -152,7 +156,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                     // Stays here until the server runs again and its ports resolve; each round
                     // publishes N/A at most once per outage and sleeps 3 s, or 10 s after
                     // publishing.
-                    while (true)
+                    while (!stop)
                     {
                         UpdateCountersListWithNA();
 
@@ -185,11 +189,14 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         resultBridgeCaches = new Hashtable();
                         try
                         {
-                            for (int i = 0; i < bridgeCacheSnmpPorts.Length; i++)
+                            lock (messengerLock)
                             {
-                                // Messenger i matches cache i, and keys are cache names; one
-                                // failing cache turns every cache's values to N/A.
-                                resultBridgeCaches.Add(bridgeCaches[i], TryGetValuesAgainstOids(snmpMessengers[i]));
+                                for (int i = 0; i < bridgeCacheSnmpPorts.Length; i++)
+                                {
+                                    // Messenger i matches cache i, and keys are cache names; one
+                                    // failing cache turns every cache's values to N/A.
+                                    resultBridgeCaches.Add(bridgeCaches[i], TryGetValuesAgainstOids(snmpMessengers[i]));
+                                }
                             }
                         }
                         catch
@@ -263,12 +270,15 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                 MessengerActive.InitializeMessenger();
             }
 
-            if (cachesEnable && bridgeCacheSnmpPorts != null)
+            lock (messengerLock)
             {
-                for (int i = 0; i < bridgeCacheSnmpPorts.Length; i++)
+                if (cachesEnable && bridgeCacheSnmpPorts != null && snmpMessengers != null)
                 {
-                    snmpMessengers[i].port = bridgeCacheSnmpPorts[i];
-                    snmpMessengers[i].InitializeMessenger();
+                    for (int i = 0; i < bridgeCacheSnmpPorts.Length; i++)
+                    {
+                        snmpMessengers[i].port = bridgeCacheSnmpPorts[i];
+                        snmpMessengers[i].InitializeMessenger();
+                    }
                 }
             }
         }
@@ -317,14 +327,17 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                 // the poll thread may still be finishing its current round.
                 ThreadPool.QueueUserWorkItem((o) =>
                 {
-                    if (snmpMessengers != null)
+                    lock (messengerLock)
                     {
-                        foreach (SnmpMessenger snmpMessngr in snmpMessengers)
+                        if (snmpMessengers != null)
                         {
-                            snmpMessngr.Dispose();
+                            foreach (SnmpMessenger snmpMessngr in snmpMessengers)
+                            {
+                                snmpMessngr.Dispose();
+                            }
+                            snmpMessengers.Clear();
+                            snmpMessengers = null;
                         }
-                        snmpMessengers.Clear();
-                        snmpMessengers = null;
                     }
                 });
                 disposed = true;
