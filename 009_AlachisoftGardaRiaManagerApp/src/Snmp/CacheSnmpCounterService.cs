@@ -140,13 +140,13 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         resultActiveNode.Add(new CountersViewModel(oid, "N/A"));
                     }
 
-                    while (true)
+                    while (!stop)
                     {
                         UpdateCountersListWithNA();
 
-                        // The loop needs the replica port to resolve as well, even when
-                        // replication is off.
-                        if (IsRunning() && UpdatePorts() && UpdateActivePorts())
+                        // The loop needs the replica port to resolve as well when
+                        // replication is on.
+                        if (IsRunning() && (!replicaEnabled || UpdatePorts()) && UpdateActivePorts())
                         {
                             break;
                         }
