@@ -34,7 +34,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
         protected struct NMHDR
         {
             internal IntPtr _hwndFrom;
-            internal int _idFrom;
+            internal IntPtr _idFrom;
             internal int _code;
         }
 
