@@ -177,9 +177,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Controls
                     }
                     catch
                     {
-                        // RemoveAt shifts later items down while i still advances, so the item
-                        // right after a removed one is skipped on this pass.
+                        // RemoveAt shifts later items down, so i steps back to revisit the item
+                        // that moved into this position.
                         listBox.Items.RemoveAt(i);
+                        i--;
                     }
                 }
                 return ht;
