@@ -311,15 +311,16 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
         {
             bool ip_Changed = false;
             Hashtable ht = _view.GetUpdatedBindings(_node);
+            if (_defaultValues == null) _defaultValues = new Hashtable();
 
             try
             {
-                // A change in any channel is enough to ask for a restart. If a key is missing from
-                // _defaultValues, or a value is null, ToString throws. The empty catch then ends
-                // the loop, and ip_Changed keeps whatever it held at that point.
+                // A change in any channel is enough to ask for a restart, and a key missing from
+                // _defaultValues counts as a change. If a value is null, ToString throws. The empty
+                // catch then ends the loop, and ip_Changed keeps whatever it held at that point.
                 foreach (DictionaryEntry entry in ht)
                 {
-                    if (entry.Value.ToString().CompareTo(_defaultValues[entry.Key].ToString()) != 0)
+                    if (!_defaultValues.Contains(entry.Key) || entry.Value.ToString().CompareTo(_defaultValues[entry.Key].ToString()) != 0)
                     {
                         ip_Changed = true;
                         break;
