@@ -1010,8 +1010,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
         /// </summary>
         private bool ValidateUserInput()
         {
-            // Only the GardaRia and HTTP fields are parsed here. The dialog reads no other port text
-            // for validation.
+            // All three port fields are parsed here before any of them is stored.
             int jvCacheServerTcpPort, gardaRia, httpPort;
 
             // Seperate TCP Ports
@@ -1028,6 +1027,18 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
             {
                 UIShell.ErrorBox(this, "Please specify a valid TCP port number between " + 0.ToString() + " and " + 65535.ToString());
                 this._txtGardaRiaTcpPort.Focus();
+                return false;
+            }
+
+            try
+            {
+                jvCacheServerTcpPort = Convert.ToInt32(_txtJvCacheTcpPort.Text);
+                if (jvCacheServerTcpPort < 0 || jvCacheServerTcpPort > 65535) throw new Exception();
+            }
+            catch(Exception)
+            {
+                UIShell.ErrorBox(this, "Please specify a valid TCP port number between " + 0.ToString() + " and " + 65535.ToString());
+                this._txtJvCacheTcpPort.Focus();
                 return false;
             }
             
