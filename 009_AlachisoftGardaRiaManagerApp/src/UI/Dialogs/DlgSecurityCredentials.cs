@@ -912,11 +912,15 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Dialogs
                 }
                 Security.Apply();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
                 Security.Refresh();
+                UIShell.ErrorBox(this, exc.Message + ".");
+                ErrorLogger.WriteToLog(exc);
+                this.DialogResult = DialogResult.None;
+                return;
             }
-            // Close runs on both the success and the failure path.
+            // Close runs only on the success path.
             Close();
         }
 
