@@ -544,7 +544,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 case (int)Constants.CommandId.ID_CLIENT_NODE_REGISTER_BRIDGE_MENU:
                     // If the selection is neither a client node nor a client cache, or a node is
                     // loading, Enabled is not assigned and keeps its previous value.
-                    TreeNode nd = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+                    TreeNode nd = selectedNode;
                     if (TreeViewHelper.VerifyTag(nd, GardaRiaExplorerControl.NodeType.CLIENT_NODE)
                         && !AnyClientNodeIsLoading())
                         e.control.Enabled = ClientCacheIsEnabledOnNode();
@@ -555,7 +555,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     break;
 
                 case (int)Constants.CommandId.ID_CLIENT_NODE_REGISTERED_SERVERS:
-                    TreeNode n = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+                    TreeNode n = selectedNode;
                     // This is updated only when the client nodes group is selected. Otherwise the
                     // previous state is kept.
                     if (TreeViewHelper.VerifyTag(n, GardaRiaExplorerControl.NodeType.CLIENT_NODES))
@@ -563,7 +563,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     break;
 
                 case (int)Constants.CommandId.ID_CLIENT_NODE_COMMANDBAR_CONNECTED_SERVERS:
-                    TreeNode tn = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+                    TreeNode tn = selectedNode;
                     // This is updated only when a single client node is selected. Otherwise the
                     // previous state is kept.
                     if (TreeViewHelper.VerifyTag(tn, GardaRiaExplorerControl.NodeType.CLIENT_NODE))
@@ -571,7 +571,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     break;
 
                 case (int)Constants.CommandId.ID_CLIENT_NODE_BROADCAST_MENU_REG_BRIDGE:
-                    TreeNode tn2 = _gardariaExplorerView.GardariaExplorer.SelectedNode;
+                    TreeNode tn2 = selectedNode;
                     if (TreeViewHelper.VerifyTag(tn2, GardaRiaExplorerControl.NodeType.CLIENT_NODE))
                         e.control.Enabled = !AnyClientNodeIsLoading();
                     break;
