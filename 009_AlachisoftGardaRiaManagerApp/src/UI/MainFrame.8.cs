@@ -66,7 +66,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     mw.SetTitle(statisticsTitle);
                 }
                 catch (Exception ex)
-                { }
+                { UIShell.ErrorBox(this, ex.Message); }
                 finally
                 { }
             }
@@ -102,7 +102,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     mw.SetTitle(statisticsTitle);
                 }
                 catch (Exception ex)
-                { }
+                { UIShell.ErrorBox(this, ex.Message); }
                 finally
                 { }
             }
@@ -123,7 +123,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     mw.SetTitle(statisticsTitle);
                 }
                 catch (Exception ex)
-                { }
+                { UIShell.ErrorBox(this, ex.Message); }
                 finally
                 { }
             }
@@ -305,7 +305,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 cacheIdentity.Id = cacheServer;
             }
 
-            // If a branch threw, its exception was swallowed and cacheIdentity stays null. The
+            // If a branch threw, cacheIdentity stays null. The
             // window then receives a null identity and may be only partly set up.
             mw.CacheIdentity = cacheIdentity;
         }
@@ -335,7 +335,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     mw.SetTitle("Bridge Performance Test Bed");
                 }
                 catch (Exception ex)
-                { }
+                { UIShell.ErrorBox(this, ex.Message); }
                 finally
                 { }
             }
@@ -565,7 +565,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 if (ba != null) ba(c);
             }
             catch (Exception ex)
-            { }
+            { UIShell.ErrorBox(this, ex.Message); }
         }
 
         private void ShowClientNodeView(string clusterId, string nodeName, string viewName, RtContextValue clientViewContext)
@@ -603,7 +603,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 v.Show();
             }
             catch (Exception ex)
-            { }
+            { UIShell.ErrorBox(this, ex.Message); }
         }
 
         private void ShowLocalCacheView(string cacheName, string atNode, RtContextValue rtContext)
@@ -625,7 +625,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 if (ba != null) ba(cache);
             }
             catch (Exception ex)
-            { }
+            { UIShell.ErrorBox(this, ex.Message); }
         }
 
 
