@@ -742,8 +742,12 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                 // removing there is refused.
                 if (((ClusterIdentification)CacheIdentity).Topology.ToLower() == "mirror-server")
                 {
-                    if (nodes.Count == 1 && !new GardaRiaService(((NodeIdentity)nodes[0]).NodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator)
-                        this._btnRemove.Enabled = this._btnAdd.Enabled = false;
+                    try
+                    {
+                        if (nodes.Count == 1 && !new GardaRiaService(((NodeIdentity)nodes[0]).NodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator)
+                            this._btnRemove.Enabled = this._btnAdd.Enabled = false;
+                    }
+                    catch (Exception) { }
                 }
             }
 
@@ -1167,7 +1171,16 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             {
                 if (((ClusterIdentification)CacheIdentity).Topology.ToLower() == "mirror-server")
                 {
-                    bool isCoordinator = new GardaRiaService(nodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator;
+                    bool isCoordinator;
+                    try
+                    {
+                        isCoordinator = new GardaRiaService(nodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator;
+                    }
+                    catch (Exception exc)
+                    {
+                        UIShell.ErrorBox(this, exc.Message);
+                        return;
+                    }
                     if (nodes.Count == 1)
                     {
                         if (!isCoordinator)
@@ -1257,7 +1270,16 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             {
                 if (((ClusterIdentification)CacheIdentity).Topology.ToLower() == "mirror-server")
                 {
-                    bool isCoordinator = new GardaRiaService(nodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator;
+                    bool isCoordinator;
+                    try
+                    {
+                        isCoordinator = new GardaRiaService(nodeName).GetCacheStatus(this.CacheIdentity.Id).IsCoordinator;
+                    }
+                    catch (Exception exc)
+                    {
+                        UIShell.ErrorBox(this, exc.Message);
+                        return;
+                    }
                     if (nodes.Count == 1)
                     {
                         if (!isCoordinator)
