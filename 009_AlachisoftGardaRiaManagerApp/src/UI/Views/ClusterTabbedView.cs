@@ -588,6 +588,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views {
 			_autoBalCtrl.LoadNewSettings();
 			_backSrcCtrl.LoadNewSettings();
 			_cacheLoaderCtrl.LoadNewSettings();
+			_conflictResolutionControl.LoadNewSettings();
+			_dataSharingControl.LoadNewSettings();
 			_queryIndxCtrl.LoadNewSettings();
 			_optionsCtrl.LoadNewSettings();
 			_serializationCtrl.LoadNewSettings();
