@@ -82,8 +82,11 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
             // end up in the query string unchanged.
             string url = "http://www.vendor.example/gardaria/app/onlineres.php?eval=" + (diff.Days + 1) + "&total=" + LicenseManager.EvaluationPeriod + "&eId=" + editionID + "&email=" + email + "&status=" + licStatus;
 
-            object Null = null;
-            _axWebBrowser.Navigate(url, ref Null, ref Null, ref Null, ref Null);
+            this.BeginInvoke((MethodInvoker)delegate
+            {
+                object Null = null;
+                _axWebBrowser.Navigate(url, ref Null, ref Null, ref Null, ref Null);
+            });
         }
 
 		private mshtml.HTMLDocument document
