@@ -78,8 +78,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
 
 		/// <summary>
 		/// The settings are fetched before any tabs are removed, because the cache type decides
-		/// which tabs stay. A failed fetch is swallowed here, so the next line relies on the fetch
-		/// having succeeded.
+		/// which tabs stay. A failed fetch is passed on to the caller, because the next line relies
+		/// on the fetch having succeeded.
 		/// </summary>
 		public LocalCacheView(string cacheName, string atNode, MainFrame parent, RtContextValue rtContext)
 		{
@@ -87,11 +87,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
 
             _cacheName = cacheName;
 
-            try
-            {
-                _localCacheSettings = AppManager.FindEditableLocalCache(cacheName, atNode, rtContext);
-            }
-            catch (Exception) { }
+            _localCacheSettings = AppManager.FindEditableLocalCache(cacheName, atNode, rtContext);
 
             // Only the tab pages are removed. Their controls are still built, loaded and saved
             // when dirty in the Load handler and SaveSettings. Because SaveSettings validates only
@@ -567,7 +563,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views
                 // This is fetched again even when the first branch already fetched it, because
                 // that branch is skipped when nobody listens.
                 CacheServerConfig settings = AppManager.FindLocalCache(_localCacheSettings.Name, _atNode, _localCacheSettings.RuntimeContext);
-                this._localCacheCtrl.CacheStarted(settings.IsRunning);
+                if (settings != null) this._localCacheCtrl.CacheStarted(settings.IsRunning);
 
             }
             else
