@@ -242,7 +242,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
 
         public void PopulatePageProperties(bool isStarted)
         {
-            _chkConflictResolver.Checked = _cacheSettings.ConflictResolver.Enabled;
+            if (_cacheSettings != null && _cacheSettings.ConflictResolver != null) _chkConflictResolver.Checked = _cacheSettings.ConflictResolver.Enabled;
             _chkConflictResolver.CheckedChanged += OnEnableConflictResolver;
             Refresh(isStarted);
         }
@@ -321,6 +321,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                             paramList[counter++] = param;
                         }
                         _cacheSettings.ConflictResolver.Parameters = paramList;
+                    }
+                    else
+                    {
+                        _cacheSettings.ConflictResolver.Parameters = null;
                     }
                 }
                 IsDirty = false;
