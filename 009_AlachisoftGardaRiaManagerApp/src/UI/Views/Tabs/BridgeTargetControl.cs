@@ -312,6 +312,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                 // Snapshots every cache's values before any editing, so
                 // RestorePrevoiusTargetCacheAttribsState can put them back later.
                 this.StoreTargetCacheAttribsState(_bridge);
+                BridgeStarted = false;
                 this._cbxCacheName.Items.Clear();
                 foreach (TargetCacheCofiguration cache in this._bridge.TargetCacheConfigList)
                 {
@@ -477,6 +478,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                         break;
                     }        
                 }
+                this.previousCluster = this._cbxCacheName.SelectedItem.ToString();
             }
             // Moves focus off the combo box after each selection.
             this._lblTargetCache.Focus();
