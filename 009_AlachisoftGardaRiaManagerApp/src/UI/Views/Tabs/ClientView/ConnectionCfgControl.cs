@@ -353,7 +353,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs.ClientView
             Management.ClientConfiguration.Dom.NodeConfiguration clientNode = _configuration.NodeConfiguration;
 			
 			if(clientNode==null)
+			{
                 clientNode = new Management.ClientConfiguration.Dom.NodeConfiguration();
+                _configuration.NodeConfiguration = clientNode;
+			}
 
             // The port isn't taken from the UI; it follows the first cache's runtime context: 9800
             // for GARDARIA, otherwise 9600. This needs at least one cache configuration.
