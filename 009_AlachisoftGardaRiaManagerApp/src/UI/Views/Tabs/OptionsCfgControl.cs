@@ -294,8 +294,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
             this._nudCompressionThreshold.Enabled = this._chkEnableCompression.Checked;
             this._nudCompressionThreshold.Location = new System.Drawing.Point(338, 48);
             this._nudCompressionThreshold.Maximum = new decimal(new int[] {
+            2147483647,
             0,
-            -2147483648,
             0,
             0});
             this._nudCompressionThreshold.Name = "_nudCompressionThreshold";
@@ -569,8 +569,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                     _localCache.Notifications.ItemUpdate = _chkItemUpdate.Checked;
                     _localCache.Notifications.CacheClear = _chkCacheClear.Checked;
                     _localCache.PerfCounters.Enabled = _chkEnablePerfCounters.Checked;
-                    // The control's Maximum is far above Int32.MaxValue, so a very large typed
-                    // value can make Convert.ToInt32 throw an OverflowException here.
+                    // The control's Maximum is Int32.MaxValue, so any accepted value fits
+                    // Convert.ToInt32 here.
                     _localCache.Compression.Threshold = Convert.ToInt32(_nudCompressionThreshold.Value);
                     _localCache.Compression.Enabled = _chkEnableCompression.Checked;
 
