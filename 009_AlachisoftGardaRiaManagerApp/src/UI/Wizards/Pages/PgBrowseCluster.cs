@@ -372,9 +372,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 
 		private void OnDblClickLvClusters(object sender, System.EventArgs e)
 		{
-			// Double-clicking a row moves to the next page whether or not the row carries a cache
+			// Double-clicking a row moves to the next page only when the row carries a cache
 			// config.
-			this.WizardPageParent.DoNext();
+			if(this.CacheSettings != null)
+				this.WizardPageParent.DoNext();
 		}
 
 		private void PgBrowseCluster_Enter(object sender, System.EventArgs e)
