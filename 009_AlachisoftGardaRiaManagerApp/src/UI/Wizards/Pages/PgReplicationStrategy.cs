@@ -71,7 +71,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
             // _rdoAsynchronousReplication
             // 
             this._rdoAsynchronousReplication.AutoSize = true;
-            this._rdoAsynchronousReplication.Checked = true;
+            this._rdoAsynchronousReplication.Checked = false;
             this._rdoAsynchronousReplication.Location = new System.Drawing.Point(50, 66);
             this._rdoAsynchronousReplication.Name = "_rdoAsynchronousReplication";
             this._rdoAsynchronousReplication.Size = new System.Drawing.Size(92, 17);
