@@ -316,10 +316,6 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
                 //if the bride already exsits on some nodes, report an error
                 if (conflictingNodes.Length > 0)
                 {
-                    // On any conflict the whole name list is cleared while the tree keeps the
-                    // remaining nodes, so NodeNames and the tree no longer match until nodes are
-                    // added again.
-                    _selNodes.Clear();
                     string tempStr1 = "'" + bridgeID + "' already exists on following node";
                     tempStr1 += ConflictingNodesCount > 1 ? "s\r\n" : "\r\n";
                     string tempStr2 = ConflictingNodesCount > 1 ? "These nodes " : "This node ";
