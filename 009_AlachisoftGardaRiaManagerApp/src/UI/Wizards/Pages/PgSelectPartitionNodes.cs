@@ -649,7 +649,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 
             // A name already present under the chosen partition is ignored, so the same node is
             // not added twice to one partition.
-            if (_tvSelNodes.SelectedNode != null && TreeViewHelper.FindNode(_tvSelNodes.SelectedNode.Nodes, nodeName) == null)
+            if (_tvSelNodes.SelectedNode != null && (string)_tvSelNodes.SelectedNode.Tag == "partitionId" && TreeViewHelper.FindNode(_tvSelNodes.SelectedNode.Nodes, nodeName) == null)
             {
                 TreeNode newNode = new TreeNode(nodeName, 2, 2);
                 newNode.Tag = "nodeName";
@@ -712,7 +712,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
 
                 TreeNode n = _tvSelNodes.SelectedNode;
                 //parentName should always be the parent node which was added to the Partition Table.
-                string parentName = n.Parent.Text;
+                string parentName = n.Parent != null ? n.Parent.Text : string.Empty;
 
                 string tag = (string)n.Tag;
                 string nodeName = string.Empty;
