@@ -148,10 +148,11 @@ using System.Drawing;
                 try
                 {
                     GardaRiaService gardariaSrv = new GardaRiaService(serverName);
-                    // A service that is built but not connected falls through to the final return
-                    // 1, so only an exception yields -1.
+                    // A service that is built but not connected yields -1, as does an exception.
                     if (gardariaSrv.IsConnected)
                         return 1;
+                    else
+                        return -1;
                 }
                 catch(Runtime.Exceptions.SecurityException se)
                 {
