@@ -287,9 +287,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
         private void pgNewPartitionId_Invalidated(object sender, System.Windows.Forms.InvalidateEventArgs e)
         {
             // A rebuild happens only when ClusterId has changed since the tree was built;
-            // otherwise the partitions are kept. This assumes _rootNode is already set, which
-            // OnLoad does.
-            if (this._rootNode.Text.CompareTo(this.ClusterId) == 0) return;
+            // otherwise the partitions are kept. Nothing is done until OnLoad has set _rootNode.
+            if (this._rootNode == null || this._rootNode.Text.CompareTo(this.ClusterId) == 0) return;
 
 			_tvPartitions.ImageList = _imageList;
 			_tvPartitions.Nodes.Clear();
@@ -306,7 +305,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards.Pages
         #region / Events Handling /
         private void _cmdAdd_Click(object sender, System.EventArgs e)
         {
-            if (this._rootNode != null)
+            if (this._rootNode != null && ValidateUserInput())
             {
                 if (VerifyPartitionId())
                 {
