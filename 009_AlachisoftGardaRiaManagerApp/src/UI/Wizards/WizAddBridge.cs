@@ -219,7 +219,12 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                 // wizard opened.
                 _bridgeSettings.RuntimeContext = RuntimeContext.CurrentContext;
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                UIShell.ErrorBox(this, ex.Message);
+                e.Cancel = true;
+                return;
+            }
             this.DialogResult = DialogResult.OK;
             Close();
         }
