@@ -185,7 +185,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                 if (bridgeConfiguration != null)
                 {
                     // First check for same node if it s already part of bridge configuration
-                    if (bridgeConfiguration.BridgeNodes.ToLower().Contains(bindedIP))
+                    if (Array.Exists(bridgeConfiguration.BridgeNodes.ToLower().Split(','), delegate(string node) { return node.Trim() == bindedIP; }))
                     {
                         Alachisoft.GardaRia.ManagerApp.Utility.UIShell.ErrorBox(this, bridgeNodePage.NodeName + " is already a part of bridge '" + _bridgeName + "'");
                         e.Cancel = true;
