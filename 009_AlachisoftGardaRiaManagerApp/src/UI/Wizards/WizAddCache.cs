@@ -202,7 +202,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                 // Rejects a cache already listed under the same name, node and runtime context,
                 // and keeps the wizard open. Any exception from the lookup is ignored, and the
                 // cache is accepted.
-                CacheServerConfig existingCache = AppManager.FindLocalCache(browseCache.CacheSettings.Name, nodePage.NodeName, browseCache.CacheSettings.RuntimeContext);
+                CacheServerConfig existingCache = AppManager.FindLocalCache(browseCache.CacheSettings.Name, _selNode, browseCache.CacheSettings.RuntimeContext);
                 if (existingCache != null)
                 {
                     UIShell.ErrorBox(this, browseCache.CacheSettings.Name + " is already listed in the cluster explorer.");
