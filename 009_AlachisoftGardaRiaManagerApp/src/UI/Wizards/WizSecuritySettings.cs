@@ -156,14 +156,29 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
 				_securityConfig.Add("users", cacheUsersConfig);
 
 				GardaRiaService gardariaService;
+				bool failed = false;
 				for(int i=0; i <_nodesToModify.Count;i++)
 				{
-					gardariaService = new GardaRiaService(_nodesToModify[i].ToString());
-					gardariaService.UpdateSecurity(isGardariaManagementSecurity, _securityConfig,"","");
+					try
+					{
+						gardariaService = new GardaRiaService(_nodesToModify[i].ToString());
+						gardariaService.UpdateSecurity(isGardariaManagementSecurity, _securityConfig,"","");
+					}
+					catch(Exception ex)
+					{
+						failed = true;
+						ErrorLogger.WriteToLog(ex);
+						UIShell.ErrorBox(this, _nodesToModify[i].ToString() + " (" + ex.Message + ")");
+					}
 				}
+				if(failed)
+					return;
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				ErrorLogger.WriteToLog(ex);
+				UIShell.ErrorBox(this, ex.Message);
+				return;
 			}
 			SearchThreadH.Abort();
 			NSearcher.ShutDown();
