@@ -118,7 +118,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Utility
                     // Each 100-level record is one fixed-size _SERVER_INFO_100, so entry i starts
                     // at pBuffer + i * nStructSize; with an 8-byte struct the third entry sits at
                     // offset 16.
-                    for (int i = 0; i < totalEntries; i++)
+                    for (int i = 0; i < entriesRead; i++)
                     {
                         ptr = new IntPtr((long)pBuffer + (i * nStructSize));
                         _SERVER_INFO_100 svrInfo = (_SERVER_INFO_100)Marshal.PtrToStructure(ptr, typeof(_SERVER_INFO_100));
