@@ -24,6 +24,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Utility
 			get{return showDialog;}
 			set
 			{
+				showDialog = value;
 				try
 				{
 					RegHelper.SetRegValue(REG_KEY, "ShowDialog", value.ToString(), 0);
@@ -38,6 +39,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Utility
 			get{return showStartupPage;}
 			set
 			{
+				showStartupPage = value;
 				try
 				{
 					RegHelper.SetRegValue(REG_KEY, "ShowStartupPage", value.ToString(), 0);
