@@ -68,11 +68,12 @@ namespace Alachisoft.GardaRia.ManagerApp.Utility
 					}
 				}
 				
-				HttpWebResponse HttpWResp = (HttpWebResponse)HttpNew.GetResponse();
-				StreamReader TempStreamRead = new StreamReader(HttpWResp.GetResponseStream());
-				
-				string HTML = TempStreamRead.ReadToEnd();
-				return HTML;
+				using (HttpWebResponse HttpWResp = (HttpWebResponse)HttpNew.GetResponse())
+				using (StreamReader TempStreamRead = new StreamReader(HttpWResp.GetResponseStream()))
+				{
+					string HTML = TempStreamRead.ReadToEnd();
+					return HTML;
+				}
 			}
 			catch (Exception)
 			{throw;
