@@ -796,6 +796,11 @@ namespace Alachisoft.GardaRia.NCMonitor
                 // machine return at the check above, even while the prompt is still showing. If
                 // the user cancels, the entry stays UNAUTHENTICATED and that machine is never
                 // prompted for again in this session.
+                // While the dialog is showing for another machine, this machine is left unrecorded
+                // so that a later error for it can still lead to a prompt.
+                if (_userCredentials.Visible)
+                    return;
+
                 _dictAuthenticated.Add(machine, MACHINE_AUTHETICATED.UNAUTHENTICATED);
 
                 // Need to ask for credentials.
