@@ -184,7 +184,9 @@ namespace Alachisoft.GardaRia.NCMonitor.View.DashBoard
             Control pnlTemp = (Control)sender;
             if (pnlTemp.Controls.Count > 0)
             {
-                foreach (Control control in pnlTemp.Controls)
+                Control[] controls = new Control[pnlTemp.Controls.Count];
+                pnlTemp.Controls.CopyTo(controls, 0);
+                foreach (Control control in controls)
                 {
                     if (control is WidgetFormBase)
                     {
@@ -217,6 +219,7 @@ namespace Alachisoft.GardaRia.NCMonitor.View.DashBoard
             // A drop must carry the toolbox Label, and its Tag must hold a ToolboxItemConfig. A
             // null Tag ends the drop.
             Label lblTemp = (Label)e.Data.GetData(typeof(Label));
+            if (lblTemp == null) return;
             ToolboxItemConfig thisItemsInfo = (ToolboxItemConfig)lblTemp.Tag;
             if (thisItemsInfo == null) return;
 
