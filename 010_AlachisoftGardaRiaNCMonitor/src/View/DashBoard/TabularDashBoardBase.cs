@@ -414,9 +414,9 @@ namespace Alachisoft.GardaRia.NCMonitor.View.DashBoard
             int count = 0;
             foreach (SplitContainer split in _lstRowContainer)
             {
-                // The division is done in integers before multiplying. With a height of 450 and a
-                // row Height of 40, the result is 4 * 40 = 160, not 180.
-                split.SplitterDistance = (pnlMain.Height / 100) * ((RowConfig)(DashboardConfiguration.Table.Rows[count])).Height;
+                // The multiplication is done before dividing. With a height of 450 and a row
+                // Height of 40, the result is 18000 / 100 = 180.
+                split.SplitterDistance = (pnlMain.Height * ((RowConfig)(DashboardConfiguration.Table.Rows[count])).Height) / 100;
                 count++;
             }
 
@@ -427,7 +427,7 @@ namespace Alachisoft.GardaRia.NCMonitor.View.DashBoard
                 {
                     // Visits the column containers in the same order DrawColumns created them. The
                     // last column of a row has no splitter.
-                    _lstColumnContainer[count].SplitterDistance = (pnlMain.Width / 100) * ((ColumnConfig)row.Columns[i]).Width;
+                    _lstColumnContainer[count].SplitterDistance = (pnlMain.Width * ((ColumnConfig)row.Columns[i]).Width) / 100;
                     count++;
                 }
             }
