@@ -24,6 +24,7 @@ namespace Tests
         private const string OtherNode = "127.0.21.2";
         private const string Client = "127.0.21.3";
         private const string OtherClient = "127.0.21.4";
+        private const string ThirdNode = "127.0.21.21";
 
         [Fact]
         public void ClientCacheEditIsAppliedResetEnabledAndDisabledOnOneClientNodeClearedAndRemoved()
@@ -182,6 +183,7 @@ namespace Tests
             string clu = CacheServiceHost.Cache("clu", "replicated-server", false, ClusterNode);
             using (new BridgeHost(ClusterNode, clu))
             using (new BridgeHost(OtherNode))
+            using (new BridgeHost(ThirdNode))
             using (Manager manager = new Manager())
             {
                 manager.Call("CreateBridge", NewBridge(), Fetch(ClusterNode, "clu"));
@@ -223,6 +225,25 @@ namespace Tests
                 Assert.Equal(BridgeStatus.NotRegistered, Status(OtherNode));
                 Assert.Equal(ClusterNode, Fetch(ClusterNode, "clu").Bridge.Servers);
 
+                // With three nodes, removing those that are not active leaves the active node as it was.
+                foreach (string node in new[] { OtherNode, ThirdNode })
+                {
+                    manager.Explorer.SelectedNode = manager.Node("Bridges", "br");
+                    manager.OnDialog = wizard =>
+                    {
+                        Find<TextBox>(wizard).Single(box => box.Name == "_txtSelNode").Text = node;
+                        Find<Button>(wizard).Single(button => button.Text == "&Finish").PerformClick();
+                    };
+                    manager.Execute(CommandIDs.ID_BRIDGE_ADD_NODE);
+                }
+                Assert.Equal(new[] { ClusterNode, OtherNode, ThirdNode }, manager.Tree("Bridges", "br", "Bridge Nodes"));
+                foreach (string node in new[] { ThirdNode, OtherNode })
+                {
+                    manager.Explorer.SelectedNode = manager.Node("Bridges", "br", "Bridge Nodes", node);
+                    manager.Execute(CommandIDs.ID_BRIDGE_REMOVE_NODE);
+                    Assert.Equal(ClusterNode, AppManager.GetBridgeConfiguration("br").BridgeActive);
+                }
+
                 // Remove Bridge is offered only while the bridge is not running; it then leaves
                 // the project but stays registered on its nodes.
                 manager.Explorer.SelectedNode = manager.Node("Bridges", "br");
@@ -230,7 +251,8 @@ namespace Tests
                 Assert.Empty(manager.Tree("Bridges"));
                 Assert.False(AppManager.FindExistingBridge("br"));
                 Assert.Equal(BridgeStatus.Stopped, Status(ClusterNode));
-                Assert.Equal(new[] { "Are you sure you want to start bridge cache 'clu' state Transfer.", "Are you sure you want to remove the node '" + OtherNode + "' from bridge 'br'" }, Shown(manager));
+                Assert.Equal(new[] { "Are you sure you want to start bridge cache 'clu' state Transfer.", "Are you sure you want to remove the node '" + OtherNode + "' from bridge 'br'",
+                    "Are you sure you want to remove the node '" + ThirdNode + "' from bridge 'br'", "Are you sure you want to remove the node '" + OtherNode + "' from bridge 'br'" }, Shown(manager));
             }
         }
 
