@@ -166,13 +166,17 @@ namespace Tests
         [Fact]
         public void ClusterTabEditsAreAppliedToEveryNodeResetAndHotAppliedWhileItRuns()
         {
-            string clu = CacheServiceHost.Cache("clu", "partitioned-server", false, Server1, Server2);
+            string clu = CacheServiceHost.Cache("clu", "partitioned-server", false, Server1, Server2)
+                .Replace("<cache-topology", "<data-sharing><type><class><attribute name=\"orderId\"/></class></type></data-sharing><cache-topology");
             using (CacheServiceHost host1 = new CacheServiceHost(Server1, 8250, CacheServiceHost.Config(clu)))
             using (CacheServiceHost host2 = new CacheServiceHost(Server2, 8250, CacheServiceHost.Config(clu)))
             using (Manager manager = new Manager())
             {
                 TabControl tabs = OpenClusterView(manager);
                 Func<string, Control> c = name => Find<Control>(manager.Form).Single(control => control.Name == name);
+                // The Data Sharing tab shows the cluster's shared type once the view is loaded.
+                Tab(tabs, "Data Sharing");
+                Assert.Single(((TreeView)c("_tvTypes")).Nodes);
                 Tab(tabs, "Cluster Settings");
                 ((NumericUpDown)c("_nudOpTimeout")).Value = 90;
                 ((NumericUpDown)c("_nudPort")).Value = 7900;
