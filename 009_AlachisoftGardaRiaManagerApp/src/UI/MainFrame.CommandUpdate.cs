@@ -303,7 +303,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                         && this.IsNodeStatusRunning(selectedNode);
                     break;
 
-                case (int)Constants.CommandId.ID_BTN_CACHE_STOP:
+                case (int)Constants.CommandId.ID_BTN_CACHE_START:
                     // This command is enabled only while a local cache is not running and is out
                     // of process.
                     e.control.Enabled = (
