@@ -162,7 +162,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
         /// </summary>
         private void UpdateGraphCounters(string cacheName, IList<CounterBridgeViewModel> activeNode, Hashtable cacheNodes)
         {
-            double xddd = 0;
+            double seconds = 0;
             List<IPointListEdit> lst = new List<IPointListEdit>();
             try
             {
@@ -177,7 +177,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         // This is twice the bridge counter count and assumes each cache reports
                         // exactly as many counters as the bridge; with 6 bridge counters it reads
                         // 12 curves.
-                        int avtiveCount = activeList.Count + activeList.Count;
+                        int curveCount = activeList.Count + activeList.Count;
                         // With 6 bridge counters and 6 per cache the check expects 18, matching
                         // the two cache blocks the rebuild below adds.
                         if (graphPane.CurveList.Count != activeList.Count + caches.Count + caches.Count)
@@ -207,28 +207,28 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                             }
                         }
 
-                        for (int index = 0; index < avtiveCount; index++)
+                        for (int index = 0; index < curveCount; index++)
                         {
                             lst.Add(graphPane.CurveList[index].Points as IPointListEdit);
                         }
 
                         // X is seconds since tickStart; Environment.TickCount is in milliseconds
                         // and wraps after about 24.9 days of uptime.
-                        xddd = (Environment.TickCount - tickStart) / 1000.0;
+                        seconds = (Environment.TickCount - tickStart) / 1000.0;
                         for (int i = 0; i < activeList.Count; i++)
                         {
                             string stringValue = activeList[i].Value;
-                            lst[i].Add(xddd, double.Parse(activeList[i].Data()));
+                            lst[i].Add(seconds, double.Parse(activeList[i].Data()));
                         }
                         int count = 0;
-                        for (int i = activeList.Count; i < avtiveCount; i++)
+                        for (int i = activeList.Count; i < curveCount; i++)
                         {
                             // stringValue is read and not used.
                             string stringValue = activeList[count].Value;
                             // caches[count] must exist for each index up to the bridge counter
                             // count; a shorter cache list throws and the whole refresh is
                             // swallowed by the catches below.
-                            (graphPane.CurveList[i + block * caches.Count].Points as IPointListEdit).Add(xddd, double.Parse(caches[count].Data()));
+                            (graphPane.CurveList[i + block * caches.Count].Points as IPointListEdit).Add(seconds, double.Parse(caches[count].Data()));
                             count += 1;
                         }
                         block += 1;
@@ -236,9 +236,9 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         // Once the newest point passes one major step short of the right edge, the
                         // axis slides so that it always shows a 30 second window ending one step
                         // past the newest point.
-                        if (xddd > xScale.Max - xScale.MajorStep)
+                        if (seconds > xScale.Max - xScale.MajorStep)
                         {
-                            xScale.Max = xddd + xScale.MajorStep;
+                            xScale.Max = seconds + xScale.MajorStep;
                             xScale.Min = xScale.Max - 30.0;
                         }
                         zedGraphControl.AxisChange();
@@ -262,17 +262,17 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                     {
                         lst.Add(graphPane.CurveList[index].Points as IPointListEdit);
                     }
-                    xddd = (Environment.TickCount - tickStart) / 1000.0;
+                    seconds = (Environment.TickCount - tickStart) / 1000.0;
                     for (int i = 0; i < activeList.Count; i++)
                     {
                         string stringValue = activeList[i].Value;
-                        lst[i].Add(xddd, double.Parse(activeList[i].Data()));
+                        lst[i].Add(seconds, double.Parse(activeList[i].Data()));
                     }
 
                     Scale xScale = zedGraphControl.GraphPane.XAxis.Scale;
-                    if (xddd > xScale.Max - xScale.MajorStep)
+                    if (seconds > xScale.Max - xScale.MajorStep)
                     {
-                        xScale.Max = xddd + xScale.MajorStep;
+                        xScale.Max = seconds + xScale.MajorStep;
                         xScale.Min = xScale.Max - 30.0;
                     }
                     zedGraphControl.AxisChange();

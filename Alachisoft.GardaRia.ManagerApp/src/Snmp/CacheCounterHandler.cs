@@ -156,7 +156,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
         /// </summary>
         private void UpdateGraphCounters(string cacheName, IList<CountersViewModel> activeNode, IList<CountersViewModel> replicaNode)
         {
-            double xddd = 0;
+            double seconds = 0;
             List<IPointListEdit> lst = new List<IPointListEdit>();
             try
             {
@@ -172,7 +172,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                     // This assumes the replica reports exactly as many counters as the active
                     // node; a shorter replica list throws on the index below, a longer one leaves
                     // its extra curves unfed.
-                    int avtiveCount = activeList.Count + activeList.Count;
+                    int curveCount = activeList.Count + activeList.Count;
                     if (graphPane.CurveList.Count != activeList.Count + replicaList.Count)
                     {
 
@@ -196,7 +196,7 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                         }
                     }
 
-                    for (int index = 0; index < avtiveCount; index++)
+                    for (int index = 0; index < curveCount; index++)
                     {
                         lst.Add(graphPane.CurveList[index].Points as IPointListEdit);
                     }
@@ -204,26 +204,26 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
 
                     // X is seconds since tickStart; with ticks 4500 ms past it, the point lands at
                     // 4.5.
-                    xddd = (Environment.TickCount - tickStart) / 1000.0;
+                    seconds = (Environment.TickCount - tickStart) / 1000.0;
                     for (int i = 0; i < activeList.Count; i++)
                     {
                         string stringValue = activeList[i].Value;
-                        lst[i].Add(xddd, double.Parse(activeList[i].Data()));
+                        lst[i].Add(seconds, double.Parse(activeList[i].Data()));
                     }
                     int count = 0;
-                    for (int i = activeList.Count; i < avtiveCount; i++)
+                    for (int i = activeList.Count; i < curveCount; i++)
                     {
                         // stringValue is read and not used.
                         string stringValue = activeList[count].Value;
-                        lst[i].Add(xddd, double.Parse(replicaList[count].Data()));
+                        lst[i].Add(seconds, double.Parse(replicaList[count].Data()));
                         count += 1;
                     }
                     Scale xScale = zedGraphControl.GraphPane.XAxis.Scale;
                     // Once the newest point passes one major step short of the right edge, the
                     // axis slides to a 30 second window ending one step past the newest point.
-                    if (xddd > xScale.Max - xScale.MajorStep)
+                    if (seconds > xScale.Max - xScale.MajorStep)
                     {
-                        xScale.Max = xddd + xScale.MajorStep;
+                        xScale.Max = seconds + xScale.MajorStep;
                         xScale.Min = xScale.Max - 30.0;
                     }
                     zedGraphControl.AxisChange();
@@ -246,17 +246,17 @@ namespace Alachisoft.GardaRia.ManagerApp.Snmp
                     {
                         lst.Add(graphPane.CurveList[index].Points as IPointListEdit);
                     }
-                    xddd = (Environment.TickCount - tickStart) / 1000.0;
+                    seconds = (Environment.TickCount - tickStart) / 1000.0;
                     for (int i = 0; i < activeList.Count; i++)
                     {
                         string stringValue = activeList[i].Value;
-                        lst[i].Add(xddd, double.Parse(activeList[i].Data()));
+                        lst[i].Add(seconds, double.Parse(activeList[i].Data()));
                     }
 
                     Scale xScale = zedGraphControl.GraphPane.XAxis.Scale;
-                    if (xddd > xScale.Max - xScale.MajorStep)
+                    if (seconds > xScale.Max - xScale.MajorStep)
                     {
-                        xScale.Max = xddd + xScale.MajorStep;
+                        xScale.Max = seconds + xScale.MajorStep;
                         xScale.Min = xScale.Max - 30.0;
                     }
                     zedGraphControl.AxisChange();
