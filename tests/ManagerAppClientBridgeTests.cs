@@ -310,6 +310,15 @@ namespace Tests
                     queueSize.Value = queue + 10;
                     manager.Execute(CommandIDs.ID_CLUSTER_RESET_CONFIGURATION);
                     Assert.Equal(queue, queueSize.Value);
+
+                    // A cache that joins the bridge while the view is open, once applied, keeps its
+                    // values on a reset, and so does the one applied before.
+                    using (new CacheServiceHost(OtherNode, 8250, CacheServiceHost.Config(CacheServiceHost.Cache("clu2", "replicated-server", false, OtherNode))))
+                        manager.Call("AddCacheToBridge", "br", Fetch(OtherNode, "clu2"), false);
+                    manager.Explorer.SelectedNode = bridge;
+                    manager.Execute(CommandIDs.ID_CLUSTER_APPLY_CONFIGURATION);
+                    manager.Execute(CommandIDs.ID_CLUSTER_RESET_CONFIGURATION);
+                    Assert.Equal(new[] { 700, 500 }, AppManager.GetBridgeConfiguration("br").TargetCacheConfig.Select(target => target.BulkSize));
                     Assert.Empty(Shown(manager));
                 }
             }

@@ -392,15 +392,14 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
         /// <param name="bridgeConfig">bridge configuration to show on the page</param>
         public override void ResetBridgeSettings(Alachisoft.GardaRia.Bridging.Configuration.BridgeConfiguration bridgeConfig)
         {
+            // The snapshot is put back on the configuration it was taken from, before the page
+            // takes the new one and PopulatePageProperties replaces the snapshot.
+            if (this._mainWindow.IsBridgeReset)
+                RestorePrevoiusTargetCacheAttribsState();
             base.ResetBridgeSettings(bridgeConfig);
             this._bridge = bridgeConfig;
             if (_bridge.TargetCacheConfig != null && _bridge.TargetCacheConfig.Length > 0)
             {
-                // Restoring must come before PopulatePageProperties, which replaces the snapshot
-                // with the current values.
-                if (this._mainWindow.IsBridgeReset)
-                    RestorePrevoiusTargetCacheAttribsState();
-
                 // Cleared so that values from a selection made before the reset are not written
                 // into the reloaded list.
                 this.previousCluster = "";
@@ -447,10 +446,10 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
             base.ResetBridgeSettings(_bridge);
             if (_bridge.TargetCacheConfig != null && _bridge.TargetCacheConfig.Length > 0)
             {
-                for (int i = 0; i < _bridge.TargetCacheConfigList.Count; i++)
+                for (int i = 0; i < _bridge.TargetCacheConfigList.Count && i < alPreviousState.Count; i++)
                 {
-                    // Assumes the snapshot has an entry for every cache index; entry "500,3"
-                    // restores BulkSize 500 and retry interval 3.
+                    // Entry "500,3" restores BulkSize 500 and retry interval 3; a cache added
+                    // after the snapshot keeps its own values.
                     string[] arrVal = alPreviousState[i].ToString().Split(new char[] { ',' });
                     _bridge.TargetCacheConfig[i].BulkSize = Convert.ToInt32(arrVal[0].ToString());
                     _bridge.TargetCacheConfig[i].ConnectionRetryInterval = Convert.ToInt32(arrVal[1].ToString());
