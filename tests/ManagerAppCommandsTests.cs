@@ -171,10 +171,24 @@ namespace Tests
                 manager.WaitFor(() => File.Exists(clientConfig) && File.ReadAllText(clientConfig).Contains(Node1));
                 Assert.Contains("<cache id=\"clu\"", File.ReadAllText(clientConfig));
 
+                // A cluster with a client node but no client cache resets without an error.
+                manager.WaitFor(() => AppManager.Document.ClientNodesMap.Count == 1);
+                manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu");
+                manager.Execute(CommandIDs.ID_CLUSTER_RESET_CONFIGURATION);
+                Assert.Empty(Shown(manager));
+
                 manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu", "Client Nodes", ClientNode);
                 manager.Answer = "Yes";
                 manager.Execute(1144);
 
+                Assert.Empty(manager.Tree("Clustered Caches", "clu", "Client Nodes"));
+                Assert.DoesNotContain("<cache id=\"clu\"", File.ReadAllText(clientConfig));
+
+                // Remove Node on the Cluster toolbar takes a client node out the same way.
+                manager.Call("AddClientNode", "clu", ClientNode, RtContextValue.GARDARIA);
+                manager.WaitFor(() => File.ReadAllText(clientConfig).Contains("<cache id=\"clu\""));
+                manager.Explorer.SelectedNode = manager.Node("Clustered Caches", "clu", "Client Nodes", ClientNode);
+                manager.Execute(1023);
                 Assert.Empty(manager.Tree("Clustered Caches", "clu", "Client Nodes"));
                 Assert.DoesNotContain("<cache id=\"clu\"", File.ReadAllText(clientConfig));
             }

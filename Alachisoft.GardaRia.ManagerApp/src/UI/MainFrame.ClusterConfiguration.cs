@@ -76,6 +76,12 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
             {
                 return;
             }
+            // A client node has no entry in the server-node map; it is removed as a client node.
+            if (!isServer)
+            {
+                RemoveClientNode();
+                return;
+            }
             NodeIdentity nodeIdentity = new NodeIdentity(nodeName, strIp);
 
             try
@@ -225,19 +231,25 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     prioritizedServerList.Add(identity.NodeName, this.GetPrioritizedServerListForClient(identity.NodeName, clusterId, settings, false, true));
                 }
                 // The runtime context is switched to the cluster's context for the service calls
-                // and restored afterwards; an exception inside the loop skips the restore.
+                // and restored afterwards, also when a node fails.
                 RtContextValue currentContext = Common.RuntimeContext.CurrentContext;
                 Common.RuntimeContext.CurrentContext = settings.RuntimeContext;
-                for (int i = 0; i < settings.Cluster.NodeIdentities.Count; i++)
+                try
                 {
-                    
-                    // Each GardaRiaService connection gets AppManager.OnGetCredentials so a node
-                    // that needs credentials can prompt for them.
-                    Action<Management.ServiceControl.CredentialsEventArgs> listenerForCredentials = new Action<Management.ServiceControl.CredentialsEventArgs>(AppManager.OnGetCredentials);
-                    GardaRiaService nCS = new GardaRiaService(settings.Cluster.NodeIdentities[i].NodeName, listenerForCredentials);
-                    nCS.UpdateClientServersList(clusterId, prioritizedServerList[settings.Cluster.NodeIdentities[i].NodeName], settings.RuntimeContext);
+                    for (int i = 0; i < settings.Cluster.NodeIdentities.Count; i++)
+                    {
+                        
+                        // Each GardaRiaService connection gets AppManager.OnGetCredentials so a node
+                        // that needs credentials can prompt for them.
+                        Action<Management.ServiceControl.CredentialsEventArgs> listenerForCredentials = new Action<Management.ServiceControl.CredentialsEventArgs>(AppManager.OnGetCredentials);
+                        GardaRiaService nCS = new GardaRiaService(settings.Cluster.NodeIdentities[i].NodeName, listenerForCredentials);
+                        nCS.UpdateClientServersList(clusterId, prioritizedServerList[settings.Cluster.NodeIdentities[i].NodeName], settings.RuntimeContext);
+                    }
                 }
-                Common.RuntimeContext.CurrentContext = currentContext;
+                finally
+                {
+                    Common.RuntimeContext.CurrentContext = currentContext;
+                }
             }
             catch (Exception e)
             {
@@ -512,9 +524,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     //change in client node config
                     if (settings != null && settings.ClientNodes != null)
                     {
-                        // ClientCacheId is lowercased before the emptiness check, so a null id
-                        // throws here and ends in the catch block.
-                        string cacheId = settings.ClientNodes.ClientCacheId.ToLower();
+                        // A cluster without a client cache has no ClientCacheId; it counts as empty.
+                        string cacheId = (settings.ClientNodes.ClientCacheId ?? string.Empty).ToLower();
                         bool isClientCache = !String.IsNullOrEmpty(cacheId);
                         foreach (ClientNode node in settings.ClientNodes.Nodes)
                         {
@@ -530,7 +541,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI
                     // configuration has been reset above.
                     if (settings != null && settings.ClientNodes != null)
                     {
-                        string cacheId = settings.ClientNodes.ClientCacheId.ToLower();
+                        string cacheId = (settings.ClientNodes.ClientCacheId ?? string.Empty).ToLower();
                         bool isClientCache = !String.IsNullOrEmpty(cacheId);
                         foreach (ClientNode node in settings.ClientNodes.Nodes)
                         {
