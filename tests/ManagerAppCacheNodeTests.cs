@@ -259,6 +259,11 @@ namespace Tests
                 manager.OnDialog = dialog => Browse(dialog, typeof(IndexedItem), "Name");
                 Tab(tabs, "Query Indexes");
                 ((Button)c("_btnAdd")).PerformClick();
+                // A reset drops the class not yet applied from the tab too.
+                Assert.Single(((TreeView)c("_tvwClassAttribs")).Nodes);
+                manager.Execute(CommandIDs.ID_CLUSTER_RESET_CONFIGURATION);
+                Assert.Empty(((TreeView)c("_tvwClassAttribs")).Nodes);
+                ((Button)c("_btnAdd")).PerformClick();
                 Tab(tabs, "Compact Serialization");
                 ((Button)c("_btnAdd")).PerformClick();
                 Tab(tabs, "Backing Source");

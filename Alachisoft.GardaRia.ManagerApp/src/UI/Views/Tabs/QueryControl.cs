@@ -186,8 +186,8 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Views.Tabs
                     _chkIndexAll.Checked = false;
                     foreach (Class cls in _localCache.QueryIndices.Classes)
                         _indexedClasses.Add(cls.Name, cls);
-                    PopulateTreeView();
                 }
+                PopulateTreeView();
             }
             // A freshly loaded state counts as unchanged, so SaveSettings will not write it back.
             IsDirty = false;
