@@ -170,13 +170,14 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                         {
                             // The bound IP is fetched first because the status check and the cache
                             // listing both use it. If either call fails, the handler shows an
-                            // error and returns without changing e.Step, and no caches are listed.
+                            // error and sets e.Step to 0, and no caches are listed.
                             _selNode = AppManager.GetBindedIP(nodePage.NodeName);
                         }
                         catch (Exception ex)
                         {
                             UIShell.ErrorBox(this, RuntimeContext.CurrentContextName+ " service could not be contacted on " + nodePage.NodeName + "\n\nError: " + ex.Message);
                             ErrorLogger.WriteToLog(ex);
+                            e.Step = 0;
                             return;
                         }
                         try
@@ -187,6 +188,7 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                         {
                             UIShell.ErrorBox(this, RuntimeContext.CurrentContextName + " service could not be contacted on " + nodePage.NodeName + "\n\nError: " + ex.Message);
                             ErrorLogger.WriteToLog(ex);
+                            e.Step = 0;
                             return;
                         }
                         browseCache.DisplayCaches(_selNode);
