@@ -64,18 +64,18 @@ namespace Alachisoft.GardaRia.ManagerApp.UI.Wizards
                 }
 
                 string nodeName = "";
-                try
+                for (int i = 0; i < _selectedNodes.Count; i++)
                 {
-                    for (int i = 0; i < _selectedNodes.Count; i++)
+                    try
                     {
                         nodeName = _selectedNodes[i].ToString();
                         ServiceControl.GardaRiaService serviceControl = new Alachisoft.GardaRia.ManagerApp.ServiceControl.GardaRiaService(nodeName);
                         serviceControl.UpdUserSecurityCredentials(_cacheId, _userIds, _passwords);
                     }
-                }
-                catch (Exception)
-                {
-                    MessageBox.Show(this, "Unable to update client.conf on " + nodeName);
+                    catch (Exception)
+                    {
+                        MessageBox.Show(this, "Unable to update client.conf on " + nodeName);
+                    }
                 }
                 
             }
