@@ -11,8 +11,8 @@ namespace Tests
         private const string Administrators = "<configuration><node-security enabled=\"False\"><administrator name=\"admin\" password=\"secret\"/></node-security></configuration>";
 
         /// <summary>
-        /// configurenodesecurity checks an administrator on the fixed port 8250, so its node is a
-        /// loopback address where that port is free.
+        /// A loopback address where the default port 8250 is free, so that only the port given with
+        /// /p reaches the service there.
         /// </summary>
         private static string NodeWithFreeDefaultPort()
         {
@@ -36,18 +36,19 @@ namespace Tests
         public void EnablesThenDisablesNodeSecurityForAnAdministratorOnly()
         {
             string node = NodeWithFreeDefaultPort();
-            using (CacheServiceHost host = new CacheServiceHost(node, 8250, new Dictionary<string, string> { { "security.ncconf", Administrators } }))
+            using (CacheServiceHost host = new CacheServiceHost(node, CacheServiceHost.FreePort(node), new Dictionary<string, string> { { "security.ncconf", Administrators } }))
             using (ICacheServer server = host.Connect())
             {
-                Programs.Result result = Programs.Run("configurenodesecurity.exe", "/E /n " + node + " /a admin /P wrong");
+                string nodeSwitches = "/n " + node + " /p " + host.Port;
+                Programs.Result result = Programs.Run("configurenodesecurity.exe", "/E " + nodeSwitches + " /a admin /P wrong");
                 Assert.Contains("Error: You do not have sufficient permissions to perform this operation.", result.Err);
                 Assert.False(server.IsSecurityEnabled());
 
-                result = Programs.Run("configurenodesecurity.exe", "/E /n " + node + " /a admin /P secret");
+                result = Programs.Run("configurenodesecurity.exe", "/E " + nodeSwitches + " /a admin /P secret");
                 Assert.Contains("Info: Node security successfully enabled.", result.Out);
                 Assert.True(server.IsSecurityEnabled());
 
-                result = Programs.Run("configurenodesecurity.exe", "/D /n " + node + " /U admin /P secret /C dc");
+                result = Programs.Run("configurenodesecurity.exe", "/D " + nodeSwitches + " /U admin /P secret /C dc");
                 Assert.Contains("Info: Node security successfully disabled.", result.Out);
                 Assert.False(server.IsSecurityEnabled());
             }

@@ -173,8 +173,7 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
     {
         static GardaRiaRPCService GardaRia = new GardaRiaRPCService("");
         static ICacheServer cacheServer;
-        static int port = 8250;
-        public static bool IsAdmin(string node, string userId, string passwrd)
+        public static bool IsAdmin(string node, int port, string userId, string passwrd)
         {
             GardaRia.ServerName = node;
             GardaRia.Port = port;
@@ -271,7 +270,7 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
             }
            
 
-            if(UserVerfication.IsAdmin(cParam.NodeName,cParam.Admin,cParam.Password1))
+            if(UserVerfication.IsAdmin(cParam.NodeName,cParam.Port,cParam.Admin,cParam.Password1))
             {
                 EnableSecurityOnNode(cParam);
                 Console.WriteLine("Info: Node security successfully enabled.");
@@ -329,7 +328,7 @@ namespace Alachisoft.GardaRia.Tools.ConfigureNodeSecurity
             }
            
             if((UserVerfication.VerifyUser(cParam.NodeName,cParam.UserId1,cParam.Password1,cParam.DomainController) && UserVerfication.IsNodeAdministrator(cParam))
-                || UserVerfication.IsAdmin(cParam.NodeName,cParam.UserId1,cParam.Password1)
+                || UserVerfication.IsAdmin(cParam.NodeName,cParam.Port,cParam.UserId1,cParam.Password1)
             )
             {
                 DisableSecurityOnNode(cParam);
